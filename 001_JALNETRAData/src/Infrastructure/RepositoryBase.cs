@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Transactions;
+using System.Data.Entity.Core;
+using System.Data.Entity.Validation;
+
+namespace JALNETRA.Data.Infrastructure
+{
+    #region RepositoryBase
+
+    /// <summary>
+    /// Entity Framework repository over the core database. It adds a bulk insert that saves in
+    /// batches.
+    /// </summary>
+    public abstract class RepositoryBase<T> : RepositoryBaseDefault<T> where T : class
+    {
+        /// <summary>
+        /// This hides the base field with the same name. The base methods use their own field, so
+        /// they can see a different context instance.
+        /// </summary>
+        private JALNETRAEntities _dataContext;
+
+        #region Constructors
+
+        protected RepositoryBase(IDatabaseFactory databaseFactory) : base(databaseFactory)
+        {
+        }
+
+        #endregion Constructors
+
+        #region Methods
+
+        #region virtual
+
+        /// <summary>
+        /// Runs from the base constructor, before this class's fields are initialized; the getter
+        /// fills the field lazily.
+        /// </summary>
+        protected override void DataContextDbset()
+        {
+            _dbset = DataContext.Set<T>();
+        }
+
+        #endregion virtual
+
+        #region BulkAdd
+
+        /// <summary>
+        /// BulkAdd using TransactionScope
+        /// </summary>
+        public virtual void BulkAdd(IEnumerable<T> listEntity, int recordsPerContext)
+        {
+            try
+            {
+                using (var transaction = new TransactionScope())
+                {
+                    // Dereferences _dataContext directly; the field is filled only once
+                    // DataContext has been read, which the base constructor does.
+                    _dataContext.Configuration.AutoDetectChangesEnabled = false;
+                    int count = 0;
+                    foreach (var entityToInsert in listEntity)
+                    {
+                        ++count;
+                        // The returned context must replace the field, because AddToContext may
+                        // have disposed the old one.
+                        _dataContext = AddToContext(_dataContext, entityToInsert, count, recordsPerContext, true);
+                    }
+                    // Saves whatever is left after the last full batch.
+                    _dataContext.SaveChanges();
+                    transaction.Complete();
+                }
+            }
+            catch (EntityCommandExecutionException ex)
+            {
+                _log.LogError(this.GetType(), ex);
+                throw;
+            }
+            catch (DbEntityValidationException ex)
+            {
+                _log.LogError(this.GetType(), ex.DbEntityValidationExceptionToString());
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Adds one entity and saves when count reaches a multiple of commitCount. For example,
+        /// with a commitCount of 100 it saves at 100, 200 and so on. Recreating the context frees
+        /// the memory used for tracking.
+        /// </summary>
+        private JALNETRAEntities AddToContext(JALNETRAEntities context, T entity, int count, int commitCount, bool recreateContext)
+        {
+            try
+            {
+                context.Set<T>().Add(entity);
+
+                if (count % commitCount == 0)
+                {
+                    context.SaveChanges();
+                    if (recreateContext)
+                    {
+                        // The disposed context can be the factory's shared instance that other
+                        // repositories still use.
+                        context.Dispose();
+                        context = new JALNETRAEntities();
+                        context.Configuration.AutoDetectChangesEnabled = false;
+                    }
+                }
+            }
+            catch (EntityCommandExecutionException ex)
+            {
+                _log.LogError(this.GetType(), ex);
+                throw;
+            }
+            catch (DbEntityValidationException ex)
+            {
+                _log.LogError(this.GetType(), ex.DbEntityValidationExceptionToString());
+                throw;
+            }
+
+            return context;
+        }
+
+        #endregion BulkAdd
+
+        #endregion Methods
+
+        #region Properties
+
+        protected JALNETRAEntities DataContext
+        {
+            get { return _dataContext ?? (_dataContext = DatabaseFactory.Get()); }
+        }
+        #endregion Properties
+
+    }
+
+    #endregion RepositoryBase
+
+}

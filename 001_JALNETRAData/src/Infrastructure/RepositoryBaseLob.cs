@@ -1,0 +1,143 @@
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Transactions;
+using JALNETRA.Domain.Entities;
+using System.Data.Entity.Validation;
+using System.Data.Entity.Core;
+
+namespace JALNETRA.Data.Infrastructure
+{
+    #region RepositoryBaseLob
+
+    /// <summary>
+    /// Entity Framework repository over the LOB database. It adds a bulk insert that saves in
+    /// batches.
+    /// </summary>
+    public abstract class RepositoryBaseLob<T> : RepositoryBaseDefault<T> where T : class
+    {
+        /// <summary>
+        /// This field hides the base field with the same name. The base class reads its own field,
+        /// so the two may end up with different context instances.
+        /// </summary>
+        private JALNETRALobEntities _dataContext;
+
+        #region Constructors
+
+        protected RepositoryBaseLob(IDatabaseFactory databaseFactory) : base(databaseFactory)
+        {
+        }
+
+        #endregion Constructors
+
+        #region Methods
+
+        #region virtual
+
+        /// <summary>
+        /// Called from the base constructor. It uses the LOB DataContext, so _dbset points at the
+        /// LOB context.
+        /// </summary>
+        protected override void DataContextDbset()
+        {
+            _dbset = DataContext.Set<T>();
+        }
+
+        #endregion virtual
+
+        #region BulkAdd
+
+        /// <summary>
+        /// BulkAdd using TransactionScope
+        /// </summary>
+        public virtual void BulkAdd(IEnumerable<T> listEntity, int recordsPerContext)
+        {
+            try
+            {
+                using (var transaction = new TransactionScope())
+                {
+                    // Change detection is turned off for speed; entities changed after Add are not
+                    // picked up.
+                    _dataContext.Configuration.AutoDetectChangesEnabled = false;
+                    int count = 0;
+                    foreach (var entityToInsert in listEntity)
+                    {
+                        ++count;
+                        // The context may be swapped for a new one after each batch, so the field
+                        // must be reassigned with the returned context.
+                        _dataContext = AddToContext(_dataContext, entityToInsert, count, recordsPerContext, true);
+                    }
+                    // Saves the last partial batch; with an empty list this saves nothing.
+                    _dataContext.SaveChanges();
+                    transaction.Complete();
+                }
+            }
+            catch (EntityCommandExecutionException ex)
+            {
+                _log.LogError(this.GetType(), ex);
+                throw;
+            }
+            catch (DbEntityValidationException ex)
+            {
+                _log.LogError(this.GetType(), ex.DbEntityValidationExceptionToString());
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Adds one entity. Every commitCount items it saves, and if asked, replaces the context to
+        /// keep its change tracker small. For example, with commitCount 500 it saves at items 500,
+        /// 1000 and so on.
+        /// </summary>
+        private JALNETRALobEntities AddToContext(JALNETRALobEntities context, T entity, int count, int commitCount, bool recreateContext)
+        {
+            try
+            {
+                context.Set<T>().Add(entity);
+
+                if (count % commitCount == 0)
+                {
+                    context.SaveChanges();
+                    if (recreateContext)
+                    {
+                        // The context that is disposed may be the factory's shared instance, which
+                        // other repositories still hold.
+                        context.Dispose();
+                        context = new JALNETRALobEntities();
+                        context.Configuration.AutoDetectChangesEnabled = false;
+                    }
+                }
+            }
+            catch (EntityCommandExecutionException ex)
+            {
+                _log.LogError(this.GetType(), ex);
+                throw;
+            }
+            catch (DbEntityValidationException ex)
+            {
+                _log.LogError(this.GetType(), ex.DbEntityValidationExceptionToString());
+                throw;
+            }
+
+            return context;
+        }
+
+        #endregion BulkAdd
+
+        #endregion Methods
+
+        #region Properties
+
+        /// <summary>
+        /// This hides the base DataContext; inside this class it resolves to the LOB context.
+        /// </summary>
+        protected JALNETRALobEntities DataContext
+        {
+            get { return _dataContext ?? (_dataContext = DatabaseFactory.GetLob()); }
+        }
+        #endregion Properties
+
+    }
+
+    #endregion RepositoryBaseLob
+
+}

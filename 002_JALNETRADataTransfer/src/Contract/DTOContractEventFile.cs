@@ -1,0 +1,24 @@
+using System;
+
+namespace JALNETRA.DataTransfer.Contract
+{
+    /// <summary>
+    /// File attached to a contract event; FileObject holds the full bytes and MimeType says how to
+    /// serve them.
+    /// </summary>
+    public class DTOContractEventFile
+    {
+        public int Id { get; set; }
+        public int ContractEventId { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public string FileName { get; set; }
+        public byte[] FileObject { get; set; }
+        public string MimeType { get; set; }
+        public Nullable<int> OrderBy { get; set; }
+        public string CreatedBy { get; set; }
+        public System.DateTime CreatedAt { get; set; }
+        public string DisabledBy { get; set; }
+        public Nullable<System.DateTime> DisabledAt { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace JALNETRA.DataTransfer.Contract
+{
+    /// <summary>
+    /// Step status lookup; Weight and DisplayOrder are independent of Id, with BgColor for rows and
+    /// ChartBgColor for charts.
+    /// </summary>
+    public class DTOContractEventStepStatus
+    {
+        public int Id { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
+        public decimal Weight { get; set; }
+        public int DisplayOrder { get; set; }
+        public string Active { get; set; }
+        public string CreatedBy { get; set; }
+        public System.DateTime CreatedAt { get; set; }
+        public string DisabledBy { get; set; }
+        public Nullable<System.DateTime> DisabledAt { get; set; }
+        public string BgColor { get; set; }
+        public string ChartBgColor { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace JALNETRA.DataTransfer.ProjectCriticity
+{
+    /// <summary>
+    /// Lookup row for a project criticity level, with a weight and colours.
+    /// </summary>
+    public class DTOProjectCriticity
+    {
+        public int Id { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
+        public string Acronym { get; set; }
+        public decimal Weight { get; set; }
+        public int DisplayOrder { get; set; }
+        public string Active { get; set; }
+        public string CreatedBy { get; set; }
+        public System.DateTime CreatedAt { get; set; }
+        public string DisabledBy { get; set; }
+        /// <summary>
+        /// The property name is spelled DsabledAt; renaming it changes the member other code binds
+        /// to.
+        /// </summary>
+        public Nullable<System.DateTime> DsabledAt { get; set; }
+        public string BgColor { get; set; }
+        public string ChartBgColor { get; set; }
+    }
+}

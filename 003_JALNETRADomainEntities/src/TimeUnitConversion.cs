@@ -1,0 +1,34 @@
+using System;
+
+namespace JALNETRA.Domain.Entities
+{
+  /// <summary>
+  /// Conversion between two time units under a calendar type; the three ids identify it. Value in
+  /// To units equals value in From units times Factor, so hours to days at 0.125 turns 16 into 2.
+  /// </summary>
+  public class TimeUnitConversion
+  {
+    public int    FromTimeUnitId { get; set; }
+    public int    ToTimeUnitId   { get; set; }
+    public int    CalendarTypeId { get; set; }
+    public decimal Factor         { get; set; }
+    public string Formula        { get; set; }
+    public string Comment        { get; set; }
+    public string CreatedBy      { get; set; }
+    public DateTime CreatedAt      { get; set; }
+    public string   DisabledBy     { get; set; }
+    public DateTime? DisabledAt    { get; set; }
+
+    public virtual TimeUnit TimeUnit_FromTimeUnitId { get; set; }
+    public virtual TimeUnit TimeUnit_ToTimeUnitId { get; set; }
+
+    /// <summary>
+    /// CreatedBy is set to the literal text "getdate()", which is stored as a string and is not
+    /// evaluated as SQL.
+    /// </summary>
+    public TimeUnitConversion()
+    {
+      CreatedBy = "getdate()";
+    }
+  }
+}

@@ -1,0 +1,38 @@
+using JALNETRA.Data;
+using JALNETRA.Data.Infrastructure;
+using JALNETRA.Data.Repositories;
+using JALNETRA.DataTransfer.PrioritizationItemFile;
+using JALNETRA.DataTransfer.PrioritizationItemFileDisabled;
+using JALNETRA.Domain.Entities;
+
+namespace JALNETRA.Services
+{
+    public partial class PrioritizationItemFileService : IPrioritizationItemFileService
+    {
+        private readonly IPrioritizationItemFileRepository _PrioritizationItemFileRepository;
+        private readonly IClosedPrioritizationItemFileRepository _ClosedPrioritizationItemFileRepository;
+        private readonly IUnitOfWork _unitOfWork;
+
+        /// <summary>
+        /// Injection constructor. It sets no closed-file repository, so DeleteFile throws a
+        /// NullReferenceException when the service is built this way.
+        /// </summary>
+        public PrioritizationItemFileService(IUnitOfWork unitOfWork, IPrioritizationItemFileRepository PrioritizationItemFileRepository)
+        {
+            this._unitOfWork = unitOfWork;
+            this._PrioritizationItemFileRepository = PrioritizationItemFileRepository;
+        }
+
+        /// <summary>
+        /// Parameterless constructor used by WCF hosting. All three members share one
+        /// DatabaseFactory, so the unit of work commits changes made through either repository.
+        /// </summary>
+        public PrioritizationItemFileService()
+        {
+            IDatabaseFactory df = new DatabaseFactory();
+            this._unitOfWork = new UnitOfWork(df);
+            this._PrioritizationItemFileRepository = new PrioritizationItemFileRepository(df);
+            this._ClosedPrioritizationItemFileRepository = new ClosedPrioritizationItemFileRepository(df);
+        }
+    }
+}
