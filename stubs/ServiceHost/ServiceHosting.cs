@@ -1,0 +1,62 @@
+// Stand-in for IIS: hosts every WCF service of JALNETRA.Services the way IIS activates them from
+// their .svc files, and no more.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+using JALNETRA.Services.Mappings;
+
+namespace JALNETRA.ServiceHost
+{
+    public static class ServiceHosting
+    {
+        /// <summary>
+        /// Opens one host at baseAddress + ClassName.svc for every public class that implements a
+        /// [ServiceContract] interface, with a BasicHttpBinding (SOAP) endpoint per contract.
+        /// </summary>
+        public static List<System.ServiceModel.ServiceHost> Open(Uri baseAddress)
+        {
+            var hosts = new List<System.ServiceModel.ServiceHost>();
+            foreach (var type in typeof(AutoMapBootstrap).Assembly.GetExportedTypes()
+                .Where(t => t.IsClass && !t.IsAbstract && Contracts(t).Any())
+                .OrderBy(t => t.Name))
+            {
+                var host = new System.ServiceModel.ServiceHost(type, new Uri(baseAddress, type.Name + ".svc"));
+                foreach (var contract in Contracts(type))
+                    host.AddServiceEndpoint(contract, Binding(), "");
+                // IIS applies the IServiceBehavior attributes of the service class; Mono's
+                // ServiceHost does not, so they are added here.
+                foreach (var behavior in type.GetCustomAttributes(true).OfType<IServiceBehavior>())
+                    if (!host.Description.Behaviors.Any(b => b.GetType() == behavior.GetType()))
+                        host.Description.Behaviors.Add(behavior);
+                foreach (var endpoint in host.Description.Endpoints)
+                    foreach (var operation in endpoint.Contract.Operations)
+                        operation.Behaviors.Add(new LoggingOperationBehavior());
+                host.Open();
+                hosts.Add(host);
+            }
+            return hosts;
+        }
+
+        public static IEnumerable<Type> Contracts(Type type)
+        {
+            return type.GetInterfaces().Where(i => i.IsDefined(typeof(ServiceContractAttribute), false));
+        }
+
+        /// <summary>
+        /// SOAP over HTTP, with quotas large enough for the files that the file services carry.
+        /// </summary>
+        public static BasicHttpBinding Binding()
+        {
+            return new BasicHttpBinding
+            {
+                MaxReceivedMessageSize = int.MaxValue,
+                MaxBufferSize = int.MaxValue,
+                ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max,
+                SendTimeout = TimeSpan.FromMinutes(5),
+                ReceiveTimeout = TimeSpan.FromMinutes(5)
+            };
+        }
+    }
+}
