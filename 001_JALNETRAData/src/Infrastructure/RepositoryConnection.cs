@@ -1,5 +1,7 @@
 using System;
-using System.Data.SqlClient;
+using System.Configuration;
+using System.Data.Common;
+using System.Linq;
 
 namespace JALNETRA.Data.Infrastructure
 {
@@ -11,16 +13,16 @@ namespace JALNETRA.Data.Infrastructure
     /// </summary>
     public class RepositoryConnection
     {
-        private SqlConnection SqlConnection;
-        private SqlTransaction SqlTransaction;
+        private DbConnection SqlConnection;
+        private DbTransaction SqlTransaction;
 
-        public SqlConnection Connection
+        public DbConnection Connection
         {
             get => SqlConnection;
             set => SqlConnection = value;
         }
 
-        public SqlTransaction Transaction
+        public DbTransaction Transaction
         {
             get => SqlTransaction;
             set => SqlTransaction = value;
@@ -39,7 +41,9 @@ namespace JALNETRA.Data.Infrastructure
                 throw new ArgumentNullException();
             }
 
-            SqlConnection = new SqlConnection(ConnectionString);
+            // The provider is the one the configuration names for this connection string.
+            SqlConnection = DbProviderFactories.GetFactory(ConfigurationManager.ConnectionStrings.Cast<ConnectionStringSettings>().First(c => c.ConnectionString == ConnectionString).ProviderName).CreateConnection();
+            SqlConnection.ConnectionString = ConnectionString;
         }
 
         public void Open()

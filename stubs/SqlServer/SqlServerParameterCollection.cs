@@ -1,0 +1,131 @@
+// Stand-in for SQL Server (SQLite underneath): the parameters of a SqlServerCommand. It holds any
+// DbParameter (System.Data.SqlClient.SqlParameter from the code, SQLiteParameter from Entity
+// Framework and Dapper); the command copies them into SQLite parameters when it runs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data.Common;
+
+namespace SqlServerStandIn
+{
+    public sealed class SqlServerParameterCollection : DbParameterCollection
+    {
+        private readonly List<DbParameter> _parameters = new List<DbParameter>();
+
+        internal IEnumerable<DbParameter> Items
+        {
+            get { return _parameters; }
+        }
+
+        public override int Count
+        {
+            get { return _parameters.Count; }
+        }
+
+        public override object SyncRoot
+        {
+            get { return ((ICollection)_parameters).SyncRoot; }
+        }
+
+        public override int Add(object value)
+        {
+            _parameters.Add((DbParameter)value);
+            return _parameters.Count - 1;
+        }
+
+        public override void AddRange(Array values)
+        {
+            foreach (object value in values)
+            {
+                Add(value);
+            }
+        }
+
+        public override void Clear()
+        {
+            _parameters.Clear();
+        }
+
+        public override bool Contains(object value)
+        {
+            return _parameters.Contains((DbParameter)value);
+        }
+
+        public override bool Contains(string value)
+        {
+            return IndexOf(value) >= 0;
+        }
+
+        public override void CopyTo(Array array, int index)
+        {
+            ((ICollection)_parameters).CopyTo(array, index);
+        }
+
+        public override IEnumerator GetEnumerator()
+        {
+            return _parameters.GetEnumerator();
+        }
+
+        public override int IndexOf(object value)
+        {
+            return _parameters.IndexOf((DbParameter)value);
+        }
+
+        // Names match with or without their @ prefix, ignoring case.
+        public override int IndexOf(string parameterName)
+        {
+            string name = (parameterName ?? string.Empty).TrimStart('@', ':', '$');
+            return _parameters.FindIndex(p => string.Equals((p.ParameterName ?? string.Empty).TrimStart('@', ':', '$'), name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public override void Insert(int index, object value)
+        {
+            _parameters.Insert(index, (DbParameter)value);
+        }
+
+        public override void Remove(object value)
+        {
+            _parameters.Remove((DbParameter)value);
+        }
+
+        public override void RemoveAt(int index)
+        {
+            _parameters.RemoveAt(index);
+        }
+
+        public override void RemoveAt(string parameterName)
+        {
+            _parameters.RemoveAt(IndexOfExisting(parameterName));
+        }
+
+        protected override DbParameter GetParameter(int index)
+        {
+            return _parameters[index];
+        }
+
+        protected override DbParameter GetParameter(string parameterName)
+        {
+            return _parameters[IndexOfExisting(parameterName)];
+        }
+
+        protected override void SetParameter(int index, DbParameter value)
+        {
+            _parameters[index] = value;
+        }
+
+        protected override void SetParameter(string parameterName, DbParameter value)
+        {
+            _parameters[IndexOfExisting(parameterName)] = value;
+        }
+
+        private int IndexOfExisting(string parameterName)
+        {
+            int index = IndexOf(parameterName);
+            if (index < 0)
+            {
+                throw new IndexOutOfRangeException(parameterName);
+            }
+            return index;
+        }
+    }
+}
