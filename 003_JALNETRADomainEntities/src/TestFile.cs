@@ -32,6 +32,24 @@ namespace JALNETRA.Domain.Entities
   }
   
   /// <summary>
+  /// Metadata of a test file, without the binary content.
+  /// </summary>
+  public class TestFileWithoutBinary
+  {
+    public int      Id           { get; set; }
+    public int      TestId       { get; set; }
+    public string   Name         { get; set; }
+    public string   Description  { get; set; }
+    public string   FileName     { get; set; }
+    public string   MimeType     { get; set; }
+    public int?     OrderBy      { get; set; }
+    public string   CreatedBy    { get; set; }
+    public DateTime CreatedAt    { get; set; }
+    public string   DisabledBy   { get; set; }
+    public DateTime? DisabledAt  { get; set; }
+  }
+  
+  /// <summary>
   /// Metadata of a prioritization-item file, without the binary content.
   /// </summary>
   public class PrioritizationItemFileWithoutBinary

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using JALNETRA.DataTransfer.SystemProfile;
-using JALNETRA.DataTransfer.SystemArea;
 
 namespace JALNETRA.DataTransfer.User
 {

@@ -37,5 +37,20 @@ namespace JALNETRA.Domain.Enums
         /// Some serious errors has ocurred during the authentication; the user was not authenticated
         /// </summary>
         Error, //Fatal Error;
+
+        /// <summary>
+        /// Same value as Sucess.
+        /// </summary>
+        Success = Sucess,
+
+        /// <summary>
+        /// Unknown user, wrong password or wrong company: the user was not authenticated. Same value as Failure.
+        /// </summary>
+        InvalidUser = Failure,
+
+        /// <summary>
+        /// An exception was raised during the authentication. Same value as Error.
+        /// </summary>
+        UnexpectedError = Error,
     }
 }

@@ -13,6 +13,11 @@ namespace JALNETRA.Domain.Enums
         UNDERAPPROVAL = 2,
         REJECTED = 3,
         OFFICIAL = 4,
-        DELETED = 5
+        DELETED = 5,
+        Draft = DRAFT,
+        Pending = UNDERAPPROVAL,
+        Rejected = REJECTED,
+        Closed = OFFICIAL,
+        Voided = DELETED
     }
 }

@@ -24,6 +24,22 @@ namespace JALNETRA.Domain.Enums
         /// <summary>
         /// Can't be used in count this is a test
         /// </summary>
-        Test
+        Test,
+        /// <summary>
+        /// A header (root) step; same value as MainStep
+        /// </summary>
+        CantDeleteHeader = MainStep,
+        /// <summary>
+        /// A step of type H, P, R or E; same value as StepTypeDenied
+        /// </summary>
+        CantDeleteWorkProject = StepTypeDenied,
+        /// <summary>
+        /// Work was logged on the step; same value as RealizedWork
+        /// </summary>
+        CantDeleteWorkReg = RealizedWork,
+        /// <summary>
+        /// The step has tests; same value as Test
+        /// </summary>
+        CantDeleteTest = Test
     }
 }

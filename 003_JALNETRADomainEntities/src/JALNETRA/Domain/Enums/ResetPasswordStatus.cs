@@ -24,5 +24,21 @@ namespace JALNETRA.Domain.Enums
         /// Some error has ocurred
         /// </summary>
         Failure,
+        /// <summary>
+        /// Same value as UserNotFound
+        /// </summary>
+        InvalidUser = UserNotFound,
+        /// <summary>
+        /// Same value as CompanyNotFound
+        /// </summary>
+        InvalidCompany = CompanyNotFound,
+        /// <summary>
+        /// Same value as Sucess
+        /// </summary>
+        Success = Sucess,
+        /// <summary>
+        /// Same value as Failure
+        /// </summary>
+        Error = Failure,
     }
 }
