@@ -14,10 +14,6 @@ namespace JALNETRA.Data.Infrastructure
     /// </summary>
     public abstract class RepositoryBase<T> : RepositoryBaseDefault<T> where T : class
     {
-        /// <summary>
-        /// This hides the base field with the same name. The base methods use their own field, so
-        /// they can see a different context instance.
-        /// </summary>
         private JALNETRAEntities _dataContext;
 
         #region Constructors
@@ -126,9 +122,14 @@ namespace JALNETRA.Data.Infrastructure
 
         #region Properties
 
-        protected JALNETRAEntities DataContext
+        protected new JALNETRAEntities DataContext
         {
             get { return _dataContext ?? (_dataContext = DatabaseFactory.Get()); }
+        }
+
+        protected override DbContext DerivedDataContext()
+        {
+            return DataContext;
         }
         #endregion Properties
 

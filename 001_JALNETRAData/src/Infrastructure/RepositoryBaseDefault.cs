@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
@@ -19,7 +20,6 @@ namespace JALNETRA.Data.Infrastructure
     /// </summary>
     public abstract class RepositoryBaseDefault<T> where T : class
     {
-        private DbContext _dataContext;
         protected IDbSet<T> _dbset;
 
         protected JALNETRA.Common.Log.LogManager _log = new JALNETRA.Common.Log.LogManager();
@@ -180,8 +180,8 @@ namespace JALNETRA.Data.Infrastructure
             try
             {
                 // Find checks the local tracker before querying, and it needs the key type to
-                // match exactly: a long id on an int key throws.
-                return _dbset.Find(id);
+                // match exactly, so an id that fits is passed as int, the type of the keys.
+                return _dbset.Find(id >= int.MinValue && id <= int.MaxValue ? (object)(int)id : id);
             }
             catch (System.Data.Entity.Core.EntityCommandExecutionException ex)
             {
@@ -326,9 +326,10 @@ namespace JALNETRA.Data.Infrastructure
 
             // The connection string is taken from the live context. Depending on the
             // configuration, an opened context may have removed its password from that string.
-            using (SqlConnection oConn = new SqlConnection(DataContext.Database.Connection.ConnectionString))
+            using (DbConnection oConn = DbProviderFactories.GetFactory(DataContext.Database.Connection).CreateConnection())
             {
-                SqlCommand oCmd = oConn.CreateCommand();
+                oConn.ConnectionString = DataContext.Database.Connection.ConnectionString;
+                DbCommand oCmd = oConn.CreateCommand();
                 SqlCommandBuilder commandBuilder = new SqlCommandBuilder();
                 // Each dotted part has its brackets trimmed and is then quoted again, so
                 // schema.view and [schema].[view] give the same SQL and a name cannot inject
@@ -337,7 +338,7 @@ namespace JALNETRA.Data.Infrastructure
                 oCmd.CommandText = string.Format("select * from {0}", quotedViewName);
 
                 oConn.Open();
-                SqlDataReader sdr = oCmd.ExecuteReader();
+                DbDataReader sdr = oCmd.ExecuteReader();
 
                 if (sdr.HasRows)
                 {
@@ -374,13 +375,15 @@ namespace JALNETRA.Data.Infrastructure
         }
 
         /// <summary>
-        /// The context is created lazily and then cached per repository; in practice it is the
-        /// factory's shared context.
+        /// The context of the derived repository (core or LOB), so the base methods work on the
+        /// same context as _dbset.
         /// </summary>
         protected DbContext DataContext
         {
-            get { return _dataContext ?? (_dataContext = DatabaseFactory.Get()); }
+            get { return DerivedDataContext(); }
         }
+
+        protected abstract DbContext DerivedDataContext();
 
         #endregion Properties
 

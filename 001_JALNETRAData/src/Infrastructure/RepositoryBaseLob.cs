@@ -15,10 +15,6 @@ namespace JALNETRA.Data.Infrastructure
     /// </summary>
     public abstract class RepositoryBaseLob<T> : RepositoryBaseDefault<T> where T : class
     {
-        /// <summary>
-        /// This field hides the base field with the same name. The base class reads its own field,
-        /// so the two may end up with different context instances.
-        /// </summary>
         private JALNETRALobEntities _dataContext;
 
         #region Constructors
@@ -128,11 +124,16 @@ namespace JALNETRA.Data.Infrastructure
         #region Properties
 
         /// <summary>
-        /// This hides the base DataContext; inside this class it resolves to the LOB context.
+        /// This hides the base DataContext with the LOB context, which the base also uses.
         /// </summary>
-        protected JALNETRALobEntities DataContext
+        protected new JALNETRALobEntities DataContext
         {
             get { return _dataContext ?? (_dataContext = DatabaseFactory.GetLob()); }
+        }
+
+        protected override DbContext DerivedDataContext()
+        {
+            return DataContext;
         }
         #endregion Properties
 

@@ -1,6 +1,5 @@
 using JALNETRA.Data.Infrastructure;
 using JALNETRA.Domain.Entities;
-using JALNETRA.Data.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,7 +13,7 @@ namespace JALNETRA.Data.Repositories
         /// <summary>
         /// Instance is a string here although other repositories take int instance ids.
         /// </summary>
-        IEnumerable<Prioritization> GetLastDemandsByTermAndStatus(string term, string instance, List<MeetingStatus> listEnumStatus, string user);
+        IEnumerable<Prioritization> GetLastDemandsByTermAndStatus(string term, string instance, List<Domain.Enums.MeetingStatus> listEnumStatus, string user);
         /// <summary>
         /// Clones a prioritization on behalf of clonedBy and returns an int result.
         /// </summary>

@@ -12,7 +12,7 @@ namespace JALNETRA.Data.Repositories
 
     /// <summary>
     /// Key/value cache repository that uses Dapper and hand-written SQL instead of Entity
-    /// Framework, so expression-based lookups are not supported.
+    /// Framework, so expression-based lookups other than GetMany are not supported.
     /// </summary>
     public class SystemCacheRepository : RepositoryLightBase<SystemCache>, ISystemCacheRepository
     {
@@ -137,7 +137,7 @@ WHERE PropKey = @PropKey;";
 
         public override IEnumerable<SystemCache> GetMany(Expression<Func<SystemCache, bool>> @where)
         {
-            throw new NotSupportedException();
+            return GetAll().Where(@where.Compile()).ToList();
         }
 
         public override void Update(SystemCache entity)
