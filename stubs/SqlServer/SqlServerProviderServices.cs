@@ -22,7 +22,8 @@ namespace SqlServerStandIn
 
         protected override DbCommandDefinition CreateDbCommandDefinition(DbProviderManifest providerManifest, DbCommandTree commandTree)
         {
-            return new SqlServerCommandDefinition(SQLite.CreateCommandDefinition(providerManifest, commandTree));
+            var manifest = providerManifest as SqlServerProviderManifest;
+            return new SqlServerCommandDefinition(SQLite.CreateCommandDefinition(manifest != null ? manifest.SQLite : providerManifest, commandTree));
         }
 
         protected override string GetDbProviderManifestToken(DbConnection connection)
@@ -33,12 +34,13 @@ namespace SqlServerStandIn
 
         protected override DbProviderManifest GetDbProviderManifest(string manifestToken)
         {
-            return SQLite.GetProviderManifest(manifestToken);
+            return new SqlServerProviderManifest(SQLite.GetProviderManifest(manifestToken));
         }
 
         protected override bool DbDatabaseExists(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
         {
-            return File.Exists(new SQLiteConnectionStringBuilder(connection.ConnectionString).DataSource);
+            string file = new SQLiteConnectionStringBuilder(connection.ConnectionString).DataSource;
+            return File.Exists(file.Replace("|DataDirectory|", Convert.ToString(AppDomain.CurrentDomain.GetData("DataDirectory"))));
         }
 
         private sealed class SqlServerCommandDefinition : DbCommandDefinition

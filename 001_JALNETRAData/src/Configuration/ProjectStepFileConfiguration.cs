@@ -1,0 +1,34 @@
+using JALNETRA.Domain.Entities;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity.ModelConfiguration;
+
+namespace JALNETRA.Data.Configuration
+{
+    /// <summary>
+    /// Maps project step attachments, file bytes included.
+    /// </summary>
+    public class ProjectStepFileConfiguration : EntityTypeConfiguration<ProjectStepFile>
+    {
+        public ProjectStepFileConfiguration() : this("lob") { }
+
+        public ProjectStepFileConfiguration(string schema)
+        {
+            ToTable(schema + ".projectStepFile");
+            HasKey(x => x.Id);
+
+            Property(x => x.Id).HasColumnName("id").IsRequired().HasColumnType("int").HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+            // Plain int with no navigation: the owner lives in the other context.
+            Property(x => x.ProjectStepId).HasColumnName("projectStepId").IsRequired().HasColumnType("int");
+            Property(x => x.Name).HasColumnName("name").IsRequired().IsUnicode(false).HasColumnType("varchar").HasMaxLength(100);
+            Property(x => x.Description).HasColumnName("description").IsOptional().IsUnicode(false).HasColumnType("varchar");
+            Property(x => x.FileName).HasColumnName("fileName").IsRequired().IsUnicode(false).HasColumnType("varchar").HasMaxLength(200);
+            Property(x => x.FileObject).HasColumnName("fileObject").IsRequired().HasColumnType("varbinary");
+            Property(x => x.MimeType).HasColumnName("mimeType").IsRequired().IsUnicode(false).HasColumnType("varchar").HasMaxLength(100);
+            Property(x => x.OrderBy).HasColumnName("orderBy").IsOptional().HasColumnType("int");
+            Property(x => x.CreatedBy).HasColumnName("createdBy").IsRequired().IsUnicode(false).HasColumnType("varchar").HasMaxLength(100);
+            Property(x => x.CreatedAt).HasColumnName("createdAt").IsRequired().HasColumnType("datetime");
+            Property(x => x.DisabledBy).HasColumnName("disabledBy").IsOptional().IsUnicode(false).HasColumnType("varchar").HasMaxLength(100);
+            Property(x => x.DisabledAt).HasColumnName("disabledAt").IsOptional().HasColumnType("datetime");
+        }
+    }
+}
