@@ -3,7 +3,6 @@ using JALNETRA.Data.Infrastructure;
 using JALNETRA.Data.Repositories;
 using JALNETRA.DataTransfer.Contract;
 using JALNETRA.Domain.Entities;
-using JALNETRA.Domain.IService;
 using LinqKit;
 using System;
 using System.Collections.Generic;

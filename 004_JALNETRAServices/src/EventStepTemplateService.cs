@@ -7,14 +7,10 @@ using JALNETRA.Domain.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JALNETRA.DataTransfer.Convert;
-using JALNETRA.DataTransfer.Enums;
 using System.ServiceModel.Activation;
 using AutoMapper;
 using JALNETRA.Common;
-using JALNETRA.Common.Services;
 using JALNETRA.Services.Base;
-using JALNETRA.Services.Properties;
 using JALNETRA.Services.Mappings;
 
 namespace JALNETRA.Services

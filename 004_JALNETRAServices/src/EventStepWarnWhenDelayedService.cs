@@ -12,6 +12,7 @@ using JALNETRA.DataTransfer;
 using JALNETRA.Services.Base;
 using System.ServiceModel;
 using AspNetCompatibilityRequirementsMode = System.ServiceModel.Activation.AspNetCompatibilityRequirementsMode;
+using System.ServiceModel.Activation;
 using JALNETRA.Services.Mappings;
 
 

@@ -1,4 +1,3 @@
-using JALNETRA.DataTransfer.Budget;
 using JALNETRA.DataTransfer.BudgetStatus;
 using System.Collections.Generic;
 using System.ServiceModel;

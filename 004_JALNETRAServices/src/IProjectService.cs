@@ -1,4 +1,3 @@
-using JALNETRA.DataTransfer.EntityFilters.Project;
 using JALNETRA.DataTransfer.Project;
 using JALNETRA.DataTransfer.ProjectStatus;
 using System;

@@ -1,4 +1,3 @@
-using JALNETRA.DataTransfer.EntityFilters.ProjectStatus;
 using JALNETRA.DataTransfer.ProjectStatus;
 using System.Collections.Generic;
 using System.ServiceModel;

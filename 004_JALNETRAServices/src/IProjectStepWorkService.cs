@@ -1,5 +1,4 @@
 using JALNETRA.DataTransfer.ProjectStepWork;
-using JALNETRA.DataTransfer.ProjectStepWorkType;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;

@@ -1,4 +1,3 @@
-using JALNETRA.DataTransfer.EntityFilters.ProjectType;
 using JALNETRA.DataTransfer.ProjectType;
 using System.Collections.Generic;
 using System.ServiceModel;

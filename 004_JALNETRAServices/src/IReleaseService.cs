@@ -1,4 +1,3 @@
-using JALNETRA.DataTransfer.EntityFilters.Release;
 using JALNETRA.DataTransfer.ProjectStatus;
 using JALNETRA.DataTransfer.Release;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using AutoMapper;
 using LinqKit;
 using JALNETRA.Common;
 using JALNETRA.Common.Cache;
-using JALNETRA.Common.Localization;
 using JALNETRA.Common.Log;
 using JALNETRA.DataTransfer.Permission;
 using JALNETRA.DataTransfer.UserPreference;

@@ -2,7 +2,6 @@ using JALNETRA.Data;
 using JALNETRA.Data.Infrastructure;
 using JALNETRA.Data.Repositories;
 using JALNETRA.DataTransfer.PrioritizationItemFile;
-using JALNETRA.DataTransfer.PrioritizationItemFileDisabled;
 using JALNETRA.Domain.Entities;
 
 namespace JALNETRA.Services

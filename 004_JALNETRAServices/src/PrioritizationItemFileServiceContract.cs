@@ -11,7 +11,6 @@ using System;
 using JALNETRA.Data;
 using JALNETRA.DataTransfer.PrioritizationItemFile;
 using JALNETRA.DataTransfer;
-using JALNETRA.DataTransfer.PrioritizationItemFileDisabled;
 using JALNETRA.Services.Mappings;
 
 namespace JALNETRA.Services

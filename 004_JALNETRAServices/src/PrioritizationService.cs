@@ -16,7 +16,6 @@ using JALNETRA.DataTransfer.Prioritization;
 using JALNETRA.Data.Infrastructure;
 using JALNETRA.Domain.Entities;
 using JALNETRA.Domain.Enums;
-using JALNETRA.Services.Interfaces;
 using JALNETRA.Services.Mappings;
 using JALNETRA.Common;
 using System.Transactions;
@@ -58,6 +57,37 @@ namespace JALNETRA.Services
         public IEnumerable<DTOPrioritization> GetAll()
         {
             return _PrioritizationRepository.GetAll().Select(x =>
+
+                new DTOPrioritization()
+                {
+                    AgreedAt = x.AgreedAt,
+                    AgreedBy = x.AgreedBy,
+                    AreaId = x.AreaId,
+                    AreaName = x.Area.Name,
+                    CreatedAt = x.CreatedAt,
+                    CreatedBy = x.CreatedBy,
+                    DisabledAt = x.DisabledAt,
+                    DisabledBy = x.DisabledBy,
+                    Id = x.Id,
+                    InstanceId = x.InstanceId,
+                    InstanceName = x.Instance.Name,
+                    Location = x.Location,
+                    MeetingDate = x.MeetingDate,
+                    MeetingStatusColor = x.MeetingStatus.BgColor,
+                    MeetingStatusId = x.MeetingStatusId,
+                    MeetingStatusName = x.MeetingStatus.Title,
+                    Scope = x.Scope,
+                    ParticipantsIds = string.Join(";", (from p in x.Participant
+                                                        select (p.SystemUser.Id)).ToList()),
+                    ParticipantsName = string.Join("; ", (from p in x.Participant select (p.SystemUser.Name + " " + p.SystemUser.LastName)).ToList())
+                });
+        }
+        /// <summary>
+        /// Meetings not yet disabled by Delete, which only sets DisabledAt.
+        /// </summary>
+        public IEnumerable<DTOPrioritization> GetAllActive()
+        {
+            return _PrioritizationRepository.GetMany(x => x.DisabledAt == null).Select(x =>
 
                 new DTOPrioritization()
                 {
@@ -177,7 +207,7 @@ namespace JALNETRA.Services
         public IEnumerable<DTOPrioritization> GetOpenedItemsByTerm(string term, string sortBy, bool sortDirection, string instance, string user)
         {
             var InstanceId = int.Parse(instance);
-            var filterStatus = new List<MeetingStatus> { MeetingStatus.Draft, MeetingStatus.Pending };
+            var filterStatus = new List<Domain.Enums.MeetingStatus> { Domain.Enums.MeetingStatus.Draft, Domain.Enums.MeetingStatus.Pending };
 
             var data = _PrioritizationRepository.GetLastDemandsByTermAndStatus(term, instance, filterStatus, user)
                                                 .Select(x =>
@@ -215,7 +245,7 @@ namespace JALNETRA.Services
         public IEnumerable<DTOPrioritization> GetLastOfficialByTerm(string term, string sortBy, bool sortDirection, string instance, string user)
         {
             var InstanceId = int.Parse(instance);
-            var filterStatus = new List<MeetingStatus> { MeetingStatus.Closed };
+            var filterStatus = new List<Domain.Enums.MeetingStatus> { Domain.Enums.MeetingStatus.Closed };
 
             var data = _PrioritizationRepository.GetLastDemandsByTermAndStatus(term, instance, filterStatus, user)
                                                 .Select(x =>
@@ -290,7 +320,7 @@ namespace JALNETRA.Services
                 Prioritization meetings = new Prioritization();
                 meetings = Mapper.Map<Prioritization>(dtoPrioritization);
 
-                var status = (int)MeetingStatus.Draft;
+                var status = (int)Domain.Enums.MeetingStatus.Draft;
                 if (dtoPrioritization.MeetingStatusId == status)
                 {
                     var data = _PrioritizationRepository.GetMany(x => x.MeetingStatusId == status && x.AreaId == dtoPrioritization.AreaId);
@@ -303,7 +333,7 @@ namespace JALNETRA.Services
                     }
                 }
                 _log.LogObjDebug(dtoPrioritization);
-                meetings.MeetingStatusId = (int)MeetingStatus.Draft; //forçar que todo add sempre seja draft
+                meetings.MeetingStatusId = (int)Domain.Enums.MeetingStatus.Draft; //forçar que todo add sempre seja draft
                 using (TransactionScope scope = new TransactionScope())
                 {
                     _PrioritizationRepository.Add(meetings);
@@ -385,14 +415,14 @@ namespace JALNETRA.Services
 
         public void RequestApprovalMeeting(int id, string user)
         {
-            changeMeetingStatus(id, MeetingStatus.Pending, user);
+            changeMeetingStatus(id, Domain.Enums.MeetingStatus.Pending, user);
             SendNotificationRequestApproval(id);
             Save();
         }
 
         public int ApproveAndCloneMeeting(int id, string user)
         {
-            changeMeetingStatus(id, MeetingStatus.Closed, user);
+            changeMeetingStatus(id, Domain.Enums.MeetingStatus.Closed, user);
             int NewDemandCloned = _PrioritizationRepository.DemandClonePrioritization(id, user);
             SendNotificationApproved(id);
             Save();
@@ -401,34 +431,34 @@ namespace JALNETRA.Services
 
         public int RejectAndCloneMeeting(int id, string user)
         {
-            changeMeetingStatus(id, MeetingStatus.Rejected, user);
+            changeMeetingStatus(id, Domain.Enums.MeetingStatus.Rejected, user);
             int NewDemandCloned = _PrioritizationRepository.DemandClonePrioritization(id, user);
             SendNotificationReject(id);
             Save();
             return NewDemandCloned;
         }
 
-        public void changeMeetingStatus(int ItemId, MeetingStatus enumStatus, string user)
+        public void changeMeetingStatus(int ItemId, Domain.Enums.MeetingStatus enumStatus, string user)
         {
             int idStaus = (int)enumStatus;
             Prioritization Prioritization = _PrioritizationRepository.GetById(ItemId);
             switch (enumStatus)
             {
-                case MeetingStatus.Pending/*Wait for Approval*/:
+                case Domain.Enums.MeetingStatus.Pending/*Wait for Approval*/:
                     Prioritization.ApprovalRequestBy = user;
                     Prioritization.ApprovalRequestAt = DateTime.Now;
                     break;
-                case MeetingStatus.Rejected/*Denied*/:
+                case Domain.Enums.MeetingStatus.Rejected/*Denied*/:
                     Prioritization.AgreedBy = user;
                     Prioritization.AgreedAt = DateTime.Now;
                     break;
-                case MeetingStatus.Closed/*Approved*/:
+                case Domain.Enums.MeetingStatus.Closed/*Approved*/:
                     Prioritization.AgreedBy = user;
                     Prioritization.AgreedAt = DateTime.Now;
                     break;
-                case MeetingStatus.Voided:
+                case Domain.Enums.MeetingStatus.Voided:
                     break;
-                case MeetingStatus.Draft:
+                case Domain.Enums.MeetingStatus.Draft:
                     break;
             }
             Prioritization.MeetingStatusId = idStaus;

@@ -1,5 +1,4 @@
 using JALNETRA.DataTransfer.ProjectBaseline;
-using JALNETRA.DataTransfer.WindowsAccount;
 using JALNETRA.Domain.Entities;
 using JALNETRA.Data;
 using JALNETRA.Data.Infrastructure;

@@ -13,7 +13,6 @@ using System.Security.Cryptography;
 using JALNETRA.Data;
 using System.Linq.Expressions;
 using System;
-using APIHelperService.Services.CacheService;
 using JALNETRA.Services.Cache;
 
 namespace JALNETRA.Services

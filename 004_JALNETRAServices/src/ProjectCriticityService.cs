@@ -139,7 +139,7 @@ namespace JALNETRA.Services
         {
             // This key must match the one removed in Clear.
             string cachekey = string.Format("com.dorlatra.jalnetra.{0}", "ProjectCriticity");
-            ICache systemCache = CacheFactory.CreateNewSystemCache();
+            Common.Cache.ICacheService systemCache = CacheFactory.CreateNewSystemCache();
             // Cached items carry only ChartBgColor, BgColor, Id and Title, for active rows in
             // DisplayOrder.
             var cachedData = systemCache.GetOrSet(cachekey, () => 
@@ -157,7 +157,7 @@ namespace JALNETRA.Services
 
         private void Clear()
         {
-            ICache systemCache = CacheFactory.CreateNewSystemCache();
+            Common.Cache.ICacheService systemCache = CacheFactory.CreateNewSystemCache();
             string cachekey = string.Format("com.dorlatra.jalnetra.{0}", "ProjectCriticity");
             systemCache.Remove(cachekey);
 

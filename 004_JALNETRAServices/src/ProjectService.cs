@@ -10,14 +10,12 @@ using JALNETRA.Data;
 using JALNETRA.Data.Repositories;
 using JALNETRA.DataTransfer.Project;
 using JALNETRA.DataTransfer.ProjectStatus;
-using JALNETRA.DataTransfer.Translate;
 using JALNETRA.Domain.Entities;
 using JALNETRA.Data.Infrastructure;
 using JALNETRA.Common;
 using JALNETRA.Common.Log;
 using JALNETRA.Services.Base;
 using Newtonsoft.Json;
-using JALNETRA.DataTransfer.Team;
 
 
 namespace JALNETRA.Services

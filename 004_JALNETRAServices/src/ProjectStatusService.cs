@@ -6,7 +6,6 @@ using JALNETRA.Data;
 using JALNETRA.Data.Infrastructure;
 using JALNETRA.Data.Repositories;
 using JALNETRA.DataTransfer.ProjectStatus;
-using JALNETRA.DataTransfer.utils;
 using JALNETRA.Domain.Entities;
 using System.ServiceModel;
 using AutoMapper;

@@ -7,20 +7,13 @@ using System.Linq.Expressions;
 using System.Security.Cryptography;
 using JALNETRA.Data.Repositories;
 using JALNETRA.Services.Mappings;
-using JALNETRA.DataTransfer.Common;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
 using JALNETRA.DataTransfer;
-using JALNETRA.DataTransfer.DTOFilter.ProjectStepNodeResource;
 using JALNETRA.DataTransfer.ProjectStepNodeResource;
-using JALNETRA.DataTransfer.ProjectStepResource;
-using JALNETRA.DataTransfer.DTOHelpers;
-using JALNETRA.Services.Helpers;
 using JALNETRA.Services.Base;
 using JALNETRA.Common;
-using JALNETRA.Common.Enumerations;
 using JALNETRA.Domain.Entities;
-using JALNETRA.DataTransfer.DTOFilter;
 
 namespace JALNETRA.Services
 {

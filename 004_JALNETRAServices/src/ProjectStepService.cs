@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
-using JALNETRA.Common.Helpers;
 using JALNETRA.Data.Infrastructure;
 using JALNETRA.Data.Repositories;
 using JALNETRA.DataTransfer.ProjectStep;
@@ -166,7 +165,7 @@ namespace JALNETRA.Services
         /// </summary>
         public void Delete(int id, string user)
         {
-            ProjectStatus _projectStatus = _ProjectStatusRepository.GetMany(x => x.Title.Contains("Deleted")).First();
+            Domain.Entities.ProjectStatus _projectStatus = _ProjectStatusRepository.GetMany(x => x.Title.Contains("Deleted")).First();
             ProjectStep projectStep = _ProjectStepRepository.GetById((long)id);
             projectStep.DisabledBy = user;
             projectStep.DisabledAt = DateTime.Now;

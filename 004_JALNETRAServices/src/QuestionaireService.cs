@@ -1,12 +1,8 @@
 using AutoMapper;
-using JALNETRA.Core;
 using JALNETRA.Data;
 using JALNETRA.Data.Infrastructure;
 using JALNETRA.Data.Repositories;
 using JALNETRA.Domain.Entities;
-using JALNETRA.DataTransfer.Administration;
-using JALNETRA.DataTransfer.Common;
-using JALNETRA.DataTransfer.PDS;
 using JALNETRA.DataTransfer.Questionaire;
 using JALNETRA.Services;
 using JALNETRA.Common.Log;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using JALNETRA.Data.Infrastructure;
-using JALNETRA.DataTransfer.ReleaseRequest;
 using JALNETRA.Domain.Entities;
 using JALNETRA.Services.Mappings;
 using AutoMapper;

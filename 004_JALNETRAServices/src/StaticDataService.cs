@@ -6,7 +6,6 @@ using JALNETRA.Data.Infrastructure;
 using JALNETRA.Data.Repositories;
 using JALNETRA.DataTransfer.StaticData;
 using JALNETRA.DataTransfer.UserPreference;
-using JALNETRA.DataTransfer.utils;
 using JALNETRA.Domain.Entities;
 
 namespace JALNETRA.Services

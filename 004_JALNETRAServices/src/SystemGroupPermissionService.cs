@@ -6,7 +6,6 @@ using JALNETRA.Data.Infrastructure;
 using JALNETRA.Data.Repositories;
 using JALNETRA.Domain.Entities;
 using JALNETRA.DataTransfer.SystemGroup;
-using JALNETRA.DataTransfer.Feature;
 using JALNETRA.DataTransfer.SystemGroupPermission;
 namespace JALNETRA.Services
 {

@@ -11,7 +11,6 @@ using JALNETRA.DataTransfer.SystemUserScreenFilter;
 using JALNETRA.Domain.Entities;
 using JALNETRA.Data.Repositories;
 using System.ServiceModel.Activation;
-using System.Web.Http.Cors;
 using Newtonsoft.Json;
 using JALNETRA.Data;
 using JALNETRA.Services.Cache;

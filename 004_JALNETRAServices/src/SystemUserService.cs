@@ -285,7 +285,7 @@ namespace JALNETRA.Services
                 return null;
             }
 
-            return AutoMapper.Mapper.DynamicMap<DTOSystemUser>(systemUser);
+            return AutoMapper.Mapper.Map<DTOSystemUser>(systemUser);
         }
 
         public IEnumerable<DTOSystemUser> GetAllActiveUsers()
@@ -295,7 +295,7 @@ namespace JALNETRA.Services
             var userList = new List<DTOSystemUser>();
             foreach (var systemUser in systemUsers)
             {
-                userList.Add(AutoMapper.Mapper.DynamicMap<DTOSystemUser>(systemUser));
+                userList.Add(AutoMapper.Mapper.Map<DTOSystemUser>(systemUser));
             }
 
             return userList;
@@ -306,14 +306,14 @@ namespace JALNETRA.Services
             var activeUsers = 'Y'.ToString();
 
             var repositoryResources = _PrioritizationItemResourceRepository
-                                        .GetMany(p => (p.ResourceTypeId == (int)PrioritizationItemResource.ResourceType.User || p.ResourceTypeId == (int)PrioritizationItemResource.ResourceType.Employee) && p.PrioritizationItem.Prioritization_PrioritizationId.MeetingStatusId == (int)Meeting.Status.Concluded)
+                                        .GetMany(p => (p.ResourceTypeId == 1 || p.ResourceTypeId == 2) && p.PrioritizationItem.Prioritization_PrioritizationId.MeetingStatusId == (int)Domain.Enums.MeetingStatus.OFFICIAL)
                                         .Select(r => r.ResourceId).Distinct().ToList();
 
             var systemUsers = _SystemUserRepository.GetMany(p => repositoryResources.Contains(p.Id) && p.Active == activeUsers);
             var userList = new List<DTOSystemUser>();
             foreach (var systemUser in systemUsers)
             {
-                userList.Add(AutoMapper.Mapper.DynamicMap<DTOSystemUser>(systemUser));
+                userList.Add(AutoMapper.Mapper.Map<DTOSystemUser>(systemUser));
             }
 
             return userList;
@@ -350,7 +350,7 @@ namespace JALNETRA.Services
             var userList = new List<DTOSystemUser>();
             foreach (var systemUser in systemUsers)
             {
-                userList.Add(AutoMapper.Mapper.DynamicMap<DTOSystemUser>(systemUser));
+                userList.Add(AutoMapper.Mapper.Map<DTOSystemUser>(systemUser));
             }
 
             return userList;

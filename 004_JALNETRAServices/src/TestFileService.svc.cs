@@ -11,7 +11,6 @@ using JALNETRA.DataTransfer.TestFile;
 using JALNETRA.Domain.Entities;
 using JALNETRA.Data.Repositories;
 using System.ServiceModel.Activation;
-using System.Web.Http.Cors;
 using JALNETRA.Data;
 
 namespace JALNETRA.Services

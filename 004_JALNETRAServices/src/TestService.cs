@@ -3,7 +3,6 @@ using JALNETRA.Data.Infrastructure;
 using JALNETRA.Data.Repositories;
 using JALNETRA.DataTransfer.ProjectStatus;
 using JALNETRA.DataTransfer.Test;
-using JALNETRA.DataTransfer.TestableContent;
 using JALNETRA.DataTransfer.TestFile;
 using JALNETRA.Domain.Entities;
 using JALNETRA.Services.Mappings;

@@ -1,11 +1,6 @@
-using JALNETRA.Core;
 using JALNETRA.Data.Infrastructure;
 using JALNETRA.Data.Repositories;
 using JALNETRA.Domain.Entities;
-using JALNETRA.DataTransfer.Administration;
-using JALNETRA.DataTransfer.Common;
-using JALNETRA.DataTransfer.PDS;
-using JALNETRA.DataTransfer.Profile;
 using JALNETRA.DataTransfer.UserPreference;
 using JALNETRA.Services;
 using JALNETRA.Services.Cache;

@@ -26,8 +26,10 @@ namespace JALNETRA.ServiceHost
                 foreach (var contract in Contracts(type))
                     host.AddServiceEndpoint(contract, Binding(), "");
                 // IIS applies the IServiceBehavior attributes of the service class; Mono's
-                // ServiceHost does not, so they are added here.
-                foreach (var behavior in type.GetCustomAttributes(true).OfType<IServiceBehavior>())
+                // ServiceHost does not, so they are added here. ASP.NET compatibility is IIS's own
+                // hosting mode, which this host does not have (Mono does not implement it).
+                foreach (var behavior in type.GetCustomAttributes(true).OfType<IServiceBehavior>()
+                    .Where(b => !(b is System.ServiceModel.Activation.AspNetCompatibilityRequirementsAttribute)))
                     if (!host.Description.Behaviors.Any(b => b.GetType() == behavior.GetType()))
                         host.Description.Behaviors.Add(behavior);
                 foreach (var endpoint in host.Description.Endpoints)

@@ -15,6 +15,7 @@ namespace JALNETRA.Services.Mappings
         {
             try
             {
+                Mapper.Reset();
                 Mapper.Initialize(x =>
                 {
                     x.AddProfile<DomainToDTOMappingProfile>();
@@ -45,7 +46,7 @@ namespace JALNETRA.Services.Mappings
                     x.AddProfile<DTOToDomainMappingProfile>();
             });
 
-            var allMaps = Mapper.GetAllTypeMaps();
+            var allMaps = Mapper.Configuration.GetAllTypeMaps();
 
             _log.LogDebug(typeof(AutoMapBootstrap), "Total Maps: " + allMaps.Count());
             _log.LogDebug(typeof(AutoMapBootstrap), "List of Maps: ");

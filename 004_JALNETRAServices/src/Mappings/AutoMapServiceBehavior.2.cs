@@ -12,7 +12,7 @@ namespace JALNETRA.Services.Mappings
     /// Applied as a service attribute, this sets up AutoMapper for the host and registers itself as
     /// the error handler on every channel dispatcher.
     /// </summary>
-    public sealed class AutomapServiceBehavior : Attribute, IErrorHandler, IServiceBehavior
+    public sealed class AutomapServiceBehaviorAttribute : Attribute, IErrorHandler, IServiceBehavior
     {
         private readonly LogManager _log = new LogManager();
 

@@ -7,13 +7,11 @@ using JALNETRA.DataTransfer.ContractStatus;
 using JALNETRA.DataTransfer.Country;
 using JALNETRA.DataTransfer.CostCenter;
 using JALNETRA.DataTransfer.Currency;
-using JALNETRA.DataTransfer.GanttChart;
 using JALNETRA.DataTransfer.Holiday;
 using JALNETRA.DataTransfer.Instance;
 using JALNETRA.DataTransfer.IssueCriticity;
 using JALNETRA.DataTransfer.Location;
 using JALNETRA.DataTransfer.MeetingStatus;
-using JALNETRA.DataTransfer.Patch;
 using JALNETRA.DataTransfer.Prioritization;
 using JALNETRA.DataTransfer.PrioritizationItem;
 using JALNETRA.DataTransfer.PrioritizationItemAction;
@@ -34,7 +32,6 @@ using JALNETRA.DataTransfer.ProjectType;
 using JALNETRA.DataTransfer.Release;
 using JALNETRA.DataTransfer.ResourceAbsence;
 using JALNETRA.DataTransfer.ResourceType;
-using JALNETRA.DataTransfer.Severity;
 using JALNETRA.DataTransfer.Supplier;
 using JALNETRA.DataTransfer.SystemGroup;
 using JALNETRA.DataTransfer.Test;
@@ -67,28 +64,28 @@ namespace JALNETRA.Services.Mappings
         #region Methods
 
         /// <summary>
-        /// Called by AutoMapper when the profile is added. Adding a new entity type means adding
-        /// its CreateMap call here, or mapping it fails at run time.
+        /// Runs when AutoMapper creates the profile as it is added. Adding a new entity type means
+        /// adding its CreateMap call here, or mapping it fails at run time.
         /// </summary>
-        protected override void Configure()
+        public DTOToDomainMappingProfile()
         {
-            Mapper.CreateMap<DTOCompany, Company>();
-            Mapper.CreateMap<DTOCountry, Country>();
-            Mapper.CreateMap<DTOProjectCriticity, ProjectCriticity>();
-            Mapper.CreateMap<DTOProjectDifficulty, ProjectDifficulty>();
-            Mapper.CreateMap<DTOProject, Project>();
-            Mapper.CreateMap<DTOHoliday, Holiday>();
-            Mapper.CreateMap<DTOLocation, Location>();
-            Mapper.CreateMap<DTOInstance, Instance>();
-            Mapper.CreateMap<DTOSystemUser, SystemUser>();
-            Mapper.CreateMap<DTOSystemGroup, SystemGroup>();
-            Mapper.CreateMap<DTOProjectType, ProjectType>();
-            Mapper.CreateMap<DTOProjectStatus, ProjectStatus>();
-            Mapper.CreateMap<DTOPrioritization, Prioritization>();
+            CreateMap<DTOCompany, Company>();
+            CreateMap<DTOCountry, Country>();
+            CreateMap<DTOProjectCriticity, ProjectCriticity>();
+            CreateMap<DTOProjectDifficulty, ProjectDifficulty>();
+            CreateMap<DTOProject, Project>();
+            CreateMap<DTOHoliday, Holiday>();
+            CreateMap<DTOLocation, Location>();
+            CreateMap<DTOInstance, Instance>();
+            CreateMap<DTOSystemUser, SystemUser>();
+            CreateMap<DTOSystemGroup, SystemGroup>();
+            CreateMap<DTOProjectType, ProjectType>();
+            CreateMap<DTOProjectStatus, ProjectStatus>();
+            CreateMap<DTOPrioritization, Prioritization>();
             // Child collections and the questionnaire are ignored so mapping a prioritization item
             // never replaces its related records; these are saved through their own maps and
             // services.
-            Mapper.CreateMap<DTOPrioritizationItem, PrioritizationItem>().Ignore(x => x.Questionaire).Ignore(x => x.PrioritizationItemSystem)
+            CreateMap<DTOPrioritizationItem, PrioritizationItem>().Ignore(x => x.Questionaire).Ignore(x => x.PrioritizationItemSystem)
                 .Ignore(x => x.PrioritizationItemProject)
                 .Ignore(x => x.PrioritizationItemResource)
                 .Ignore(x => x.PrioritizationItemCrossInstance)
@@ -97,7 +94,7 @@ namespace JALNETRA.Services.Mappings
             // Navigation properties are ignored so only the scalar fields and foreign keys are
             // copied, leaving the related budget item, supplier, currency and other lookups to be
             // loaded by key.
-            Mapper.CreateMap<DTOPrioritizationItemResource, PrioritizationItemResource>().Ignore(x => x.BudgetItem)
+            CreateMap<DTOPrioritizationItemResource, PrioritizationItemResource>().Ignore(x => x.BudgetItem)
                 .Ignore(x => x.PrioritizationItem)
                 .Ignore(x => x.Supplier)
                 .Ignore(x => x.Currency)
@@ -106,49 +103,52 @@ namespace JALNETRA.Services.Mappings
                 .Ignore(x => x.SystemUser)
                 .Ignore(x => x.ResourceType);
             // The system entity is ignored so the mapped row refers to its system by key only.
-            Mapper.CreateMap<DTOPrioritizationItemSystem, PrioritizationItemSystem>().Ignore(x => x.SystemEntity);
-            Mapper.CreateMap<DTOPrioritizationItemFile, PrioritizationItemFile>();
-            Mapper.CreateMap<DTOPrioritizationItemAction, PrioritizationItemAction>();
-            Mapper.CreateMap<DTOPrioritizationItemActionResource, PrioritizationItemActionResource>();
-            Mapper.CreateMap<DTOPrioritizationItemProject, PrioritizationItemProject>();
-            Mapper.CreateMap<DTOMeetingStatus, MeetingStatus>();
-            Mapper.CreateMap<DTOCostCenter, CostCenter>();
-            Mapper.CreateMap<DTOProjectStep, ProjectStep>();
-            Mapper.CreateMap<DTOCurrency, Currency>();
-            Mapper.CreateMap<DTOTimeUnit, TimeUnit>();
-            Mapper.CreateMap<DTOResourceType, ResourceType>();
-            Mapper.CreateMap<DTOBudgetItem, BudgetItem>();
-            Mapper.CreateMap<DTORelease, Release>();
-            Mapper.CreateMap<DTOTest, Test>();
-            Mapper.CreateMap<DTOTestFile, TestFile>();
-            Mapper.CreateMap<DTOTestStatus, TestStatus>();
-            Mapper.CreateMap<DTOIssueCriticity, IssueCriticity>();
-            Mapper.CreateMap<DTOProjectStepWork, ProjectStepWork>();
-            Mapper.CreateMap<DTOProjectStepTemplate, ProjectStepTemplate>();
-            Mapper.CreateMap<DTOProjectTemplate, ProjectTemplate>();
-            Mapper.CreateMap<DTOResourceAbsence, ResourceAbsence>();
+            CreateMap<DTOPrioritizationItemSystem, PrioritizationItemSystem>().Ignore(x => x.SystemEntity);
+            CreateMap<DTOPrioritizationItemFile, PrioritizationItemFile>();
+            CreateMap<DTOPrioritizationItemAction, PrioritizationItemAction>();
+            CreateMap<DTOPrioritizationItemActionResource, PrioritizationItemActionResource>();
+            CreateMap<DTOPrioritizationItemProject, PrioritizationItemProject>();
+            CreateMap<DTOMeetingStatus, MeetingStatus>();
+            CreateMap<DTOCostCenter, CostCenter>();
+            CreateMap<DTOProjectStep, ProjectStep>();
+            CreateMap<DTOCurrency, Currency>();
+            CreateMap<DTOTimeUnit, TimeUnit>();
+            CreateMap<DTOResourceType, ResourceType>();
+            CreateMap<DTOBudgetItem, BudgetItem>();
+            CreateMap<DTORelease, Release>();
+            CreateMap<DTOTest, Test>();
+            CreateMap<DTOTestFile, TestFile>();
+            CreateMap<DTOTestStatus, TestStatus>();
+            CreateMap<DTOIssueCriticity, IssueCriticity>();
+            CreateMap<DTOProjectStepWork, ProjectStepWork>();
+            CreateMap<DTOProjectStepTemplate, ProjectStepTemplate>();
+            CreateMap<DTOProjectTemplate, ProjectTemplate>();
+            CreateMap<DTOResourceAbsence, ResourceAbsence>();
             // Fully qualified because Supplier is also the name of an imported namespace.
-            Mapper.CreateMap<DTOSupplier, JALNETRA.Domain.Entities.Supplier>();
+            CreateMap<DTOSupplier, JALNETRA.Domain.Entities.Supplier>();
 
             // IgnoreAllNonExisting skips destination members that have no matching source member,
             // so DTOContract can carry fewer fields than the entity.
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOContract, JALNETRA.Domain.Entities.Contract>().IgnoreAllNonExisting();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOContractCrossArea, JALNETRA.Domain.Entities.ContractCrossArea>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOContractCrossInstance, JALNETRA.Domain.Entities.ContractCrossInstance>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEvent, JALNETRA.Domain.Entities.ContractEvent>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEventFile, JALNETRA.Domain.Entities.ContractEventFile>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEventStep, JALNETRA.Domain.Entities.ContractEventStep>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEventStepFile, JALNETRA.Domain.Entities.ContractEventStepFile>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEventStepStatus, JALNETRA.Domain.Entities.ContractEventStepStatus>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContract, JALNETRA.Domain.Entities.Contract>().IgnoreAllNonExisting();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContractCrossArea, JALNETRA.Domain.Entities.ContractCrossArea>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContractCrossInstance, JALNETRA.Domain.Entities.ContractCrossInstance>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEvent, JALNETRA.Domain.Entities.ContractEvent>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEventFile, JALNETRA.Domain.Entities.ContractEventFile>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEventStep, JALNETRA.Domain.Entities.ContractEventStep>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEventStepFile, JALNETRA.Domain.Entities.ContractEventStepFile>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEventStepStatus, JALNETRA.Domain.Entities.ContractEventStepStatus>();
             // The contract types are written with full namespaces because
             // JALNETRA.DataTransfer.Contract and JALNETRA.Domain.Entities both hold these names.
-            Mapper.CreateMap<DTOContractStatus, JALNETRA.Domain.Entities.ContractStatus>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOContractType, JALNETRA.Domain.Entities.ContractType>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOEventStepTemplate, JALNETRA.Domain.Entities.EventStepTemplate>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOEventTemplate, JALNETRA.Domain.Entities.EventTemplate>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOEventTrigger, JALNETRA.Domain.Entities.EventTrigger>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOClosedContractEventFile, JALNETRA.Domain.Entities.ClosedContractEventFile>();
-            Mapper.CreateMap<JALNETRA.DataTransfer.Contract.DTOClosedContractEventStepFile, JALNETRA.Domain.Entities.ClosedContractEventStepFile>();
+            CreateMap<DTOContractStatus, JALNETRA.Domain.Entities.ContractStatus>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContractType, JALNETRA.Domain.Entities.ContractType>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOEventStepTemplate, JALNETRA.Domain.Entities.EventStepTemplate>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOEventTemplate, JALNETRA.Domain.Entities.EventTemplate>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOEventTrigger, JALNETRA.Domain.Entities.EventTrigger>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOClosedContractEventFile, JALNETRA.Domain.Entities.ClosedContractEventFile>();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOClosedContractEventStepFile, JALNETRA.Domain.Entities.ClosedContractEventStepFile>();
+            CreateMap<JALNETRA.DataTransfer.ReleaseContent.DTOReleaseContent, JALNETRA.Domain.Entities.ReleaseContent>();
+            CreateMap<JALNETRA.DataTransfer.SystemUserProjectStepTree.DTOSystemUserProjectStepTree, JALNETRA.Domain.Entities.SystemUserProjectStepTree>();
+            CreateMap<JALNETRA.DataTransfer.SystemUserScreenFilter.DTOSystemUserScreenFilter, JALNETRA.Domain.Entities.SystemUserScreenFilter>();
         }
 
         #endregion

@@ -25,6 +25,14 @@ namespace JALNETRA.Common.Email
             using (var message = new MailMessage())
             using (var client = new SmtpClient())
             {
+                // Mono's SmtpClient reads only host, port and sender from the section, so the
+                // delivery method and pickup folder are applied here as well.
+                client.DeliveryMethod = smtpSection.DeliveryMethod;
+                if (smtpSection.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                {
+                    client.PickupDirectoryLocation = smtpSection.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                }
+
                 message.From = new MailAddress(smtpSection.From);
                 message.To.Add(toMail);
                 message.Subject = subject;
