@@ -18,6 +18,11 @@ namespace JALNETRA.ServiceHost
         public static List<System.ServiceModel.ServiceHost> Open(Uri baseAddress)
         {
             var hosts = new List<System.ServiceModel.ServiceHost>();
+            // Mono's HTTP listener keeps a pool thread waiting per service: with fewer pool
+            // threads than services, requests wait for the pool to grow.
+            int workers, ports;
+            System.Threading.ThreadPool.GetMaxThreads(out workers, out ports);
+            System.Threading.ThreadPool.SetMinThreads(Math.Min(300, workers), Math.Min(200, ports));
             foreach (var type in typeof(AutoMapBootstrap).Assembly.GetExportedTypes()
                 .Where(t => t.IsClass && !t.IsAbstract && Contracts(t).Any())
                 .OrderBy(t => t.Name))
@@ -32,6 +37,13 @@ namespace JALNETRA.ServiceHost
                     .Where(b => !(b is System.ServiceModel.Activation.AspNetCompatibilityRequirementsAttribute)))
                     if (!host.Description.Behaviors.Any(b => b.GetType() == behavior.GetType()))
                         host.Description.Behaviors.Add(behavior);
+                // Under the default PerSession mode .NET makes a new instance per call on a binding
+                // without sessions, as BasicHttpBinding is; Mono's host would keep one instance.
+                var serviceBehavior = host.Description.Behaviors.Find<ServiceBehaviorAttribute>();
+                if (serviceBehavior == null)
+                    host.Description.Behaviors.Add(serviceBehavior = new ServiceBehaviorAttribute());
+                if (serviceBehavior.InstanceContextMode == InstanceContextMode.PerSession)
+                    serviceBehavior.InstanceContextMode = InstanceContextMode.PerCall;
                 foreach (var endpoint in host.Description.Endpoints)
                     foreach (var operation in endpoint.Contract.Operations)
                         operation.Behaviors.Add(new LoggingOperationBehavior());

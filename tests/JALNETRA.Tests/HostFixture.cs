@@ -45,7 +45,7 @@ namespace JALNETRA.Tests
         /// <summary>Runs SQL on a database file, for rows that no service writes.</summary>
         public void Execute(string file, string sql)
         {
-            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(DataDirectory, file)))
+            using (var connection = new SQLiteConnection("Enlist=False;Data Source=" + Path.Combine(DataDirectory, file)))
             {
                 connection.Open();
                 using (var command = new SQLiteCommand(sql, connection))
@@ -55,7 +55,7 @@ namespace JALNETRA.Tests
 
         public object Scalar(string sql)
         {
-            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(DataDirectory, "jalnetra.db")))
+            using (var connection = new SQLiteConnection("Enlist=False;Data Source=" + Path.Combine(DataDirectory, "jalnetra.db")))
             {
                 connection.Open();
                 using (var command = new SQLiteCommand(sql, connection))

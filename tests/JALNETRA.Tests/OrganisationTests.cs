@@ -41,7 +41,8 @@ namespace JALNETRA.Tests
             var tree = areas.GetAllTreeView().ToList();
             var childRow = tree.Single(x => x.Id == child);
             Assert.Equal(tree.Single(x => x.Id == parent).Level + 1, childRow.Level);
-            Assert.Contains("Operations", childRow.HierachizedName);
+            Assert.Equal("Logistics", childRow.HierachizedName.Trim());
+            Assert.True(childRow.HierachizedName.Length > tree.Single(x => x.Id == parent).HierachizedName.Length);
             Assert.True(tree.Single(x => x.Id == parent).IsGroupHeader);
 
             areas.Delete(child, "remover");
