@@ -18,14 +18,11 @@ namespace JALNETRA.ServiceHost
         public static List<System.ServiceModel.ServiceHost> Open(Uri baseAddress)
         {
             var hosts = new List<System.ServiceModel.ServiceHost>();
-            // Mono's HTTP listener keeps a pool thread waiting per service: with fewer pool
-            // threads than services, requests wait for the pool to grow.
-            int workers, ports;
-            System.Threading.ThreadPool.GetMaxThreads(out workers, out ports);
-            System.Threading.ThreadPool.SetMinThreads(Math.Min(300, workers), Math.Min(200, ports));
-            foreach (var type in typeof(AutoMapBootstrap).Assembly.GetExportedTypes()
+            var types = typeof(AutoMapBootstrap).Assembly.GetExportedTypes()
                 .Where(t => t.IsClass && !t.IsAbstract && Contracts(t).Any())
-                .OrderBy(t => t.Name))
+                .OrderBy(t => t.Name).ToList();
+            GrowThreadPool(types.Count + 32);
+            foreach (var type in types)
             {
                 var host = new System.ServiceModel.ServiceHost(type, new Uri(baseAddress, type.Name + ".svc"));
                 foreach (var contract in Contracts(type))
@@ -51,6 +48,26 @@ namespace JALNETRA.ServiceHost
                 hosts.Add(host);
             }
             return hosts;
+        }
+
+        /// <summary>
+        /// Mono's HTTP listener keeps a pool thread waiting per service, and Mono's pool adds
+        /// threads slowly: without enough of them, requests wait minutes for the pool to grow. The
+        /// pool is grown beforehand by work items that wait until all of them run.
+        /// </summary>
+        static void GrowThreadPool(int threads)
+        {
+            int workers, ports;
+            System.Threading.ThreadPool.GetMaxThreads(out workers, out ports);
+            System.Threading.ThreadPool.SetMinThreads(Math.Min(threads, workers), Math.Min(threads, ports));
+            using (var started = new System.Threading.CountdownEvent(threads))
+            using (var release = new System.Threading.ManualResetEvent(false))
+            {
+                for (int i = 0; i < threads; i++)
+                    System.Threading.ThreadPool.QueueUserWorkItem(_ => { started.Signal(); release.WaitOne(); });
+                started.Wait(TimeSpan.FromMinutes(5));
+                release.Set();
+            }
         }
 
         public static IEnumerable<Type> Contracts(Type type)
