@@ -186,9 +186,9 @@ namespace JALNETRA.Services
 
         public void Delete(int id)
         {
-            // Looks up by an int while Get looks up by a string id; the entity found is passed to
-            // Delete without a null check, so a missing id reaches the repository as null.
-            Company _entity = _CompanyRepository.GetById(id);
+            // The key is the tax id text, so the number is looked up as its text; the entity found
+            // is passed to Delete without a null check, so a missing id reaches the repository as null.
+            Company _entity = _CompanyRepository.GetById(id.ToString());
             _CompanyRepository.Delete(_entity);
 
             Save();
