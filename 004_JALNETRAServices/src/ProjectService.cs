@@ -240,7 +240,7 @@ namespace JALNETRA.Services
                     Name = template.Name,
                     Note = template.Note,
                     Outstanding = template.Outstanding,
-                    ParentId = projectStepParent.Id,
+                    ProjectStep1 = projectStepParent,
                     ProjectId = projectStepParent.ProjectId,
                     ProjectStepStatusId = projectStatus.Id,
                     Publish = template.Publish,
@@ -250,9 +250,8 @@ namespace JALNETRA.Services
 
                 };
                 _ProjectStepRepository.Add(step);
-                // The recursion passes the unsaved step as the parent. Its Id is still the default
-                // when children read projectStepParent.Id, so linking them relies on the
-                // repository or unit of work resolving the relation on the single commit in Add.
+                // The recursion passes the unsaved step as the parent; the children are linked to it
+                // through ProjectStep1, so the single commit in Add sets their ParentId.
                 AddStepsForTemplateByParent(template, step, projectStatus);
             }
 
