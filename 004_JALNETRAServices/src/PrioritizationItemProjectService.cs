@@ -94,7 +94,7 @@ namespace JALNETRA.Services
                     ProjectName = x.Project.Title,
                 });
             else
-                PrioritizationItemProjects = _PrioritizationItemProjectRepository.GetMany(x => x.PrioritizationItemId.Equals(term) || x.Project.Title.Contains(term)).Select(x => new DTOPrioritizationItemProject()
+                PrioritizationItemProjects = _PrioritizationItemProjectRepository.GetMany(x => x.PrioritizationItemId.ToString().Equals(term) || x.Project.Title.Contains(term)).Select(x => new DTOPrioritizationItemProject()
                 {
                     CreatedAt = x.CreatedAt,
                     CreatedBy = x.CreatedBy,

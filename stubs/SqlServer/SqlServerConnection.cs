@@ -1,6 +1,9 @@
 // Stand-in for SQL Server (SQLite underneath): a connection that wraps a SQLiteConnection. The
 // connection string is SQLite's (Data Source=<file>). State changes and enlistment in
-// System.Transactions are those of the inner connection.
+// System.Transactions are those of the inner connection. Like SQL Server's pool, the opens made
+// inside one System.Transactions transaction share one enlisted connection per connection string
+// (a second SQLite connection would be locked out by the first one's write lock until it ends).
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
@@ -9,18 +12,21 @@ namespace SqlServerStandIn
 {
     public sealed class SqlServerConnection : DbConnection
     {
-        internal readonly SQLiteConnection Inner;
+        private static readonly Dictionary<string, SQLiteConnection> Enlisted = new Dictionary<string, SQLiteConnection>();
+        private readonly SQLiteConnection _own;
+        private bool _sharedOpen;
+        internal SQLiteConnection Inner;
 
         public SqlServerConnection()
         {
-            Inner = new SQLiteConnection();
-            Inner.StateChange += (sender, e) => OnStateChange(e);
+            Inner = _own = new SQLiteConnection();
+            _own.StateChange += (sender, e) => OnStateChange(e);
         }
 
         public override string ConnectionString
         {
-            get { return Inner.ConnectionString; }
-            set { Inner.ConnectionString = value; }
+            get { return _own.ConnectionString; }
+            set { _own.ConnectionString = value; }
         }
 
         public override int ConnectionTimeout
@@ -45,7 +51,7 @@ namespace SqlServerStandIn
 
         public override ConnectionState State
         {
-            get { return Inner.State; }
+            get { return _sharedOpen ? ConnectionState.Open : _own.State; }
         }
 
         protected override DbProviderFactory DbProviderFactory
@@ -60,12 +66,44 @@ namespace SqlServerStandIn
 
         public override void Open()
         {
-            Inner.Open();
+            var transaction = System.Transactions.Transaction.Current;
+            if (transaction == null || new SQLiteConnectionStringBuilder(_own.ConnectionString).Enlist == false)
+            {
+                _own.Open();
+                return;
+            }
+            string key = transaction.TransactionInformation.LocalIdentifier + "|" + _own.ConnectionString;
+            lock (Enlisted)
+            {
+                SQLiteConnection shared;
+                if (!Enlisted.TryGetValue(key, out shared))
+                {
+                    shared = new SQLiteConnection(_own.ConnectionString);
+                    shared.Open();
+                    Enlisted[key] = shared;
+                    transaction.TransactionCompleted += (sender, e) =>
+                    {
+                        lock (Enlisted)
+                            Enlisted.Remove(key);
+                        shared.Dispose();
+                    };
+                }
+                Inner = shared;
+            }
+            _sharedOpen = true;
+            OnStateChange(new StateChangeEventArgs(ConnectionState.Closed, ConnectionState.Open));
         }
 
         public override void Close()
         {
-            Inner.Close();
+            if (!_sharedOpen)
+            {
+                _own.Close();
+                return;
+            }
+            _sharedOpen = false;
+            Inner = _own;
+            OnStateChange(new StateChangeEventArgs(ConnectionState.Open, ConnectionState.Closed));
         }
 
         public override void EnlistTransaction(System.Transactions.Transaction transaction)
@@ -87,7 +125,8 @@ namespace SqlServerStandIn
         {
             if (disposing)
             {
-                Inner.Dispose();
+                Close();
+                _own.Dispose();
             }
             base.Dispose(disposing);
         }

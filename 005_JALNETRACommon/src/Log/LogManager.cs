@@ -76,12 +76,45 @@ namespace JALNETRA.Common.Log
         {
             try
             {
-                return JsonConvert.SerializeObject(obj, new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore, MaxDepth = 4 });
+                // MaxDepth only limits reading, so the writer stops writing members below depth 4
+                // itself; otherwise lazy-loaded entities would pull their whole graph in.
+                using (var text = new System.IO.StringWriter())
+                using (var writer = new DepthWriter(text))
+                {
+                    JsonSerializer.Create(new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore, MaxDepth = 4, ContractResolver = new DepthResolver(writer, 4) }).Serialize(writer, obj);
+                    return text.ToString();
+                }
             }
             catch (Exception ex)
             {
                 return obj + " (" + ex.Message + ")";
             }
+        }
+    }
+
+    sealed class DepthWriter : JsonTextWriter
+    {
+        public DepthWriter(System.IO.TextWriter textWriter) : base(textWriter) { }
+
+        public int Depth { get { return Top; } }
+    }
+
+    sealed class DepthResolver : Newtonsoft.Json.Serialization.DefaultContractResolver
+    {
+        readonly DepthWriter _writer;
+        readonly int _maxDepth;
+
+        public DepthResolver(DepthWriter writer, int maxDepth)
+        {
+            _writer = writer;
+            _maxDepth = maxDepth;
+        }
+
+        protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(System.Reflection.MemberInfo member, MemberSerialization memberSerialization)
+        {
+            var property = base.CreateProperty(member, memberSerialization);
+            property.ShouldSerialize = instance => _writer.Depth < _maxDepth;
+            return property;
         }
     }
 
