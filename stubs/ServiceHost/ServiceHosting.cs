@@ -43,8 +43,15 @@ namespace JALNETRA.ServiceHost
                     serviceBehavior.InstanceContextMode = InstanceContextMode.PerCall;
                 foreach (var endpoint in host.Description.Endpoints)
                     foreach (var operation in endpoint.Contract.Operations)
+                    {
                         operation.Behaviors.Add(new LoggingOperationBehavior());
+                        operation.Behaviors.Add(new FaultInvokerBehavior());
+                    }
+                // Mono's ServiceHost.Open leaves an ambient transaction on the calling thread, which
+                // every connection opened later on that thread would enlist in.
+                var ambient = System.Transactions.Transaction.Current;
                 host.Open();
+                System.Transactions.Transaction.Current = ambient;
                 hosts.Add(host);
             }
             return hosts;

@@ -31,19 +31,6 @@ namespace JALNETRA.Tests
         public DemandTests(HostFixture host)
         {
             _host = host;
-            // Meeting statuses, score kinds (EnumDemandPrioritizationScore) and resource types by the ids the code uses.
-            _host.Execute("jalnetra.db", @"
-INSERT OR IGNORE INTO meetingStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor) VALUES
- (1, 'DRAFT', 'Draft', 1, 1, 'Y', 'seed', '" + Now + @"', '#eee', '#eee'), (2, 'UNDER APPROVAL', 'Pending', 1, 2, 'Y', 'seed', '" + Now + @"', '#ee0', '#ee0'),
- (3, 'REJECTED', 'Rejected', 1, 3, 'Y', 'seed', '" + Now + @"', '#e00', '#e00'), (4, 'OFFICIAL', 'Approved', 1, 4, 'Y', 'seed', '" + Now + @"', '#0e0', '#0e0'),
- (5, 'DELETED', 'Voided', 1, 5, 'Y', 'seed', '" + Now + @"', '#000', '#000');
-INSERT OR IGNORE INTO prioritizationScore (id, title, description, acronym, weight, displayOrder, active, createdBy, createdAt) VALUES
- (1, 'Instance Owner', 'Instance owner', 'IOW', 1, 1, 'Y', 'seed', '" + Now + @"'), (2, 'Committee', 'Committee', 'COM', 1, 2, 'Y', 'seed', '" + Now + @"');
-INSERT OR IGNORE INTO resourceType (id, title, description, weight, displayOrder, active, createdBy, createdAt) VALUES
- (1, 'CTC', 'Employee', 1, 1, 'Y', 'seed', '" + Now + @"'), (2, 'RTC', 'Contractor', 1, 2, 'Y', 'seed', '" + Now + @"'),
- (3, 'Supplier', 'Supplier', 1, 3, 'Y', 'seed', '" + Now + @"'), (4, 'Supplier team', 'Supplier team', 1, 4, 'Y', 'seed', '" + Now + @"');
-INSERT OR IGNORE INTO projectStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor) VALUES
- (11, 'Cancelled', 'Status of deleted items', 1, 11, 'Y', 'seed', '" + Now + @"', '#999', '#999');");
         }
 
         int Id(string sql)
@@ -156,7 +143,7 @@ INSERT OR IGNORE INTO projectStatus (id, title, description, weight, displayOrde
             Assert.Equal("DRAFT", meetings.Get(meeting).MeetingStatusName);
             Assert.Equal(new[] { c.Ann, c.Req }.OrderBy(x => x), meetings.Get(meeting).ParticipantsIds.Split(';').OrderBy(x => x));
             // A second draft for the same area is refused with the existing draft's id.
-            Assert.ThrowsAny<FaultException>(() => AddMeeting(c, c.P + " other", DateTime.Today));
+            Assert.StartsWith(meeting + " - ", Assert.ThrowsAny<FaultException>(() => AddMeeting(c, c.P + " other", DateTime.Today)).Message);
             Assert.Equal(0, Id("select count(*) from prioritization where scope = '" + c.P + " other'"));
 
             meetings.RequestApprovalMeeting(meeting, c.Req);

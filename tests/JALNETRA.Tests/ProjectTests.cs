@@ -43,7 +43,7 @@ insert into currency (title, description, acronym, weight, displayOrder, active,
 insert or ignore into projectCostCalcMethod (id, title, description, active, createdBy, createdAt, bgColor, chartBgColor) values (1, 'By hour', 'By hour', 'Y', 'seed', '" + Now + @"', '#fff', '#fff');
 insert or ignore into projectStepTrigger (id, name, note, createdBy, createdAt) values (1, 'Finish to start', 'FS', 'seed', '" + Now + @"'), (3, 'Finish to finish', 'FF', 'seed', '" + Now + @"');
 insert into resourceType (title, description, weight, displayOrder, active, createdBy, createdAt)
- select 'J9 CTC', 'employee', 1, 1, 'Y', 'seed', '" + Now + @"' where not exists (select 1 from resourceType where title = 'J9 CTC');
+ select 'CTC', 'employee', 1, 1, 'Y', 'seed', '" + Now + @"' where not exists (select 1 from resourceType where title = 'CTC');
 insert into projectType (title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor)
  select 'J9 Support', 'support', 1, 1, 'Y', 'seed', '" + Now + @"', '#fff', '#fff' where not exists (select 1 from projectType where title = 'J9 Support');
 insert into projectDifficulty (title, description, acronym, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor)
@@ -68,8 +68,8 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             _host.Execute("jalnetra.db", "insert into instance (name, ownerId, active, createdBy, createdAt) values ('" + c.P + "', 'seed', 'Y', 'seed', '" + Now + "');"
                 + "insert into area (name, description, active, createdBy, createdAt, averageCostPerHour) values ('" + c.P + "', 'a', 'Y', 'seed', '" + Now + "', 20);"
                 + "insert into systemUser (id, taxId, areaId, name, lastName, pwd, pwdExpiresOn, email, jobTitle, isHeadOfArea, createdBy, createdAt, active, resourceTypeId, acronym, costPerHour)"
-                + " select '" + c.Pm + "', '1', a.id, 'Paula', 'Manager', 'x', '2099-01-01', '" + c.Pm + "@example.com', 'PM', 'N', 'seed', '" + Now + "', 'Y', r.id, 'PM', 50 from area a, resourceType r where a.name = '" + c.P + "' and r.title = 'J9 CTC'"
-                + " union all select '" + c.Dev + "', '2', a.id, 'Dan', 'Developer', 'x', '2099-01-01', '" + c.Dev + "@example.com', 'Dev', 'N', 'seed', '" + Now + "', 'Y', r.id, 'DD', 30 from area a, resourceType r where a.name = '" + c.P + "' and r.title = 'J9 CTC';");
+                + " select '" + c.Pm + "', '1', a.id, 'Paula', 'Manager', 'x', '2099-01-01', '" + c.Pm + "@example.com', 'PM', 'N', 'seed', '" + Now + "', 'Y', r.id, 'PM', 50 from area a, resourceType r where a.name = '" + c.P + "' and r.title = 'CTC'"
+                + " union all select '" + c.Dev + "', '2', a.id, 'Dan', 'Developer', 'x', '2099-01-01', '" + c.Dev + "@example.com', 'Dev', 'N', 'seed', '" + Now + "', 'Y', r.id, 'DD', 30 from area a, resourceType r where a.name = '" + c.P + "' and r.title = 'CTC';");
             c.Instance = Id("select id from instance where name = '" + c.P + "'");
             c.Area = Id("select id from area where name = '" + c.P + "'");
             return c;
@@ -289,7 +289,7 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             var c = NewCtx();
             int projectId = Project(c, Template(c), c.P + " project", c.Pm);
             int analysis = Step(projectId, "Analysis"), unit = Step(projectId, "Unit tests"), build = Step(projectId, "Build");
-            int type = Id("select id from resourceType where title = 'J9 CTC'");
+            int type = Id("select id from resourceType where title = 'CTC'");
             var resources = Svc<IProjectStepResourceService>();
             var nodes = Svc<IProjectStepNodeResourceService>();
 
@@ -362,7 +362,7 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             var c = NewCtx();
             int projectId = Project(c, Template(c), c.P + " project", c.Pm);
             int root = Step(projectId, c.P + " project"), analysis = Step(projectId, "Analysis"), build = Step(projectId, "Build"), unit = Step(projectId, "Unit tests");
-            int type = Id("select id from resourceType where title = 'J9 CTC'");
+            int type = Id("select id from resourceType where title = 'CTC'");
             Svc<IProjectStepResourceService>().AddResource(new DTOProjectStepResource { ProjectStepId = unit, ResourceTypeId = type, ResourceId = c.Dev, IsInChargeOfProject = "N", EstimatedWork = 1, TimeUnitId = Unit("Hour"), CurrencyId = 1 });
             var work = Svc<IProjectStepWorkService>();
             var steps = Svc<IProjectStepService>();
@@ -406,7 +406,7 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             var c = NewCtx();
             int projectId = Project(c, Template(c), c.P + " project", c.Pm);
             int analysis = Step(projectId, "Analysis");
-            int type = Id("select id from resourceType where title = 'J9 CTC'");
+            int type = Id("select id from resourceType where title = 'CTC'");
             Svc<IProjectStepResourceService>().AddResource(new DTOProjectStepResource { ProjectStepId = analysis, ResourceTypeId = type, ResourceId = c.Dev, IsInChargeOfProject = "N", EstimatedWork = 1, TimeUnitId = Unit("Hour"), CurrencyId = 1 });
             // Estimate steps come from vital steps; this one is made an estimate step directly.
             _host.Execute("jalnetra.db", "update projectStep set stepType = 'E' where id = " + analysis + ";"
