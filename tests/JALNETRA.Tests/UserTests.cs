@@ -161,8 +161,8 @@ namespace JALNETRA.Tests
             string ann = NewUser(_tag + "ann"), bob = NewUser(_tag + "bob");
             users.UpdatePassword(ann, "secret");
             users.UpdatePassword(bob, "secret");
-            int official = Insert("prioritization", "insert into prioritization (areaId, meetingStatusId, scope, meetingDate, location, createdBy, createdAt) values (" + _areaId + ", 4, 'scope', '2024-01-01 00:00:00', 'room', 'jobs8', '2024-01-01 00:00:00')");
-            int draft = Insert("prioritization", "insert into prioritization (areaId, meetingStatusId, scope, meetingDate, location, createdBy, createdAt) values (" + _areaId + ", 1, 'scope', '2024-01-01 00:00:00', 'room', 'jobs8', '2024-01-01 00:00:00')");
+            int official = Insert("prioritization", "insert into prioritization (areaId, instanceId, meetingStatusId, scope, meetingDate, location, createdBy, createdAt) values (" + _areaId + ", " + _instanceId + ", 4, 'scope', '2024-01-01 00:00:00', 'room', 'jobs8', '2024-01-01 00:00:00')");
+            int draft = Insert("prioritization", "insert into prioritization (areaId, instanceId, meetingStatusId, scope, meetingDate, location, createdBy, createdAt) values (" + _areaId + ", " + _instanceId + ", 1, 'scope', '2024-01-01 00:00:00', 'room', 'jobs8', '2024-01-01 00:00:00')");
             foreach (var item in new[] { Tuple.Create(official, ann), Tuple.Create(draft, bob) })
             {
                 int itemId = Insert("prioritizationItem", "insert into prioritizationItem (prioritizationId, projectCriticityId, projectDifficultyId, projectStatusId, projectTypeId, description, perpetual, areaPriority, estimatedLossAmount, createdBy, createdAt) values (" + item.Item1 + ", 1, 1, 1, 1, 'item', 'N', 1, 0, 'jobs8', '2024-01-01 00:00:00')");
