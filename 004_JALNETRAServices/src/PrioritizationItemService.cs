@@ -146,60 +146,7 @@ namespace JALNETRA.Services
         /// </summary>
         public IEnumerable<DTOPrioritizationItem> GetAllActive()
         {
-            var model = _PrioritizationItemRepository.GetMany(x =>
-            x.Prioritization_PrioritizationId.MeetingStatusId == (int)EnumMeetingStatus.Approved && x.DisabledAt == null)
-                .Select(x => new DTOPrioritizationItem
-                {
-                    Id = x.Id,
-                    PrioritizationId = x.PrioritizationId,
-                    ProjectCriticityId = x.ProjectCriticityId,
-                    ProjectDifficultyId = x.ProjectDifficultyId,
-                    ProjectStatusId = x.ProjectStatusId,
-                    ProjectTypeId = x.ProjectTypeId,
-                    Title = x.Title,
-                    Description = x.Description,
-                    Perpetual = x.Perpetual,
-                    AreaPriority = x.AreaPriority,
-                    Target = x.Target,
-                    ClosedBy = x.ClosedBy,
-                    ClosedDate = x.ClosedDate,
-                    EstimatedLossAmount = x.EstimatedLossAmount,
-                    NotifyRiskControl = x.NotifyRiskControl,
-                    RiskControlAcknowledge = x.RiskControlAcknowledge,
-                    CreatedBy = x.CreatedBy,
-                    CreatedAt = x.CreatedAt,
-                    DisabledBy = x.DisabledBy,
-                    DisabledAt = x.DisabledAt,
-                    OriginalPItemId = x.OriginalPItemId,
-                    LastPItemId = x.LastPItemId,
-                    PrioritizationScope = x.Prioritization_PrioritizationId.Scope,
-
-                    ProjectCriticityName = x.ProjectCriticity.Acronym,
-                    ProjectCriticityColor = x.ProjectCriticity.BgColor,
-
-                    ProjectDifficultyName = x.ProjectDifficulty.Acronym,
-
-                    ProjectStatusName = x.ProjectStatus.Title,
-                    ProjectStatusColor = x.ProjectStatus.BgColor,
-
-                    ProjectTypeName = x.ProjectType.Title,
-                    ProjectTypeColor = x.ProjectType.BgColor,
-
-                    InstanceNames = string.Join("; ", x.PrioritizationItemCrossInstance.Select(c => c.Instance.Name)),
-                    ResourceIds = x.PrioritizationItemResource == null ? "" : string.Join(";", x.PrioritizationItemResource.Select(c => GetResourceId(c))),
-                    ResourceChargeOfProjectNames = x.PrioritizationItemResource == null ? "" : string.Join(";", x.PrioritizationItemResource.Where(r => r.IsInChargeOfProject == "Y").Select(c => GetResourceName(c))),
-                    ResourceNames = (x.PrioritizationItemResource == null ? "" : string.Join("; ", x.PrioritizationItemResource.Select(c => GetResourceName(c)))),
-                    ProjectsName = string.Join("; ", x.PrioritizationItemProject.Select(c => c.Project.Id.ToString() + " - " + c.Project.Title.ToString())),
-                    itemsProject = string.Join("; ", x.PrioritizationItemProject.Select(c => c.Project.Id.ToString()))
-                    ,
-                    ProjectCriticityDisplayOrder = x.ProjectCriticity.DisplayOrder,
-                    ProjectDifficultyDisplayOrder = x.ProjectDifficulty.DisplayOrder,
-                    ProjectTypeDisplayOrder = x.ProjectType.DisplayOrder,
-                    ProjectStatusDisplayOrder = x.ProjectStatus.DisplayOrder
-                }).OrderBy(x => x.ProjectCriticityDisplayOrder).ThenBy(x => x.AreaPriority).ThenBy(x => x.ProjectDifficultyDisplayOrder)
-                .ThenBy(x => x.ProjectTypeDisplayOrder).ThenBy(x => x.ProjectStatusDisplayOrder);
-
-            return model;
+            return GetAll().Where(x => x.DisabledAt == null);
         }
 
         public IEnumerable<DTOPrioritizationItem> GetByResourceId(string resourceId)

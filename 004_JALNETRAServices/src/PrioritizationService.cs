@@ -87,31 +87,7 @@ namespace JALNETRA.Services
         /// </summary>
         public IEnumerable<DTOPrioritization> GetAllActive()
         {
-            return _PrioritizationRepository.GetMany(x => x.DisabledAt == null).Select(x =>
-
-                new DTOPrioritization()
-                {
-                    AgreedAt = x.AgreedAt,
-                    AgreedBy = x.AgreedBy,
-                    AreaId = x.AreaId,
-                    AreaName = x.Area.Name,
-                    CreatedAt = x.CreatedAt,
-                    CreatedBy = x.CreatedBy,
-                    DisabledAt = x.DisabledAt,
-                    DisabledBy = x.DisabledBy,
-                    Id = x.Id,
-                    InstanceId = x.InstanceId,
-                    InstanceName = x.Instance.Name,
-                    Location = x.Location,
-                    MeetingDate = x.MeetingDate,
-                    MeetingStatusColor = x.MeetingStatus.BgColor,
-                    MeetingStatusId = x.MeetingStatusId,
-                    MeetingStatusName = x.MeetingStatus.Title,
-                    Scope = x.Scope,
-                    ParticipantsIds = string.Join(";", (from p in x.Participant
-                                                        select (p.SystemUser.Id)).ToList()),
-                    ParticipantsName = string.Join("; ", (from p in x.Participant select (p.SystemUser.Name + " " + p.SystemUser.LastName)).ToList())
-                });
+            return GetAll().Where(x => x.DisabledAt == null);
         }
         public IEnumerable<DTOPrioritization> GetByTerm(string term, string sortBy, bool sortDirection, string instance, string user)
         {
