@@ -21,7 +21,8 @@ namespace JALNETRA.ServiceHost
             var types = typeof(AutoMapBootstrap).Assembly.GetExportedTypes()
                 .Where(t => t.IsClass && !t.IsAbstract && Contracts(t).Any())
                 .OrderBy(t => t.Name).ToList();
-            GrowThreadPool(types.Count + 32);
+            // Each service waits for requests on two pool threads: its endpoint's and its help page's.
+            GrowThreadPool(2 * types.Count + 32);
             foreach (var type in types)
             {
                 var host = new System.ServiceModel.ServiceHost(type, new Uri(baseAddress, type.Name + ".svc"));
@@ -41,6 +42,10 @@ namespace JALNETRA.ServiceHost
                     host.Description.Behaviors.Add(serviceBehavior = new ServiceBehaviorAttribute());
                 if (serviceBehavior.InstanceContextMode == InstanceContextMode.PerSession)
                     serviceBehavior.InstanceContextMode = InstanceContextMode.PerCall;
+                // Mono's dispatcher accepts channels up to MaxConcurrentSessions, each receiving on a pool
+                // thread of its own; an HTTP listener hands out one channel at a time and one more each
+                // time a wait times out, so without this limit every service holds ever more pool threads.
+                host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 1 });
                 foreach (var endpoint in host.Description.Endpoints)
                     foreach (var operation in endpoint.Contract.Operations)
                     {
@@ -58,15 +63,25 @@ namespace JALNETRA.ServiceHost
         }
 
         /// <summary>
-        /// Mono's HTTP listener keeps a pool thread waiting per service, and Mono's pool adds
-        /// threads slowly: without enough of them, requests wait minutes for the pool to grow. The
-        /// pool is grown beforehand by work items that wait until all of them run.
+        /// Mono's HTTP listener keeps a pool thread waiting per channel dispatcher, and Mono's pool
+        /// adds threads slowly: without enough of them, requests wait minutes for the pool to grow.
+        /// The pool is grown beforehand by work items that wait until all of them run. Mono's pool
+        /// takes up a new minimum only when it next adjusts, as work items complete; until then it
+        /// adds a thread each half second at most, and far more seldom on a busy machine. Short
+        /// work items let it adjust first.
         /// </summary>
         static void GrowThreadPool(int threads)
         {
             int workers, ports;
             System.Threading.ThreadPool.GetMaxThreads(out workers, out ports);
             System.Threading.ThreadPool.SetMinThreads(Math.Min(threads, workers), Math.Min(threads, ports));
+            for (var adjust = System.Diagnostics.Stopwatch.StartNew(); adjust.ElapsedMilliseconds < 200;)
+                using (var done = new System.Threading.CountdownEvent(64))
+                {
+                    for (int i = 0; i < 64; i++)
+                        System.Threading.ThreadPool.QueueUserWorkItem(_ => done.Signal());
+                    done.Wait();
+                }
             using (var started = new System.Threading.CountdownEvent(threads))
             using (var release = new System.Threading.ManualResetEvent(false))
             {
