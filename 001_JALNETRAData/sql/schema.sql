@@ -4,20 +4,21 @@
 -- Tables and views are named without their SQL Server schema (legacy.area -> area), as SQLite's EF6 provider
 -- drops it. Column names and store types are those of the configurations in src/Configuration; identity keys
 -- are "integer primary key autoincrement"; varchar(max) / varbinary(max) columns are written without a length
--- (SQLite does not accept "max"). Dates are ISO 8601 text, booleans 1/0, char(1) flags 'Y'/'N'.
+-- (SQLite does not accept "max"). Dates are ISO 8601 text, booleans 1/0, char(1) flags 'Y'/'N'. Text columns are
+-- COLLATE NOCASE: SQL Server's default collation compares text ignoring case.
 -- No foreign-key constraints: Entity Framework keeps the relationships.
 
 -- legacy.area
 CREATE TABLE "area" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "parentId" int,
-  "externalId" varchar(100),
-  "name" varchar(200) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "externalId" varchar(100) COLLATE NOCASE,
+  "name" varchar(200) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   "averageCostPerHour" decimal(15,5) NOT NULL
 );
@@ -26,12 +27,12 @@ CREATE TABLE "area" (
 CREATE TABLE "areaContact" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "areaId" int NOT NULL,
-  "name" varchar(200),
-  "jobFunction" varchar(100),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "name" varchar(200) COLLATE NOCASE,
+  "jobFunction" varchar(100) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -40,11 +41,11 @@ CREATE TABLE "areaContactDevice" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "areaContactId" int NOT NULL,
   "contactTypeId" int NOT NULL,
-  "value" varchar(100) NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "value" varchar(100) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -52,7 +53,7 @@ CREATE TABLE "areaContactDevice" (
 CREATE TABLE "areaXSystem" (
   "areaId" int NOT NULL,
   "systemId" int NOT NULL,
-  "areaOwnsSystem" char(1) NOT NULL,
+  "areaOwnsSystem" char(1) COLLATE NOCASE NOT NULL,
   PRIMARY KEY ("areaId", "systemId")
 );
 
@@ -60,29 +61,29 @@ CREATE TABLE "areaXSystem" (
 CREATE TABLE "auditTrail" (
   "eventTime" datetime NOT NULL,
   "eventType" int NOT NULL,
-  "systemUser" varchar(100),
-  "systemUserIp" varchar(50),
-  "eventDescription" varchar NOT NULL,
+  "systemUser" varchar(100) COLLATE NOCASE,
+  "systemUserIp" varchar(50) COLLATE NOCASE,
+  "eventDescription" varchar COLLATE NOCASE NOT NULL,
   PRIMARY KEY ("eventTime")
 );
 
 -- budget.budget
 CREATE TABLE "budget" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "taxId" varchar(20) NOT NULL,
+  "taxId" varchar(20) COLLATE NOCASE NOT NULL,
   "instanceId" int NOT NULL,
   "budgetStatusId" int NOT NULL,
   "currencyId" int NOT NULL,
   "derivedFromId" int,
-  "name" varchar(1000) NOT NULL,
+  "name" varchar(1000) COLLATE NOCASE NOT NULL,
   "fiscalYear" int NOT NULL,
   "startAt" datetime NOT NULL,
   "endsAt" datetime NOT NULL,
-  "comments" varchar(4000),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "comments" varchar(4000) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -93,18 +94,18 @@ CREATE TABLE "budgetItem" (
   "budgetId" int NOT NULL,
   "instanceId" int NOT NULL,
   "budgetItemTypeId" int NOT NULL,
-  "costCenterId" varchar(20) NOT NULL,
-  "requestedBy" varchar(100) NOT NULL,
+  "costCenterId" varchar(20) COLLATE NOCASE NOT NULL,
+  "requestedBy" varchar(100) COLLATE NOCASE NOT NULL,
   "inBehalfOfAreaId" int NOT NULL,
-  "name" varchar(1000) NOT NULL,
-  "reason" varchar(4000) NOT NULL,
-  "comments" varchar(4000),
-  "isAsset" char(1) NOT NULL,
+  "name" varchar(1000) COLLATE NOCASE NOT NULL,
+  "reason" varchar(4000) COLLATE NOCASE NOT NULL,
+  "comments" varchar(4000) COLLATE NOCASE,
+  "isAsset" char(1) COLLATE NOCASE NOT NULL,
   "annualDepreciationFactor" decimal(5,2),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -112,44 +113,44 @@ CREATE TABLE "budgetItem" (
 CREATE TABLE "budgetItemType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "parentId" int,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "isRunTheCompany" char(1) NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "isRunTheCompany" char(1) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "dsabledAt" datetime
 );
 
 -- domain.budgetStatus
 CREATE TABLE "budgetStatus" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "dsabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- domain.calendarType
 CREATE TABLE "calendarType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "acronym" char(3) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "acronym" char(3) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "dsabledAt" datetime
 );
 
@@ -157,15 +158,15 @@ CREATE TABLE "calendarType" (
 CREATE TABLE "closedContractEventFile" (
   "id" int NOT NULL,
   "contractEventId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("id")
 );
@@ -174,15 +175,15 @@ CREATE TABLE "closedContractEventFile" (
 CREATE TABLE "closedContractEventStepFile" (
   "id" int NOT NULL,
   "contractEventStepId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("id")
 );
@@ -191,15 +192,15 @@ CREATE TABLE "closedContractEventStepFile" (
 CREATE TABLE "closedPrioritizationItemFile" (
   "id" int NOT NULL,
   "prioritizationItemId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("id")
 );
@@ -208,15 +209,15 @@ CREATE TABLE "closedPrioritizationItemFile" (
 CREATE TABLE "closedProjectFile" (
   "id" int NOT NULL,
   "projectId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("id")
 );
@@ -225,15 +226,15 @@ CREATE TABLE "closedProjectFile" (
 CREATE TABLE "closedProjectStepFile" (
   "id" int NOT NULL,
   "projectStepId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("id")
 );
@@ -242,15 +243,15 @@ CREATE TABLE "closedProjectStepFile" (
 CREATE TABLE "closedTestFile" (
   "id" int NOT NULL,
   "testId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("id")
 );
@@ -259,33 +260,33 @@ CREATE TABLE "closedTestFile" (
 CREATE TABLE "ClosedTestFiles" (
   "Id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "TestId" int NOT NULL,
-  "Name" nvarchar,
-  "Description" nvarchar,
-  "FileName" nvarchar,
+  "Name" nvarchar COLLATE NOCASE,
+  "Description" nvarchar COLLATE NOCASE,
+  "FileName" nvarchar COLLATE NOCASE,
   "FileObject" varbinary,
-  "MimeType" nvarchar,
+  "MimeType" nvarchar COLLATE NOCASE,
   "OrderBy" int,
-  "CreatedBy" nvarchar,
+  "CreatedBy" nvarchar COLLATE NOCASE,
   "CreatedAt" datetime NOT NULL,
-  "DisabledBy" nvarchar,
+  "DisabledBy" nvarchar COLLATE NOCASE,
   "DisabledAt" datetime
 );
 
 -- core.company
 CREATE TABLE "company" (
-  "taxId" varchar(20) NOT NULL,
-  "name" varchar(200) NOT NULL,
-  "address" varchar(500),
-  "contact" varchar(200),
-  "contractId" varchar(100),
-  "logoUrl" varchar(500),
-  "lastAuditBy" varchar(100),
+  "taxId" varchar(20) COLLATE NOCASE NOT NULL,
+  "name" varchar(200) COLLATE NOCASE NOT NULL,
+  "address" varchar(500) COLLATE NOCASE,
+  "contact" varchar(200) COLLATE NOCASE,
+  "contractId" varchar(100) COLLATE NOCASE,
+  "logoUrl" varchar(500) COLLATE NOCASE,
+  "lastAuditBy" varchar(100) COLLATE NOCASE,
   "lastAuditDate" datetime,
-  "validationKey" varchar(500),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "validationKey" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("taxId")
 );
@@ -293,23 +294,23 @@ CREATE TABLE "company" (
 -- legacy.contactType
 CREATE TABLE "contactType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar(500) NOT NULL
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(500) COLLATE NOCASE NOT NULL
 );
 
 -- conman.contract
 CREATE TABLE "contract" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "supplierTaxId" varchar(20) NOT NULL,
-  "name" varchar(200) NOT NULL,
+  "supplierTaxId" varchar(20) COLLATE NOCASE NOT NULL,
+  "name" varchar(200) COLLATE NOCASE NOT NULL,
   "startAt" datetime NOT NULL,
   "endsAt" datetime NOT NULL,
-  "comments" varchar(4000),
+  "comments" varchar(4000) COLLATE NOCASE,
   "lastQa" datetime,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   "parentId" int,
   "contractStatusId" int NOT NULL,
@@ -322,10 +323,10 @@ CREATE TABLE "contract" (
   "monthlyInstallment" int NOT NULL,
   "amount" decimal(15,2),
   "currencyId" int NOT NULL,
-  "earlyTerminatedBy" varchar(100),
+  "earlyTerminatedBy" varchar(100) COLLATE NOCASE,
   "earlyTerminatedAt" datetime,
-  "earlyTerminatedReason" varchar(4000),
-  "earlyTerminatedApprovalBy" varchar(100),
+  "earlyTerminatedReason" varchar(4000) COLLATE NOCASE,
+  "earlyTerminatedApprovalBy" varchar(100) COLLATE NOCASE,
   "earlyTerminatedApprovalAt" datetime,
   "contractTypeId" int NOT NULL
 );
@@ -334,8 +335,8 @@ CREATE TABLE "contract" (
 CREATE TABLE "contractCrossArea" (
   "contractId" int NOT NULL,
   "areaId" int NOT NULL,
-  "isOwner" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "isOwner" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
   PRIMARY KEY ("contractId", "areaId")
 );
@@ -344,8 +345,8 @@ CREATE TABLE "contractCrossArea" (
 CREATE TABLE "contractCrossInstance" (
   "contractId" int NOT NULL,
   "instanceId" int NOT NULL,
-  "isOwner" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "isOwner" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
   PRIMARY KEY ("contractId", "instanceId")
 );
@@ -357,11 +358,11 @@ CREATE TABLE "contractEvent" (
   "eventTriggerId" int NOT NULL,
   "eventStatusId" int NOT NULL,
   "eventDate" datetime NOT NULL,
-  "comments" varchar(4000),
+  "comments" varchar(4000) COLLATE NOCASE,
   "target" datetime,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   "contractId" int NOT NULL
 );
@@ -370,15 +371,15 @@ CREATE TABLE "contractEvent" (
 CREATE TABLE "contractEventFile" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "contractEventId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -388,14 +389,14 @@ CREATE TABLE "contractEventStep" (
   "contractEventId" int NOT NULL,
   "parentId" int,
   "eventStepStatusId" int NOT NULL,
-  "stepType" char(1) NOT NULL,
-  "name" varchar(100),
-  "note" text,
+  "stepType" char(1) COLLATE NOCASE NOT NULL,
+  "name" varchar(100) COLLATE NOCASE,
+  "note" text COLLATE NOCASE,
   "target" datetime,
   "stepOrder" int NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -403,13 +404,13 @@ CREATE TABLE "contractEventStep" (
 CREATE TABLE "contractEventStepAction" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "contractEventStepId" int NOT NULL,
-  "description" varchar NOT NULL,
-  "outstanding" varchar,
+  "description" varchar COLLATE NOCASE NOT NULL,
+  "outstanding" varchar COLLATE NOCASE,
   "target" datetime,
-  "isOfficial" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "isOfficial" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -417,76 +418,76 @@ CREATE TABLE "contractEventStepAction" (
 CREATE TABLE "contractEventStepFile" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "contractEventStepId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- domain.contractEventStepStatus
 CREATE TABLE "contractEventStepStatus" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- domain.contractStatus
 CREATE TABLE "contractStatus" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- domain.contractType
 CREATE TABLE "contractType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- budget.costCenter
 CREATE TABLE "costCenter" (
-  "id" varchar(20) NOT NULL,
-  "parentId" varchar(20),
-  "name" varchar(200) NOT NULL,
-  "purpose" varchar(500),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "id" varchar(20) COLLATE NOCASE NOT NULL,
+  "parentId" varchar(20) COLLATE NOCASE,
+  "name" varchar(200) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("id")
 );
@@ -494,27 +495,27 @@ CREATE TABLE "costCenter" (
 -- core.country
 CREATE TABLE "country" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "abbreviation" varchar(10),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "abbreviation" varchar(10) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- domain.currency
 CREATE TABLE "currency" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "acronym" char(3) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "acronym" char(3) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "dsabledAt" datetime
 );
 
@@ -523,8 +524,8 @@ CREATE TABLE "eventStepPredecessor" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "eventStepId" int NOT NULL,
   "eventStepPredecessorId" int NOT NULL,
-  "rationale" varchar,
-  "createdBy" varchar(100) NOT NULL,
+  "rationale" varchar COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL
 );
 
@@ -532,8 +533,8 @@ CREATE TABLE "eventStepPredecessor" (
 CREATE TABLE "eventStepResource" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "eventStepId" int NOT NULL,
-  "resourceId" varchar(100) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "resourceId" varchar(100) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL
 );
 
@@ -543,15 +544,15 @@ CREATE TABLE "eventStepTemplate" (
   "parentId" int,
   "eventTemplateId" int NOT NULL,
   "eventStepStatusId" int NOT NULL,
-  "stepType" char(1) NOT NULL,
-  "name" varchar(100),
-  "note" text,
+  "stepType" char(1) COLLATE NOCASE NOT NULL,
+  "name" varchar(100) COLLATE NOCASE,
+  "note" text COLLATE NOCASE,
   "daysToFinish" int NOT NULL,
   "target" datetime,
   "stepOrder" int NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -560,8 +561,8 @@ CREATE TABLE "eventStepTemplatePredecessor" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "eventStepTemplateId" int NOT NULL,
   "eventStepTemplatePredecessorId" int NOT NULL,
-  "rationale" varchar,
-  "createdBy" varchar(100) NOT NULL,
+  "rationale" varchar COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL
 );
 
@@ -569,8 +570,8 @@ CREATE TABLE "eventStepTemplatePredecessor" (
 CREATE TABLE "eventStepTemplateResource" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "eventStepTemplateId" int NOT NULL,
-  "resourceId" varchar(100) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "resourceId" varchar(100) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL
 );
 
@@ -578,8 +579,8 @@ CREATE TABLE "eventStepTemplateResource" (
 CREATE TABLE "eventStepTemplateWarnWhenDelayed" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "eventStepTemplateId" int NOT NULL,
-  "resourceId" varchar(100) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "resourceId" varchar(100) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL
 );
 
@@ -587,8 +588,8 @@ CREATE TABLE "eventStepTemplateWarnWhenDelayed" (
 CREATE TABLE "eventStepWarnWhenDelayed" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "eventStepId" int NOT NULL,
-  "resourceId" varchar(100) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "resourceId" varchar(100) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL
 );
 
@@ -597,104 +598,104 @@ CREATE TABLE "eventTemplate" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "instanceId" int NOT NULL,
   "contractTypeId" int NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- domain.eventTrigger
 CREATE TABLE "eventTrigger" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- audit.eventType
 CREATE TABLE "eventType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar(500) NOT NULL
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(500) COLLATE NOCASE NOT NULL
 );
 
 -- core.feature
 CREATE TABLE "feature" (
-  "id" varchar(300) NOT NULL,
+  "id" varchar(300) COLLATE NOCASE NOT NULL,
   "jalnetraSystemId" int NOT NULL,
   "featureTypeId" int NOT NULL,
-  "parentId" varchar(300),
-  "name" varchar(300) NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "icon" varchar(300),
-  "purpose" varchar(300),
-  "location" varchar(500),
-  "class" varchar(500),
+  "parentId" varchar(300) COLLATE NOCASE,
+  "name" varchar(300) COLLATE NOCASE NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "icon" varchar(300) COLLATE NOCASE,
+  "purpose" varchar(300) COLLATE NOCASE,
+  "location" varchar(500) COLLATE NOCASE,
+  "class" varchar(500) COLLATE NOCASE,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "featureGroupId" int,
-  "accessKey" char(1),
-  "openInNewWindow" char(1) NOT NULL,
-  "spanClass" varchar(500) NOT NULL,
-  "isTextButton" char(1) NOT NULL,
+  "accessKey" char(1) COLLATE NOCASE,
+  "openInNewWindow" char(1) COLLATE NOCASE NOT NULL,
+  "spanClass" varchar(500) COLLATE NOCASE NOT NULL,
+  "isTextButton" char(1) COLLATE NOCASE NOT NULL,
   PRIMARY KEY ("id")
 );
 
 -- core.featureGroup
 CREATE TABLE "featureGroup" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar(500) NOT NULL
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(500) COLLATE NOCASE NOT NULL
 );
 
 -- core.featureTranslation
 CREATE TABLE "featureTranslation" (
-  "featureId" varchar(300) NOT NULL,
+  "featureId" varchar(300) COLLATE NOCASE NOT NULL,
   "jalnetraLanguageId" int NOT NULL,
-  "name" varchar(300) NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "purpose" varchar(300),
+  "name" varchar(300) COLLATE NOCASE NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(300) COLLATE NOCASE,
   PRIMARY KEY ("featureId", "jalnetraLanguageId", "name", "title")
 );
 
 -- core.featureType
 CREATE TABLE "featureType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar(500) NOT NULL
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(500) COLLATE NOCASE NOT NULL
 );
 
 -- core.holiday
 CREATE TABLE "holiday" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "locationId" int NOT NULL,
-  "name" varchar(200) NOT NULL,
+  "name" varchar(200) COLLATE NOCASE NOT NULL,
   "date" date,
-  "flCountry" char(1),
-  "fixedHoliday" char(1) NOT NULL
+  "flCountry" char(1) COLLATE NOCASE,
+  "fixedHoliday" char(1) COLLATE NOCASE NOT NULL
 );
 
 -- core.instance
 CREATE TABLE "instance" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "ownerId" varchar(100) NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "ownerId" varchar(100) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   "parentId" int
 );
@@ -702,30 +703,30 @@ CREATE TABLE "instance" (
 -- domain.issueCriticity
 CREATE TABLE "issueCriticity" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "acronym" char(3) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "acronym" char(3) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- core.jalnetraColumn
 CREATE TABLE "jalnetraColumn" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "jalnetraTableId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "active" char(1) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "dataType" int,
   "dataLenght" int,
-  "defaultVal" varchar(1000),
+  "defaultVal" varchar(1000) COLLATE NOCASE,
   "required" int,
   "nrOrder" int NOT NULL
 );
@@ -733,16 +734,16 @@ CREATE TABLE "jalnetraColumn" (
 -- core.jalnetraLanguage
 CREATE TABLE "jalnetraLanguage" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "active" char(1) NOT NULL
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL
 );
 
 -- core.jalnetraSchema
 CREATE TABLE "jalnetraSchema" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "active" char(1) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "nrOrder" int NOT NULL
 );
 
@@ -750,9 +751,9 @@ CREATE TABLE "jalnetraSchema" (
 CREATE TABLE "jalnetraScreen" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "jalnetraSystemId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "active" char(1) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "nrOrder" int NOT NULL
 );
 
@@ -760,9 +761,9 @@ CREATE TABLE "jalnetraScreen" (
 CREATE TABLE "jalnetraScreenTable" (
   "jalnetraTableId" int NOT NULL,
   "jalnetraScreenId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "active" char(1) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "nrOrder" int NOT NULL,
   PRIMARY KEY ("jalnetraTableId", "jalnetraScreenId")
 );
@@ -770,8 +771,8 @@ CREATE TABLE "jalnetraScreenTable" (
 -- core.jalnetraSystem
 CREATE TABLE "jalnetraSystem" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "active" char(1) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "displayOrder" int
 );
 
@@ -779,9 +780,9 @@ CREATE TABLE "jalnetraSystem" (
 CREATE TABLE "jalnetraTable" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "jalnetraSchemaId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "active" char(1) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "nrOrder" int NOT NULL
 );
 
@@ -789,50 +790,50 @@ CREATE TABLE "jalnetraTable" (
 CREATE TABLE "location" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "countryId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "gmt" varchar(10),
-  "state" varchar(100),
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "gmt" varchar(10) COLLATE NOCASE,
+  "state" varchar(100) COLLATE NOCASE,
   "dlstStart" datetime,
   "dlstEnd" datetime,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- domain.meetingStatus
 CREATE TABLE "meetingStatus" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- demand.participant
 CREATE TABLE "participant" (
-  "taxId" varchar(20) NOT NULL,
-  "systemUserid" varchar(100) NOT NULL,
+  "taxId" varchar(20) COLLATE NOCASE NOT NULL,
+  "systemUserid" varchar(100) COLLATE NOCASE NOT NULL,
   "prioritizationId" int NOT NULL,
   PRIMARY KEY ("taxId", "systemUserid", "prioritizationId")
 );
 
 -- core.permission
 CREATE TABLE "permission" (
-  "featureId" varchar(300) NOT NULL,
+  "featureId" varchar(300) COLLATE NOCASE NOT NULL,
   "systemGroupId" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("featureId", "systemGroupId")
 );
@@ -841,12 +842,12 @@ CREATE TABLE "permission" (
 CREATE TABLE "pivotDataSource" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "jalnetraSystemId" int NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "url" varchar(1000) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "url" varchar(1000) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -856,18 +857,18 @@ CREATE TABLE "prioritization" (
   "areaId" int NOT NULL,
   "instanceId" int,
   "meetingStatusId" int NOT NULL,
-  "scope" varchar(4000) NOT NULL,
+  "scope" varchar(4000) COLLATE NOCASE NOT NULL,
   "meetingDate" datetime NOT NULL,
-  "location" varchar(1000) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "location" varchar(1000) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "agreedBy" varchar(100),
+  "agreedBy" varchar(100) COLLATE NOCASE,
   "agreedAt" datetime,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "approvalRequestBy" varchar(100),
+  "approvalRequestBy" varchar(100) COLLATE NOCASE,
   "approvalRequestAt" datetime,
-  "rejectReason" varchar
+  "rejectReason" varchar COLLATE NOCASE
 );
 
 -- demand.prioritizationItem
@@ -878,19 +879,19 @@ CREATE TABLE "prioritizationItem" (
   "projectDifficultyId" int NOT NULL,
   "projectStatusId" int NOT NULL,
   "projectTypeId" int NOT NULL,
-  "title" varchar(100),
-  "description" varchar(5000) NOT NULL,
-  "perpetual" char(1) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE,
+  "description" varchar(5000) COLLATE NOCASE NOT NULL,
+  "perpetual" char(1) COLLATE NOCASE NOT NULL,
   "areaPriority" int NOT NULL,
   "target" datetime,
-  "closedBy" varchar(100),
+  "closedBy" varchar(100) COLLATE NOCASE,
   "closedDate" datetime,
   "estimatedLossAmount" decimal(15,2) NOT NULL,
-  "notifyRiskControl" char(1),
-  "riskControlAcknowledge" char(1),
-  "createdBy" varchar(100) NOT NULL,
+  "notifyRiskControl" char(1) COLLATE NOCASE,
+  "riskControlAcknowledge" char(1) COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   "originalPItemId" int,
   "lastPItemId" int
@@ -900,20 +901,20 @@ CREATE TABLE "prioritizationItem" (
 CREATE TABLE "prioritizationItemAction" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "prioritizationItemId" int NOT NULL,
-  "description" varchar NOT NULL,
+  "description" varchar COLLATE NOCASE NOT NULL,
   "target" datetime,
-  "isOfficial" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "isOfficial" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- demand.prioritizationItemActionResource
 CREATE TABLE "prioritizationItemActionResource" (
   "prioritizationItemActionId" int NOT NULL,
-  "resource" varchar(100) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "resource" varchar(100) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
   PRIMARY KEY ("prioritizationItemActionId", "resource")
 );
@@ -922,7 +923,7 @@ CREATE TABLE "prioritizationItemActionResource" (
 CREATE TABLE "prioritizationItemCrossArea" (
   "areaId" int NOT NULL,
   "prioritizationItemId" int NOT NULL,
-  "createdBy" varchar(100),
+  "createdBy" varchar(100) COLLATE NOCASE,
   "createdAt" datetime,
   PRIMARY KEY ("areaId", "prioritizationItemId")
 );
@@ -932,7 +933,7 @@ CREATE TABLE "prioritizationItemCrossInstance" (
   "instanceId" int NOT NULL,
   "prioritizationItemId" int NOT NULL,
   "createdAt" datetime,
-  "createdBy" varchar(100),
+  "createdBy" varchar(100) COLLATE NOCASE,
   PRIMARY KEY ("instanceId", "prioritizationItemId")
 );
 
@@ -940,15 +941,15 @@ CREATE TABLE "prioritizationItemCrossInstance" (
 CREATE TABLE "prioritizationItemFile" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "prioritizationItemId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -956,7 +957,7 @@ CREATE TABLE "prioritizationItemFile" (
 CREATE TABLE "prioritizationItemProject" (
   "prioritizationItemId" int NOT NULL,
   "projectId" int NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
   PRIMARY KEY ("prioritizationItemId", "projectId")
 );
@@ -973,11 +974,11 @@ CREATE TABLE "prioritizationItemResource" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "prioritizationItemId" int NOT NULL,
   "resourceTypeId" int NOT NULL,
-  "resourceId" varchar(100),
-  "supplierTaxId" varchar(20),
+  "resourceId" varchar(100) COLLATE NOCASE,
+  "supplierTaxId" varchar(20) COLLATE NOCASE,
   "budgetItemId" int,
-  "costCenterId" varchar(20),
-  "isInChargeOfProject" char(1) NOT NULL,
+  "costCenterId" varchar(20) COLLATE NOCASE,
+  "isInChargeOfProject" char(1) COLLATE NOCASE NOT NULL,
   "hoursPerDay" int,
   "estimatedWork" decimal(15,1) NOT NULL,
   "timeUnitId" int NOT NULL,
@@ -985,7 +986,7 @@ CREATE TABLE "prioritizationItemResource" (
   "estimatedCost" decimal(15,2) NOT NULL,
   "currencyId" int NOT NULL,
   "estimatedCostDate" datetime,
-  "estimateRationale" varchar
+  "estimateRationale" varchar COLLATE NOCASE
 );
 
 -- demand.prioritizationItemScore
@@ -995,10 +996,10 @@ CREATE TABLE "prioritizationItemScore" (
   "prioritizationScoreId" int NOT NULL,
   "newProjectCriticityId" int NOT NULL,
   "newPriority" int,
-  "rationale" varchar(2000),
-  "createdBy" varchar(100) NOT NULL,
+  "rationale" varchar(2000) COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1006,11 +1007,11 @@ CREATE TABLE "prioritizationItemScore" (
 CREATE TABLE "prioritizationItemSystem" (
   "prioritizationItemId" int NOT NULL,
   "systemId" int NOT NULL,
-  "isVendorBacklog" varchar(1) NOT NULL,
-  "vendorTicketId" varchar(100),
-  "createdBy" varchar(100) NOT NULL,
+  "isVendorBacklog" varchar(1) COLLATE NOCASE NOT NULL,
+  "vendorTicketId" varchar(100) COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("prioritizationItemId", "systemId")
 );
@@ -1018,15 +1019,15 @@ CREATE TABLE "prioritizationItemSystem" (
 -- domain.prioritizationScore
 CREATE TABLE "prioritizationScore" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "acronym" char(3) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "acronym" char(3) COLLATE NOCASE NOT NULL,
   "weight" decimal(5,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1044,36 +1045,36 @@ CREATE TABLE "project" (
   "instanceId" int NOT NULL,
   "areaId" int NOT NULL,
   "systemId" int,
-  "costCenterId" varchar(20),
+  "costCenterId" varchar(20) COLLATE NOCASE,
   "projectCriticityId" int NOT NULL,
   "projectDifficultyId" int NOT NULL,
   "projectStatusId" int NOT NULL,
   "projectTypeId" int NOT NULL,
-  "title" varchar(100),
-  "description" varchar(5000) NOT NULL,
-  "benefitSaving" varchar(1000),
-  "outstanding" varchar(1000),
+  "title" varchar(100) COLLATE NOCASE,
+  "description" varchar(5000) COLLATE NOCASE NOT NULL,
+  "benefitSaving" varchar(1000) COLLATE NOCASE,
+  "outstanding" varchar(1000) COLLATE NOCASE,
   "target" datetime,
   "estimatedEffortInHour" int NOT NULL,
   "realizedEffortInHour" int NOT NULL,
   "estimatedDevStart" date,
-  "orderBy" varchar(100) NOT NULL,
-  "thenBy" varchar(100) NOT NULL,
-  "derivationReason" varchar(100),
-  "derivationApprovalBy" varchar(100),
+  "orderBy" varchar(100) COLLATE NOCASE NOT NULL,
+  "thenBy" varchar(100) COLLATE NOCASE NOT NULL,
+  "derivationReason" varchar(100) COLLATE NOCASE,
+  "derivationApprovalBy" varchar(100) COLLATE NOCASE,
   "derivationApprovalAt" datetime,
-  "projectManagerId" varchar(100) NOT NULL,
-  "uatApprovalBy" varchar(100),
+  "projectManagerId" varchar(100) COLLATE NOCASE NOT NULL,
+  "uatApprovalBy" varchar(100) COLLATE NOCASE,
   "uatApprovalAt" datetime,
-  "prdApprovalBy" varchar(100),
+  "prdApprovalBy" varchar(100) COLLATE NOCASE,
   "prdApprovalAt" datetime,
-  "crQaApprovalBy" varchar(100),
+  "crQaApprovalBy" varchar(100) COLLATE NOCASE,
   "crQaApprovalAt" datetime,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "closedBy" varchar(100),
+  "closedBy" varchar(100) COLLATE NOCASE,
   "closedDate" datetime,
   "hoursByDay" int NOT NULL,
   "realizedDevStart" date,
@@ -1093,75 +1094,75 @@ CREATE TABLE "projectBaseline" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "projectId" int NOT NULL,
   "snapshotTime" datetime NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "rationale" varchar,
-  "createdBy" varchar(100) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "rationale" varchar COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- domain.projectCostCalcMethod
 CREATE TABLE "projectCostCalcMethod" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- domain.projectCriticity
 CREATE TABLE "projectCriticity" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "acronym" char(3) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "acronym" char(3) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "dsabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- domain.projectDifficulty
 CREATE TABLE "projectDifficulty" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "acronym" char(3) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "acronym" char(3) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "dsabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- lob.projectFile
 CREATE TABLE "projectFile" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "projectId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1175,17 +1176,17 @@ CREATE TABLE "projectQuestionaire" (
 -- domain.projectStatus
 CREATE TABLE "projectStatus" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- project.projectStep
@@ -1194,14 +1195,14 @@ CREATE TABLE "projectStep" (
   "parentId" int,
   "projectId" int,
   "projectStepStatusId" int NOT NULL,
-  "name" varchar(100),
+  "name" varchar(100) COLLATE NOCASE,
   "startDate" date,
   "endDate" date,
-  "note" text,
-  "outstanding" text,
-  "unitTestScript" text,
-  "publish" char(1) NOT NULL,
-  "testeable" char(1) NOT NULL,
+  "note" text COLLATE NOCASE,
+  "outstanding" text COLLATE NOCASE,
+  "unitTestScript" text COLLATE NOCASE,
+  "publish" char(1) COLLATE NOCASE NOT NULL,
+  "testeable" char(1) COLLATE NOCASE NOT NULL,
   "calculatedPctCompleted" decimal(5,2) NOT NULL,
   "resourcePctCompleted" decimal(5,2) NOT NULL,
   "estimatedWork" decimal(15,1) NOT NULL,
@@ -1210,17 +1211,17 @@ CREATE TABLE "projectStep" (
   "estimatedCost" decimal(15,2) NOT NULL,
   "currencyId" int NOT NULL,
   "estimatedCostDate" datetime,
-  "estimatedCostRationale" varchar(6000),
+  "estimatedCostRationale" varchar(6000) COLLATE NOCASE,
   "orderBy" int,
   "thenBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   "realizedWorkInHour" decimal(15,1) NOT NULL,
   "realizedCost" decimal(15,2) NOT NULL,
-  "stepType" char(1) NOT NULL,
-  "isManualSchedule" char(1) NOT NULL,
+  "stepType" char(1) COLLATE NOCASE NOT NULL,
+  "isManualSchedule" char(1) COLLATE NOCASE NOT NULL,
   "projectStepCostCalcMethodId" int NOT NULL
 );
 
@@ -1232,16 +1233,16 @@ CREATE TABLE "projectStepBaseline" (
   "parentId" int,
   "projectId" int NOT NULL,
   "projectStepStatusId" int NOT NULL,
-  "stepType" char(1) NOT NULL,
-  "name" varchar(100),
+  "stepType" char(1) COLLATE NOCASE NOT NULL,
+  "name" varchar(100) COLLATE NOCASE,
   "startDate" date,
   "endDate" date,
-  "isManualSchedule" char(1) NOT NULL,
-  "note" text,
-  "outstanding" text,
-  "unitTestScript" text,
-  "publish" char(1) NOT NULL,
-  "testeable" char(1) NOT NULL,
+  "isManualSchedule" char(1) COLLATE NOCASE NOT NULL,
+  "note" text COLLATE NOCASE,
+  "outstanding" text COLLATE NOCASE,
+  "unitTestScript" text COLLATE NOCASE,
+  "publish" char(1) COLLATE NOCASE NOT NULL,
+  "testeable" char(1) COLLATE NOCASE NOT NULL,
   "calculatedPctCompleted" decimal(5,2) NOT NULL,
   "resourcePctCompleted" decimal(5,2) NOT NULL,
   "estimatedWork" decimal(15,1) NOT NULL,
@@ -1251,13 +1252,13 @@ CREATE TABLE "projectStepBaseline" (
   "estimatedCost" decimal(15,2) NOT NULL,
   "currencyId" int NOT NULL,
   "estimatedCostDate" datetime,
-  "estimatedCostRationale" varchar(6000),
+  "estimatedCostRationale" varchar(6000) COLLATE NOCASE,
   "realizedCost" decimal(15,2) NOT NULL,
   "orderBy" int NOT NULL,
   "thenBy" int NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1265,15 +1266,15 @@ CREATE TABLE "projectStepBaseline" (
 CREATE TABLE "projectStepFile" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "projectStepId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1284,10 +1285,10 @@ CREATE TABLE "projectStepPredecessor" (
   "projectId" int NOT NULL,
   "projectStepPredecessorId" int NOT NULL,
   "projectStepTrigger" int NOT NULL,
-  "rationale" varchar,
-  "createdBy" varchar(100) NOT NULL,
+  "rationale" varchar COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1296,11 +1297,11 @@ CREATE TABLE "projectStepResource" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "projectStepId" int NOT NULL,
   "resourceTypeId" int NOT NULL,
-  "resourceId" varchar(100),
-  "supplierTaxId" varchar(20),
+  "resourceId" varchar(100) COLLATE NOCASE,
+  "supplierTaxId" varchar(20) COLLATE NOCASE,
   "budgetItemId" int,
-  "costCenterId" varchar(20),
-  "isInChargeOfProject" char(1) NOT NULL,
+  "costCenterId" varchar(20) COLLATE NOCASE,
+  "isInChargeOfProject" char(1) COLLATE NOCASE NOT NULL,
   "hoursPerDay" int,
   "estimatedWork" decimal(15,1) NOT NULL,
   "timeUnitId" int NOT NULL,
@@ -1308,7 +1309,7 @@ CREATE TABLE "projectStepResource" (
   "estimatedCost" decimal(15,2) NOT NULL,
   "currencyId" int NOT NULL,
   "estimatedCostDate" datetime,
-  "estimateRationale" varchar
+  "estimateRationale" varchar COLLATE NOCASE
 );
 
 -- project.projectStepTemplate
@@ -1317,12 +1318,12 @@ CREATE TABLE "projectStepTemplate" (
   "parentId" int,
   "projectTemplateId" int NOT NULL,
   "projectStepStatusId" int NOT NULL,
-  "name" varchar(100),
-  "note" text,
-  "outstanding" text,
-  "unitTestScript" text,
-  "publish" char(1) NOT NULL,
-  "testeable" char(1) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE,
+  "note" text COLLATE NOCASE,
+  "outstanding" text COLLATE NOCASE,
+  "unitTestScript" text COLLATE NOCASE,
+  "publish" char(1) COLLATE NOCASE NOT NULL,
+  "testeable" char(1) COLLATE NOCASE NOT NULL,
   "estimatedWork" decimal(15,1) NOT NULL,
   "timeUnitId" int NOT NULL,
   "estimatedWorkInHour" decimal(15,1) NOT NULL,
@@ -1330,21 +1331,21 @@ CREATE TABLE "projectStepTemplate" (
   "currencyId" int NOT NULL,
   "orderBy" int NOT NULL,
   "thenBy" int NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "stepType" char(1) NOT NULL
+  "stepType" char(1) COLLATE NOCASE NOT NULL
 );
 
 -- domain.projectStepTrigger
 CREATE TABLE "projectStepTrigger" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100),
-  "note" text,
-  "createdBy" varchar(100) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE,
+  "note" text COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1354,13 +1355,13 @@ CREATE TABLE "projectStepWork" (
   "projectStepId" int NOT NULL,
   "testId" int,
   "appointmentDate" date NOT NULL,
-  "resourceId" varchar(100) NOT NULL,
+  "resourceId" varchar(100) COLLATE NOCASE NOT NULL,
   "projectStepWorkStatusId" int NOT NULL,
-  "isFix" char(1),
+  "isFix" char(1) COLLATE NOCASE,
   "usedHours" decimal(15,2) NOT NULL,
   "pctCompleted" decimal(5,2) NOT NULL,
-  "note" varchar,
-  "createdBy" varchar(100) NOT NULL,
+  "note" varchar COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL
 );
 
@@ -1369,12 +1370,12 @@ CREATE TABLE "projectTemplate" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "instanceId" int NOT NULL,
   "projectTypeId" int,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000),
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE,
   "hoursByDay" int NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1383,12 +1384,12 @@ CREATE TABLE "projectTemplateVitalStep" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "parentId" int,
   "projectStepStatusId" int NOT NULL,
-  "name" varchar(100),
-  "note" text,
-  "outstanding" text,
-  "unitTestScript" text,
-  "publish" char(1) NOT NULL,
-  "testeable" char(1) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE,
+  "note" text COLLATE NOCASE,
+  "outstanding" text COLLATE NOCASE,
+  "unitTestScript" text COLLATE NOCASE,
+  "publish" char(1) COLLATE NOCASE NOT NULL,
+  "testeable" char(1) COLLATE NOCASE NOT NULL,
   "estimatedWork" decimal(15,1) NOT NULL,
   "timeUnitId" int NOT NULL,
   "estimatedWorkInHour" decimal(15,1) NOT NULL,
@@ -1396,34 +1397,34 @@ CREATE TABLE "projectTemplateVitalStep" (
   "currencyId" int NOT NULL,
   "orderBy" int NOT NULL,
   "thenBy" int NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "stepType" char(1) NOT NULL
+  "stepType" char(1) COLLATE NOCASE NOT NULL
 );
 
 -- domain.projectType
 CREATE TABLE "projectType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
   "weight" decimal(5,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- core.property
 CREATE TABLE "property" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "propKey" varchar(900) NOT NULL,
-  "propValue" varchar(7000) NOT NULL
+  "propKey" varchar(900) COLLATE NOCASE NOT NULL,
+  "propValue" varchar(7000) COLLATE NOCASE NOT NULL
 );
 
 -- core.questionaire
@@ -1431,17 +1432,17 @@ CREATE TABLE "questionaire" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "jalnetraTableId" int NOT NULL,
   "instanceId" int,
-  "isUserCustom" char(1) NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(2000) NOT NULL,
-  "active" char(1) NOT NULL,
+  "isUserCustom" char(1) COLLATE NOCASE NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(2000) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "columns" int NOT NULL,
-  "dataSource" varchar(1000),
-  "dbQuery" varchar(6000),
-  "ownerId" varchar(100) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "dataSource" varchar(1000) COLLATE NOCASE,
+  "dbQuery" varchar(6000) COLLATE NOCASE,
+  "ownerId" varchar(100) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1450,21 +1451,21 @@ CREATE TABLE "questionaireItem" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "questionaireId" int NOT NULL,
   "questionaireItemTypeId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "value" varchar(1000),
-  "defaultVal" varchar(1000),
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "value" varchar(1000) COLLATE NOCASE,
+  "defaultVal" varchar(1000) COLLATE NOCASE,
   "dataType" int,
   "dataLenght" int,
-  "required" char(1) NOT NULL,
-  "validate" char(1) NOT NULL,
-  "htmlCode" varchar(6000),
+  "required" char(1) COLLATE NOCASE NOT NULL,
+  "validate" char(1) COLLATE NOCASE NOT NULL,
+  "htmlCode" varchar(6000) COLLATE NOCASE,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "dataSource" varchar(300),
-  "dbQuery" varchar(6000),
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "dataSource" varchar(300) COLLATE NOCASE,
+  "dbQuery" varchar(6000) COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1475,10 +1476,10 @@ CREATE TABLE "questionaireItemAnswer" (
   "jalnetraTableId" int NOT NULL,
   "instanceId" int,
   "objectId" int NOT NULL,
-  "value" varchar(100) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "value" varchar(100) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1486,15 +1487,15 @@ CREATE TABLE "questionaireItemAnswer" (
 CREATE TABLE "questionaireItemAnswerAudit" (
   "id" int NOT NULL,
   "lastModifiedAt" datetime NOT NULL,
-  "lastModifiedBy" varchar(100) NOT NULL,
+  "lastModifiedBy" varchar(100) COLLATE NOCASE NOT NULL,
   "questionaireItemId" int NOT NULL,
   "jalnetraTableId" int NOT NULL,
   "instanceId" int,
   "objectId" int NOT NULL,
-  "value" varchar(100) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "value" varchar(100) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("id", "lastModifiedAt")
 );
@@ -1503,26 +1504,26 @@ CREATE TABLE "questionaireItemAnswerAudit" (
 CREATE TABLE "questionaireItemOption" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "questionaireItemId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "value" varchar(100) NOT NULL,
-  "htmlCode" varchar(6000),
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "value" varchar(100) COLLATE NOCASE NOT NULL,
+  "htmlCode" varchar(6000) COLLATE NOCASE,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- core.questionaireItemType
 CREATE TABLE "questionaireItemType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1531,19 +1532,19 @@ CREATE TABLE "release" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "projectId" int NOT NULL,
   "projectReleaseStatusId" int NOT NULL,
-  "releaseTag" varchar(100),
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000),
-  "sendEmail" char(1) NOT NULL,
-  "emailContent" varchar,
+  "releaseTag" varchar(100) COLLATE NOCASE,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE,
+  "sendEmail" char(1) COLLATE NOCASE NOT NULL,
+  "emailContent" varchar COLLATE NOCASE,
   "releaseDate" datetime NOT NULL,
-  "cvcBranchId" varchar(100),
-  "cvcTagId" varchar(100),
-  "createdBy" varchar(100) NOT NULL,
+  "cvcBranchId" varchar(100) COLLATE NOCASE,
+  "cvcTagId" varchar(100) COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "closedBy" varchar(100),
+  "closedBy" varchar(100) COLLATE NOCASE,
   "closedAt" datetime,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1551,9 +1552,9 @@ CREATE TABLE "release" (
 CREATE TABLE "releaseContent" (
   "releaseId" int NOT NULL,
   "projectStepId" int NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("releaseId", "projectStepId")
 );
@@ -1561,48 +1562,48 @@ CREATE TABLE "releaseContent" (
 -- project.resourceAbsence
 CREATE TABLE "resourceAbsence" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "resourceId" varchar(100) NOT NULL,
+  "resourceId" varchar(100) COLLATE NOCASE NOT NULL,
   "startDate" date NOT NULL,
   "endDate" date NOT NULL,
-  "note" varchar,
-  "createdBy" varchar(100) NOT NULL,
+  "note" varchar COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- domain.resourceType
 CREATE TABLE "resourceType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "dsabledAt" datetime
 );
 
 -- core.staticData
 CREATE TABLE "staticData" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(2000),
-  "active" char(1) NOT NULL,
-  "dataSource" varchar(1000),
-  "dbQuery" varchar(6000)
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(2000) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "dataSource" varchar(1000) COLLATE NOCASE,
+  "dbQuery" varchar(6000) COLLATE NOCASE
 );
 
 -- core.staticDataValue
 CREATE TABLE "staticDataValue" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "staticDataId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "value" varchar(1000),
-  "defaultVal" char(1) NOT NULL,
-  "active" char(1) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "value" varchar(1000) COLLATE NOCASE,
+  "defaultVal" char(1) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "displayOrder" int NOT NULL
 );
 
@@ -1610,23 +1611,23 @@ CREATE TABLE "staticDataValue" (
 CREATE TABLE "staticDataValueTranslation" (
   "staticDataValueId" int NOT NULL,
   "jalnetraLanguageId" int NOT NULL,
-  "name" varchar(100) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
   PRIMARY KEY ("staticDataValueId", "jalnetraLanguageId")
 );
 
 -- legacy.supplier
 CREATE TABLE "supplier" (
-  "taxId" varchar(20) NOT NULL,
+  "taxId" varchar(20) COLLATE NOCASE NOT NULL,
   "locationId" int NOT NULL,
-  "originTaxId" varchar(20),
-  "name" varchar(200) NOT NULL,
-  "fantasyName" varchar(200),
-  "address" varchar(500),
-  "zipCode" varchar(20),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "originTaxId" varchar(20) COLLATE NOCASE,
+  "name" varchar(200) COLLATE NOCASE NOT NULL,
+  "fantasyName" varchar(200) COLLATE NOCASE,
+  "address" varchar(500) COLLATE NOCASE,
+  "zipCode" varchar(20) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("taxId")
 );
@@ -1634,13 +1635,13 @@ CREATE TABLE "supplier" (
 -- legacy.supplierContact
 CREATE TABLE "supplierContact" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "supplierTaxId" varchar(20) NOT NULL,
-  "name" varchar(200),
-  "jobFunction" varchar(100),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "supplierTaxId" varchar(20) COLLATE NOCASE NOT NULL,
+  "name" varchar(200) COLLATE NOCASE,
+  "jobFunction" varchar(100) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1649,11 +1650,11 @@ CREATE TABLE "supplierContactDevice" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "supplierContactId" int NOT NULL,
   "contactTypeId" int NOT NULL,
-  "value" varchar(100) NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "value" varchar(100) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1662,13 +1663,13 @@ CREATE TABLE "supportTemplateVitalStep" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "parentId" int,
   "projectStepStatusId" int NOT NULL,
-  "stepType" char(1) NOT NULL,
-  "name" varchar(100),
-  "note" text,
-  "outstanding" text,
-  "unitTestScript" text,
-  "publish" char(1) NOT NULL,
-  "testeable" char(1) NOT NULL,
+  "stepType" char(1) COLLATE NOCASE NOT NULL,
+  "name" varchar(100) COLLATE NOCASE,
+  "note" text COLLATE NOCASE,
+  "outstanding" text COLLATE NOCASE,
+  "unitTestScript" text COLLATE NOCASE,
+  "publish" char(1) COLLATE NOCASE NOT NULL,
+  "testeable" char(1) COLLATE NOCASE NOT NULL,
   "estimatedWork" decimal(15,1) NOT NULL,
   "timeUnitId" int NOT NULL,
   "estimatedWorkInHour" decimal(15,1) NOT NULL,
@@ -1676,9 +1677,9 @@ CREATE TABLE "supportTemplateVitalStep" (
   "currencyId" int NOT NULL,
   "orderBy" int NOT NULL,
   "thenBy" int NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "creationAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1687,15 +1688,15 @@ CREATE TABLE "system" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "contractId" int NOT NULL,
   "systemTypeId" int NOT NULL,
-  "externalId" varchar(100),
+  "externalId" varchar(100) COLLATE NOCASE,
   "parentId" int,
-  "name" varchar(200) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "active" char(1) NOT NULL,
-  "reasonOfDecom" varchar(4000),
-  "createdBy" varchar(100) NOT NULL,
+  "name" varchar(200) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "reasonOfDecom" varchar(4000) COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1706,21 +1707,21 @@ CREATE TABLE "systemGroup" (
   "jalnetraSystemId" int NOT NULL,
   "instanceId" int NOT NULL,
   "parentId" int,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- core.systemMail
 CREATE TABLE "systemMail" (
   "idSystemMail" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "recipients" varchar(4000) NOT NULL,
-  "subjectText" varchar(1000) NOT NULL,
-  "body" varchar NOT NULL,
+  "recipients" varchar(4000) COLLATE NOCASE NOT NULL,
+  "subjectText" varchar(1000) COLLATE NOCASE NOT NULL,
+  "body" varchar COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
   "sendedAt" datetime
 );
@@ -1728,48 +1729,48 @@ CREATE TABLE "systemMail" (
 -- core.systemProfile
 CREATE TABLE "systemProfile" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "purpose" varchar(500),
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "purpose" varchar(500) COLLATE NOCASE,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- legacy.systemType
 CREATE TABLE "systemType" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100),
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE,
   "createdAt" datetime,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
 -- core.systemUser
 CREATE TABLE "systemUser" (
-  "id" varchar(100) NOT NULL,
-  "taxId" varchar(20) NOT NULL,
+  "id" varchar(100) COLLATE NOCASE NOT NULL,
+  "taxId" varchar(20) COLLATE NOCASE NOT NULL,
   "areaId" int NOT NULL,
-  "name" varchar(350) NOT NULL,
-  "lastName" varchar(350) NOT NULL,
-  "pwd" varchar(100) NOT NULL,
+  "name" varchar(350) COLLATE NOCASE NOT NULL,
+  "lastName" varchar(350) COLLATE NOCASE NOT NULL,
+  "pwd" varchar(100) COLLATE NOCASE NOT NULL,
   "pwdExpiresOn" datetime NOT NULL,
-  "email" varchar(200) NOT NULL,
-  "extension" varchar(20),
-  "jobTitle" varchar(200) NOT NULL,
-  "isHeadOfArea" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "email" varchar(200) COLLATE NOCASE NOT NULL,
+  "extension" varchar(20) COLLATE NOCASE,
+  "jobTitle" varchar(200) COLLATE NOCASE NOT NULL,
+  "isHeadOfArea" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "active" char(1) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
   "resourceTypeId" int,
-  "acronym" varchar(10),
-  "avatar" varchar(500),
+  "acronym" varchar(10) COLLATE NOCASE,
+  "avatar" varchar(500) COLLATE NOCASE,
   "costPerHour" decimal(15,2) NOT NULL,
   PRIMARY KEY ("id")
 );
@@ -1778,36 +1779,36 @@ CREATE TABLE "systemUser" (
 CREATE TABLE "systemUserPivotFilter" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "pivotDatasourceId" int NOT NULL,
-  "systemUserId" varchar(100) NOT NULL,
-  "taxId" varchar(20) NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar(2000),
-  "c3RenderOption" varchar NOT NULL,
-  "jsonValue" varchar NOT NULL
+  "systemUserId" varchar(100) COLLATE NOCASE NOT NULL,
+  "taxId" varchar(20) COLLATE NOCASE NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(2000) COLLATE NOCASE,
+  "c3RenderOption" varchar COLLATE NOCASE NOT NULL,
+  "jsonValue" varchar COLLATE NOCASE NOT NULL
 );
 
 -- core.systemUserProfile
 CREATE TABLE "systemUserProfile" (
-  "systemUserId" varchar(100) NOT NULL,
+  "systemUserId" varchar(100) COLLATE NOCASE NOT NULL,
   "systemProfileId" int NOT NULL,
   PRIMARY KEY ("systemUserId", "systemProfileId")
 );
 
 -- core.systemUserProjectStepTree
 CREATE TABLE "systemUserProjectStepTree" (
-  "systemUserId" varchar(100) NOT NULL,
-  "taxId" varchar(20) NOT NULL,
+  "systemUserId" varchar(100) COLLATE NOCASE NOT NULL,
+  "taxId" varchar(20) COLLATE NOCASE NOT NULL,
   "projectId" int NOT NULL,
-  "jsonValue" varchar NOT NULL,
+  "jsonValue" varchar COLLATE NOCASE NOT NULL,
   PRIMARY KEY ("systemUserId", "taxId", "projectId")
 );
 
 -- core.systemUserProperty
 CREATE TABLE "systemUserProperty" (
-  "systemUserId" varchar(100) NOT NULL,
-  "taxId" varchar(20) NOT NULL,
-  "propKey" varchar(700) NOT NULL,
-  "propValue" varchar(7000) NOT NULL,
+  "systemUserId" varchar(100) COLLATE NOCASE NOT NULL,
+  "taxId" varchar(20) COLLATE NOCASE NOT NULL,
+  "propKey" varchar(700) COLLATE NOCASE NOT NULL,
+  "propValue" varchar(7000) COLLATE NOCASE NOT NULL,
   PRIMARY KEY ("systemUserId", "taxId", "propKey")
 );
 
@@ -1815,12 +1816,12 @@ CREATE TABLE "systemUserProperty" (
 CREATE TABLE "systemUserScreenFilter" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "jalnetraScreenId" int NOT NULL,
-  "systemUserId" varchar(100) NOT NULL,
-  "taxId" varchar(20) NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar(2000),
-  "jsonValue" varchar NOT NULL,
-  "c3RenderOption" varchar NOT NULL
+  "systemUserId" varchar(100) COLLATE NOCASE NOT NULL,
+  "taxId" varchar(20) COLLATE NOCASE NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(2000) COLLATE NOCASE,
+  "jsonValue" varchar COLLATE NOCASE NOT NULL,
+  "c3RenderOption" varchar COLLATE NOCASE NOT NULL
 );
 
 -- project.test
@@ -1831,16 +1832,16 @@ CREATE TABLE "test" (
   "issueStatusId" int NOT NULL,
   "issueCriticityId" int NOT NULL,
   "fixingOrder" int NOT NULL,
-  "location" varchar(100) NOT NULL,
-  "error" varchar NOT NULL,
-  "answer" varchar,
-  "screenShot" varchar,
-  "sendEmailWhenFixed" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "location" varchar(100) COLLATE NOCASE NOT NULL,
+  "error" varchar COLLATE NOCASE NOT NULL,
+  "answer" varchar COLLATE NOCASE,
+  "screenShot" varchar COLLATE NOCASE,
+  "sendEmailWhenFixed" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "fixedBy" varchar(100),
+  "fixedBy" varchar(100) COLLATE NOCASE,
   "fixedAt" datetime,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   "estimatedWork" decimal(15,1) NOT NULL,
   "timeUnitId" int NOT NULL,
@@ -1854,14 +1855,14 @@ CREATE TABLE "testFile" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "testId" int NOT NULL,
   "fileObject" varbinary NOT NULL,
-  "name" varchar(100) NOT NULL,
-  "description" varchar,
-  "fileName" varchar(200) NOT NULL,
-  "mimeType" varchar(100) NOT NULL,
+  "name" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar COLLATE NOCASE,
+  "fileName" varchar(200) COLLATE NOCASE NOT NULL,
+  "mimeType" varchar(100) COLLATE NOCASE NOT NULL,
   "orderBy" int,
-  "createdBy" varchar(100) NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime
 );
 
@@ -1870,46 +1871,46 @@ CREATE TABLE "TestFiles" (
   "Id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
   "TestId" int NOT NULL,
   "FileObject" varbinary,
-  "Name" nvarchar,
-  "Description" nvarchar,
-  "FileName" nvarchar,
-  "MimeType" nvarchar,
+  "Name" nvarchar COLLATE NOCASE,
+  "Description" nvarchar COLLATE NOCASE,
+  "FileName" nvarchar COLLATE NOCASE,
+  "MimeType" nvarchar COLLATE NOCASE,
   "OrderBy" int,
-  "CreatedBy" nvarchar,
+  "CreatedBy" nvarchar COLLATE NOCASE,
   "CreatedAt" datetime NOT NULL,
-  "DisabledBy" nvarchar,
+  "DisabledBy" nvarchar COLLATE NOCASE,
   "DisabledAt" datetime
 );
 
 -- domain.testStatus
 CREATE TABLE "testStatus" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "acronym" char(3) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "acronym" char(3) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
-  "bgColor" varchar(100) NOT NULL,
-  "chartBgColor" varchar(100) NOT NULL
+  "bgColor" varchar(100) COLLATE NOCASE NOT NULL,
+  "chartBgColor" varchar(100) COLLATE NOCASE NOT NULL
 );
 
 -- domain.timeUnit
 CREATE TABLE "timeUnit" (
   "id" integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-  "title" varchar(100) NOT NULL,
-  "description" varchar(4000) NOT NULL,
-  "acronym" char(3) NOT NULL,
+  "title" varchar(100) COLLATE NOCASE NOT NULL,
+  "description" varchar(4000) COLLATE NOCASE NOT NULL,
+  "acronym" char(3) COLLATE NOCASE NOT NULL,
   "weight" decimal(4,2) NOT NULL,
   "displayOrder" int NOT NULL,
-  "active" char(1) NOT NULL,
-  "createdBy" varchar(100) NOT NULL,
+  "active" char(1) COLLATE NOCASE NOT NULL,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "dsabledAt" datetime
 );
 
@@ -1919,11 +1920,11 @@ CREATE TABLE "timeUnitConversion" (
   "toTimeUnitId" int NOT NULL,
   "calendarTypeId" int NOT NULL,
   "factor" decimal(15,5) NOT NULL,
-  "formula" varchar(2000),
-  "comment" varchar(1000),
-  "createdBy" varchar(100) NOT NULL,
+  "formula" varchar(2000) COLLATE NOCASE,
+  "comment" varchar(1000) COLLATE NOCASE,
+  "createdBy" varchar(100) COLLATE NOCASE NOT NULL,
   "createdAt" datetime NOT NULL,
-  "disabledBy" varchar(100),
+  "disabledBy" varchar(100) COLLATE NOCASE,
   "disabledAt" datetime,
   PRIMARY KEY ("fromTimeUnitId", "toTimeUnitId", "calendarTypeId")
 );
@@ -1931,8 +1932,8 @@ CREATE TABLE "timeUnitConversion" (
 -- core.systemCache: SystemCacheConfiguration (registered in no context); SystemCacheRepository reads and
 -- writes it through Dapper as core.SystemCache (PropKey, PropValue, PropExpiresOn; SQLite names ignore case).
 CREATE TABLE "systemCache" (
-  "propKey" varchar(900) NOT NULL PRIMARY KEY,
-  "propValue" text NOT NULL,
+  "propKey" varchar(900) COLLATE NOCASE NOT NULL PRIMARY KEY,
+  "propValue" text COLLATE NOCASE NOT NULL,
   "propExpiresOn" datetime NOT NULL
 );
 
@@ -2542,6 +2543,21 @@ SELECT pi.id AS prioritizationItemId,
   LEFT JOIN projectDifficulty pd ON pd.id = pi.projectDifficultyId
   LEFT JOIN projectStatus ps ON ps.id = pi.projectStatusId
  WHERE pi.disabledAt IS NULL;
+
+-- Reference rows whose ids the code names: the meeting statuses of Domain.Enums.MeetingStatus, the prioritization
+-- score kinds of EnumDemandPrioritizationScore, the resource types 1-4 (1 and 2 people, 3 and 4 suppliers) and the
+-- project status 11 that PrioritizationItemService.Delete sets (ProjectStatus.DELETED).
+INSERT INTO meetingStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor) VALUES
+ (1, 'DRAFT', 'Draft', 1, 1, 'Y', 'seed', '2020-01-01 00:00:00', '#eee', '#eee'), (2, 'UNDER APPROVAL', 'Pending', 1, 2, 'Y', 'seed', '2020-01-01 00:00:00', '#ee0', '#ee0'),
+ (3, 'REJECTED', 'Rejected', 1, 3, 'Y', 'seed', '2020-01-01 00:00:00', '#e00', '#e00'), (4, 'OFFICIAL', 'Approved', 1, 4, 'Y', 'seed', '2020-01-01 00:00:00', '#0e0', '#0e0'),
+ (5, 'DELETED', 'Voided', 1, 5, 'Y', 'seed', '2020-01-01 00:00:00', '#000', '#000');
+INSERT INTO prioritizationScore (id, title, description, acronym, weight, displayOrder, active, createdBy, createdAt) VALUES
+ (1, 'Instance Owner', 'Instance owner', 'IOW', 1, 1, 'Y', 'seed', '2020-01-01 00:00:00'), (2, 'Committee', 'Committee', 'COM', 1, 2, 'Y', 'seed', '2020-01-01 00:00:00');
+INSERT INTO resourceType (id, title, description, weight, displayOrder, active, createdBy, createdAt) VALUES
+ (1, 'CTC', 'Employee', 1, 1, 'Y', 'seed', '2020-01-01 00:00:00'), (2, 'RTC', 'Contractor', 1, 2, 'Y', 'seed', '2020-01-01 00:00:00'),
+ (3, 'Supplier', 'Supplier', 1, 3, 'Y', 'seed', '2020-01-01 00:00:00'), (4, 'Supplier team', 'Supplier team', 1, 4, 'Y', 'seed', '2020-01-01 00:00:00');
+INSERT INTO projectStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor) VALUES
+ (11, 'Deleted', 'Status of deleted items', 1, 11, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999');
 
 -- Stored procedures and scalar functions. The stand-in looks a routine up by the name the code calls
 -- ('schema.objectName'), replaces each declared parameter of the body (whole word) by the argument of the call,
@@ -3487,7 +3503,8 @@ SELECT s.id AS Id,
 -- ProjectCommonRepository.UpdateProjectAttributes: for the project of @projectId, @projectStepId or
 -- @projectStepWorkId: each step's calculatedPctCompleted = its leaf steps' resourcePctCompleted weighted by
 -- estimatedWorkInHour (plain average when no estimate); the project's pctCompleted = its root step's, estimated and
--- realized effort = the sums over its leaf steps.
+-- realized effort = the sums over its leaf steps. SQLite stores whole decimal values as integers, so the weighted
+-- average divides reals, keeping the decimals as SQL Server's decimal division does.
 INSERT INTO storedRoutine (name, parameters, body) VALUES ('project.prUpdateProjectAttributes', '@projectId,@projectStepId,@projectStepWorkId', '
 WITH RECURSIVE
 pid(id) AS (SELECT coalesce(@projectId,
@@ -3506,7 +3523,7 @@ anc(ancestorId, leafId, depth) AS (
 ),
 calc AS (
   SELECT a.ancestorId AS id,
-         CASE WHEN sum(l.w) > 0 THEN round(sum(l.w * l.pct) / sum(l.w), 2) ELSE round(avg(l.pct), 2) END AS pct
+         CASE WHEN sum(l.w) > 0 THEN round(1.0 * sum(l.w * l.pct) / sum(l.w), 2) ELSE round(avg(l.pct), 2) END AS pct
     FROM anc a JOIN leaf l ON l.id = a.leafId
    GROUP BY a.ancestorId
 )

@@ -1,3 +1,4 @@
+using JALNETRA.Common;
 using JALNETRA.DataTransfer;
 using System;
 using System.IO;
@@ -21,7 +22,7 @@ namespace JALNETRA.Services
             try
             {
                 //Con la variable filePath se indica como acceder al archivo en nuestro servicio web
-                string filePath = GetPathInFolder("c:\\Uploadfiles", request.FileName);
+                string filePath = GetPathInFolder(ConfigSettings.ReadConfigValue("FileDownloadFolder", "c:\\Uploadfiles"), request.FileName);
           
                 //Se crea el objeto del archivo, donde se guarda información del archivo como el tamaño para poder retornarlo en las propiedades del result
                 System.IO.FileInfo fileInfo = new System.IO.FileInfo(filePath);
@@ -58,7 +59,7 @@ namespace JALNETRA.Services
             FileStream targetStream = null;
             Stream sourceStream = request.FileByteStream;
 
-            string uploadFilePath = "C:\\upload\\";
+            string uploadFilePath = ConfigSettings.ReadConfigValue("FileUploadFolder", "C:\\upload\\");
 
             // FileMode.Create overwrites an existing file of the same name. FileShare.None blocks
             // other readers until the copy is finished.

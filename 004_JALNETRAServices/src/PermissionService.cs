@@ -373,12 +373,12 @@ namespace JALNETRA.Services
         public IEnumerable<DTOFeatureGroup> GetAllFeatureGroupsRelatedBy(int jalnetraSystemId)
         {
 
-            var jalnetraSystem = _jalnetraSystemRepository.GetById(jalnetraSystemId);
+            var jalnetraSystemName = _jalnetraSystemRepository.GetById(jalnetraSystemId)?.Name;
 
-            // Passing 0 returns every feature group, and then GetById's result is never read. With
+            // Passing 0 returns every feature group, and then GetById finds nothing to read. With
             // a positive id, groups match by a substring of the system name, so a short name can
             // match other systems' groups too.
-            var temp = _featureGroupRepository.GetMany(x=> jalnetraSystemId == 0 || jalnetraSystemId > 0 && x.Name.Contains(jalnetraSystem.Name)).Select(x => new DTOFeatureGroup
+            var temp = _featureGroupRepository.GetMany(x=> jalnetraSystemId == 0 || jalnetraSystemId > 0 && x.Name.Contains(jalnetraSystemName)).Select(x => new DTOFeatureGroup
             {
                Description = x.Description,
                Id = x.Id,

@@ -743,6 +743,9 @@ namespace JALNETRA.Services
         /// </summary>
         private void UpdateEstimatedCostResources(ProjectStep projectStep)
         {
+            // The resource service reads the steps through its own context: this call's changes
+            // are saved first.
+            Save();
             decimal estimatedResourceCost = _ProjectStepResourceService.UpdateEstimatedCostResourcesByProjectStep(projectStep.Id, projectStep.ProjectStepCostCalcMethodId);
             projectStep.EstimatedCost = estimatedResourceCost;
         }

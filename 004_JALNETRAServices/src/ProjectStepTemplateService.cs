@@ -133,6 +133,8 @@ namespace JALNETRA.Services
             var oldProjectStepTemplate = _ProjectStepTemplateRepository.GetById(dtoProjectStepTemplate.Id);
             var ProjectStepTemplate = new ProjectStepTemplate();
             ProjectStepTemplate = Mapper.Map<ProjectStepTemplate>(dtoProjectStepTemplate);
+            // The DTO carries no step type: the stored one stays.
+            ProjectStepTemplate.StepType = oldProjectStepTemplate.StepType;
 
             ChangeOrdersInParent(ProjectStepTemplate, oldProjectStepTemplate);
 

@@ -475,7 +475,8 @@ namespace JALNETRA.Services
                 }
             }
 
-            _ProjectRepository.Update(project);
+            // The project is tracked, so saving writes only the dates set here: the values that
+            // UpdateProjectAttributes stored stand, even where an earlier read left a stale copy.
             Save();
         }
 

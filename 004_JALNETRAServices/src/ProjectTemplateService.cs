@@ -63,7 +63,7 @@ namespace JALNETRA.Services
     {
 
 
-        var projectTemplate = _ProjectTemplateRepository.GetAll();
+        var projectTemplate = _ProjectTemplateRepository.GetMany(g => g.DisabledAt == null);
 
         IEnumerable<DTOProjectTemplate> resources = Mapper.Map<IEnumerable<DTOProjectTemplate>>(projectTemplate);
 

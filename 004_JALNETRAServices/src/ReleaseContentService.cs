@@ -62,7 +62,7 @@ namespace JALNETRA.Services
 
         public IEnumerable<DTOReleaseContent> GetAllActive()
         {
-            return Mapper.Map<IEnumerable<DTOReleaseContent>>(_ReleaseContentRepository.GetAll());
+            return Mapper.Map<IEnumerable<DTOReleaseContent>>(_ReleaseContentRepository.GetMany(g => g.DisabledAt == null));
         }
 
         /// <summary>

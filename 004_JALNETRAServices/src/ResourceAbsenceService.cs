@@ -61,7 +61,7 @@ namespace JALNETRA.Services
 
         public IEnumerable<DTOResourceAbsence> GetAllActive()
         {
-            return Mapper.Map<IEnumerable<DTOResourceAbsence>>(_ResourceAbsenceRepository.GetAll());
+            return Mapper.Map<IEnumerable<DTOResourceAbsence>>(_ResourceAbsenceRepository.GetMany(g => g.DisabledAt == null));
         }
 
         /// <summary>

@@ -124,8 +124,8 @@ namespace JALNETRA.Services
             // A null or empty term skips filtering and returns every supplier, active or not.
             if (!String.IsNullOrEmpty(term))
             {
-                // The term and each field are lowered, so matching ignores case; any of these
-                // fields being null throws inside the filter.
+                // The term and each field are lowered, so matching ignores case; Address and
+                // ZipCode are optional.
                 term = term.ToLower();
                 // Active is searched too, so a term such as "y" or "n" matches suppliers by flag
                 // as well as by text.
@@ -133,8 +133,8 @@ namespace JALNETRA.Services
                     x.Name.ToLower().Contains(term)
                     || x.TaxId.ToLower().Contains(term)
                     || x.SupplierContact.ToLower().Contains(term)
-                    || x.Address.ToLower().Contains(term)
-                    || x.ZipCode.ToLower().Contains(term)
+                    || x.Address != null && x.Address.ToLower().Contains(term)
+                    || x.ZipCode != null && x.ZipCode.ToLower().Contains(term)
                     || x.LocationName.ToLower().Contains(term)
                     || x.Active.ToLower().Contains(term)
                    );

@@ -80,7 +80,16 @@ namespace JALNETRA.Services
         {
             TestFile TestFile = new TestFile();
             TestFile = Mapper.Map<TestFile>(dtoTestFile);
-            _TestFileRepository.Update(TestFile);
+            var storedTestFile = _TestFileRepository.GetById(TestFile.Id);
+            // As in TestService.EditFile, a file left empty keeps the stored binary, its MIME type
+            // and file name: the reads of this service leave the binary out.
+            if (dtoTestFile.FileObject == null)
+            {
+                TestFile.FileObject = storedTestFile.FileObject;
+                TestFile.MimeType = storedTestFile.MimeType;
+                TestFile.FileName = storedTestFile.FileName;
+            }
+            _TestFileRepository.Update(storedTestFile, TestFile);
             Save();
         }
 

@@ -185,6 +185,20 @@ namespace JALNETRA.Tests
         }
 
         [Fact]
+        public void Text_is_searched_and_compared_ignoring_case_as_on_SQL_Server()
+        {
+            var triggers = _host.Channel<IEventTriggerService>("EventTriggerService");
+            string renewal = U("Renewal");
+            triggers.Add(new DTOEventTrigger { Title = renewal, Description = "d", Weight = 1, DisplayOrder = 1, Active = "Y", CreatedBy = "tester", CreatedAt = DateTime.Now, BgColor = "#fff", ChartBgColor = "#000" });
+            Assert.Equal(new[] { renewal }, triggers.GetByTerm(renewal.ToUpperInvariant(), "", false).Select(x => x.Title));
+
+            string supplier = Supplier("Acme");
+            var contracts = _host.Channel<IContractService>("ContractService");
+            contracts.Add(NewContract(supplier, U("Deal"), ContractStatus("Active"), ContractType("Lease")));
+            Assert.Single(contracts.GetBySupplier(supplier.ToUpperInvariant()));
+        }
+
+        [Fact]
         public void Suppliers_with_contacts_and_devices_are_kept_searched_and_deactivated()
         {
             var suppliers = _host.Channel<ISupplierService>("SupplierService");
@@ -205,6 +219,12 @@ namespace JALNETRA.Tests
             Assert.Equal("Ann - Sales (Phone: 555-0100 | Phone: 555-0199 | ); ", found.SupplierContact);
             Assert.StartsWith(Tag + " City", suppliers.Get(acme).LocationName);
             Assert.Contains(suppliers.GetContactTypes(), x => x.Id == phone);
+            // Address and zip code are optional: a supplier without them does not stop a search.
+            var bare = suppliers.Get(globex);
+            bare.Address = null;
+            bare.ZipCode = null;
+            suppliers.Edit(bare);
+            Assert.Contains(suppliers.GetByTerm(acme, "", true), x => x.TaxId == acme);
 
             suppliers.DeleteContactDevice(devices[0].Id, "remover");
             var contact = suppliers.GetContact(ann);
@@ -255,8 +275,6 @@ namespace JALNETRA.Tests
             Assert.Equal(new[] { north.ToString(), south.ToString() }, stored.itemsArea.OrderBy(x => int.Parse(x)));
             Assert.Equal(new[] { prod.ToString() }, stored.itemsInstance);
 
-            // A client sends the contract's own fields back; the supplier it was shown is not part of the edit.
-            stored.Supplier = null;
             stored.itemsArea = new[] { south.ToString() };
             stored.itemsInstance = null;
             stored.Comments = "renewed";

@@ -492,6 +492,7 @@ namespace JALNETRA.Tests
 
             absences.Delete(found[0].Id, "remover");
             Assert.Equal("remover", absences.Get(found[0].Id).DisabledBy);
+            Assert.Equal(new[] { found[1].Id }, absences.GetAllActive().Where(x => x.ResourceId == "j7res").Select(x => x.Id));
             Assert.Single(absences.GetResourceAbsenceView(), x => x.Contains("j7res"));
             Assert.Empty(absences.GetByTerm("", "", true, "j7 nobody"));
         }

@@ -30,9 +30,8 @@ namespace JALNETRA.Tests
             // "Real", a day of 8 hours, cost method 1 that new steps default to, quick predecessors' trigger 3, and what a
             // support project is made of.
             _host.Execute("jalnetra.db", @"
-insert into projectStatus (title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor)
- select t, t, 1, 1, 'Y', 'seed', '" + Now + @"', '#fff', '#fff' from (select 'Not Started' t union all select 'In Progress' union all select 'Completed' union all select 'Deleted' union all select 'Stopped')
- where not exists (select 1 from projectStatus s where s.title = t);
+insert or ignore into projectStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor)
+ select i, t, t, 1, 1, 'Y', 'seed', '" + Now + @"', '#fff', '#fff' from (select 1 i, 'Not Started' t union all select 2, 'In Progress' union all select 5, 'Completed' union all select 10, 'Stopped');
 insert into timeUnit (title, description, acronym, weight, displayOrder, active, createdBy, createdAt)
  select t, t, substr(t, 1, 1), 1, 1, 'Y', 'seed', '" + Now + @"' from (select 'Hour' t union all select 'Day') where not exists (select 1 from timeUnit u where u.title = t);
 insert or ignore into timeUnitConversion (fromTimeUnitId, toTimeUnitId, calendarTypeId, factor, createdBy, createdAt)
@@ -112,9 +111,11 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             return templateId;
         }
 
+        static readonly DateTime Created = new DateTime(2024, 5, 6, 7, 8, 9);
+
         int Project(Ctx c, int templateId, string title, string manager)
         {
-            return Svc<IProjectService>().Add(new DTOProject { InstanceId = c.Instance, AreaId = c.Area, ProjectCriticityId = 1, ProjectDifficultyId = 1, ProjectTypeId = 1, Title = title, Description = "made from a template", OrderBy = "1", ThenBy = "1", ProjectManagerId = manager, CreatedBy = "tester", HoursByDay = 8, ProjectCostCalcMethodId = 1 }, templateId, "tester");
+            return Svc<IProjectService>().Add(new DTOProject { InstanceId = c.Instance, AreaId = c.Area, ProjectCriticityId = 1, ProjectDifficultyId = 1, ProjectTypeId = 1, Title = title, Description = "made from a template", OrderBy = "1", ThenBy = "1", ProjectManagerId = manager, CreatedBy = "tester", CreationAt = Created, HoursByDay = 8, ProjectCostCalcMethodId = 1 }, templateId, "tester");
         }
 
         /// <summary>Step id by name in the project's step tree.</summary>
@@ -193,6 +194,12 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             stepTemplates.Delete(build, "remover");
             Assert.Equal(new[] { c.P + " template", "Analysis" }, stepTemplates.GetTreeViewByTerm("", templateId).Select(x => x.Name));
             Assert.Equal(10, stepTemplates.Get(analysis).OrderBy);
+            // A vital step keeps its type, and so its protection from deletion, when it is edited.
+            _host.Execute("jalnetra.db", "update projectStepTemplate set stepType = 'H' where id = " + analysis);
+            var vital = stepTemplates.Get(analysis);
+            vital.Name = "Analysis (vital)";
+            stepTemplates.Edit(vital);
+            Assert.False(stepTemplates.CheckProjectStepsTemplateNotDelete(new[] { analysis }));
 
             var templates = Svc<IProjectTemplateService>();
             var template = templates.Get(templateId);
@@ -201,6 +208,7 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             templates.Delete(templateId, "remover");
             Assert.Equal("edited", templates.Get(templateId).Description);
             Assert.DoesNotContain(templates.GetByTerm(c.P, "", true), x => x.Id == templateId);
+            Assert.DoesNotContain(templates.GetAllActive(), x => x.Id == templateId);
         }
 
         [Fact]
@@ -216,7 +224,7 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             Assert.Equal(new[] { c.P + " alpha", c.P + " beta" }, projects.GetTreeViewByTerm(c.P.ToLower(), instance).Select(x => x.Title).OrderBy(x => x));
             Assert.Equal(new[] { first }, projects.GetTreeViewByFilter("", instance, 0, c.Area, null, c.Pm, 0, 0, 0, null).Select(x => x.Id.Value));
             Assert.Equal(new[] { second }, projects.GetAllTreeViewExcept(first, instance).Select(x => x.Id.Value));
-            Assert.Contains(projects.GetByTerm(c.P + " beta", "", true), x => x.Id == second);
+            Assert.Equal(Created, projects.GetByTerm(c.P + " beta", "", true).Single(x => x.Id == second).CreationAt);
             // A new project may only start as "Not Started".
             Assert.Equal(new[] { "Not Started" }, projects.GetProjectStatusForProject(0).Select(x => x.Title).Distinct());
 
@@ -225,6 +233,7 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             projects.Edit(beta, "closer");
             beta = projects.Get(second);
             Assert.Equal("closer", beta.ClosedBy);
+            Assert.Equal(Created, beta.CreationAt);
             Assert.NotNull(beta.ClosedDate);
             Assert.True(projects.CheckClosedStatusForProject(second));
             Assert.False(projects.CheckClosedStatusForProject(first));
@@ -302,6 +311,14 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             var tree = Svc<IProjectStepService>().GetTreeViewByTerm("", projectId).ToList();
             Assert.Equal(320m, tree.Single(x => x.Id == analysis).EstimatedCost);
             Assert.Equal(320m, tree[0].EstimatedCost);
+            // Re-estimated from 8 to 12 hours, the step's people get 6 hours each, and the costs roll up at once.
+            var step = Svc<IProjectStepService>().Get(analysis);
+            step.EstimatedWork = 12;
+            Svc<IProjectStepService>().Edit(step);
+            Assert.Equal(new[] { 180m, 300m }, resources.GetResourceByProjectStepId(analysis, "ResourceName", true).Select(x => x.EstimatedCost));
+            tree = Svc<IProjectStepService>().GetTreeViewByTerm("", projectId).ToList();
+            Assert.Equal(480m, tree.Single(x => x.Id == analysis).EstimatedCost);
+            Assert.Equal(480m, tree[0].EstimatedCost);
             Assert.Equal("Paula Manager", tree.Single(x => x.Id == analysis).ResourceInCharge);
             Assert.Equal(new[] { "PM", "DD" }.OrderBy(x => x), Svc<IProjectStepService>().GetExport2MSProjectResources(projectId).Select(x => x.Name).OrderBy(x => x));
 
@@ -375,7 +392,8 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             var project = Svc<IProjectService>().Get(projectId);
             Assert.NotNull(project.RealizedDevStart);
             Assert.Equal(5, project.RealizedEffortInHour);
-            Assert.True(project.PctCompleted > 0);
+            // Weighted by the leaves' hours: (8 h x 100 % + 4 h x 50 %) / 12 h, with its decimals.
+            Assert.Equal(83.33m, project.PctCompleted);
 
             var view = work.GetProjectStepWorkViewByTerm("", c.Dev, DateTime.Today).Single();
             Assert.Equal(c.P + " project / Build / Unit tests", view.ProjectStepNodeName);
@@ -419,6 +437,10 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             work.Add(Work(analysis, c.Dev, "Completed", 2, 100, "estimated"));
             string estimate = Mail(c.Pm + "@example.com", projectId + " " + c.P + " project - Estimate as Completed");
             Assert.Contains(c.Dev + "@example.com", estimate);
+            // The project keeps what the procedure computed, though the mail read it before.
+            var project = Svc<IProjectService>().Get(projectId);
+            Assert.Equal(2, project.RealizedEffortInHour);
+            Assert.Equal(66.67m, project.PctCompleted);
 
             var fix = Work(analysis, c.Dev, "Completed", 1, 100, "fixed");
             fix.TestId = test;

@@ -27,11 +27,11 @@ namespace JALNETRA.Tests
         public ReleaseTests(HostFixture host)
         {
             _host = host;
-            // Statuses found by title, in lifecycle order (a release is closed at or after "Completed"), and the root step's units.
+            // Statuses found by title, with the ids of ProjectStatus, in lifecycle order (a release is closed at or after
+            // "Completed"; "Deleted" comes with the schema), and the root step's units.
             _host.Execute("jalnetra.db", @"
-insert into projectStatus (title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor)
- select t, t, 1, 1, 'Y', 'seed', '" + Now + @"', '#fff', '#fff' from (select 'Not Started' t union all select 'In Progress' union all select 'Completed' union all select 'Deleted')
- where not exists (select 1 from projectStatus s where s.title = t);
+insert or ignore into projectStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor)
+ select i, t, t, 1, 1, 'Y', 'seed', '" + Now + @"', '#fff', '#fff' from (select 1 i, 'Not Started' t union all select 2, 'In Progress' union all select 5, 'Completed');
 insert into timeUnit (title, description, acronym, weight, displayOrder, active, createdBy, createdAt)
  select 'Hour', 'Hour', 'H', 1, 1, 'Y', 'seed', '" + Now + @"' where not exists (select 1 from timeUnit where title = 'Hour');
 insert into currency (title, description, acronym, weight, displayOrder, active, createdBy, createdAt)
@@ -190,7 +190,12 @@ insert into currency (title, description, acronym, weight, displayOrder, active,
             Assert.Equal(c.A, contents.GetContentTreeViewByTerm("LOGIN", release).Single().Id);
 
             contents.SaveReleaseContentByReleaseId(release, new List<DTOReleaseContent> { new DTOReleaseContent { ProjectStepId = c.B, CreatedBy = "tester" } });
-            Assert.Equal(c.B, contents.GetAll().Single(x => x.ReleaseId == release).ProjectStepId);
+            var kept = contents.GetAll().Single(x => x.ReleaseId == release);
+            Assert.Equal(c.B, kept.ProjectStepId);
+            kept.DisabledBy = "remover";
+            kept.DisabledAt = DateTime.Now;
+            contents.Edit(kept);
+            Assert.DoesNotContain(contents.GetAllActive(), x => x.ReleaseId == release);
 
             // An unknown release is a fault and changes nothing.
             Assert.ThrowsAny<FaultException>(() => contents.SaveReleaseContentByReleaseId(-1, new List<DTOReleaseContent>()));
@@ -299,9 +304,9 @@ insert into currency (title, description, acronym, weight, displayOrder, active,
             var one = files.Get(listed[1].Id);
             Assert.Equal(test, one.TestId);
             one.Description = "renamed";
-            one.FileObject = new byte[] { 1 };
             files.Edit(one);
             Assert.Equal("renamed", files.Get(one.Id).Description);
+            Assert.Equal(3L, LobScalar("select length(fileObject) from testFile where id = " + one.Id));
             files.Delete(listed[0].Id, "remover");
             Assert.Equal("remover", files.Get(listed[0].Id).DisabledBy);
 

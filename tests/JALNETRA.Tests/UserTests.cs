@@ -226,6 +226,8 @@ namespace JALNETRA.Tests
             Assert.Contains("Subject: JALNETRA - Password Reset", mail);
             Assert.Contains("<h1>JALNETRA - Password Reset</h1>", mail);
             Assert.Contains("Hi Lee " + ann + ", Ann.", mail);
+            Assert.Contains("http://127.0.0.1/", mail);
+            Assert.DoesNotContain("[JALNETRA_ENVIRONMENT_URL]", mail);
             string reset = PasswordIn(mail);
             Assert.Equal(AuthenticateStatus.InvalidUser, auth.AuthenticateUser(_taxId, ann, "secret"));
             Assert.Equal(AuthenticateStatus.ResetPassword, auth.AuthenticateUser(_taxId, ann, reset));
@@ -323,6 +325,10 @@ namespace JALNETRA.Tests
             int added = Insert("jalnetraSystem", "insert into jalnetraSystem (name, active, displayOrder) values ('" + _tag + " Later', 'Y', 2)");
             Assert.Equal(systems, permissionService.GetAllSystems().Count());
             Assert.Contains(permissionService.GetAllSystemsActive(), x => x.Id == added);
+            // Feature groups: 0 lists them all, a system those whose name holds the system's.
+            int tools = Insert("featureGroup", "insert into featureGroup (name, description) values ('" + _tag + " Later tools', 'd')");
+            Assert.Contains(permissionService.GetAllFeatureGroupsRelatedBy(0), x => x.Id == tools);
+            Assert.Contains(permissionService.GetAllFeatureGroupsRelatedBy(added), x => x.Id == tools);
             Assert.True(permissionService.ContainsFeaturesByUserId(_taxId, ann, new[] { f[1], "none" }));
             Assert.False(permissionService.ContainsFeaturesByUserId(_taxId, ann, new[] { f[2] }));
 
@@ -517,21 +523,18 @@ namespace JALNETRA.Tests
         }
 
         [Fact]
-        public void Files_are_uploaded_to_and_downloaded_from_the_folders_the_code_names()
+        public void Files_are_uploaded_and_downloaded_by_name_through_the_configured_folder()
         {
             var files = _host.Channel<IFileService>("FileService");
-            // The code's Windows folders, as this platform resolves them.
-            string upload = Path.GetFullPath("C:\\upload\\"), download = Path.GetFullPath("c:\\Uploadfiles");
-            Directory.CreateDirectory(upload);
-            Directory.CreateDirectory(download);
+            var bytes = new byte[40000];
+            new Random(7).NextBytes(bytes);
+            files.UploadFile(new RemoteFileInfo { FileName = _tag + ".bin", Length = bytes.Length, FileByteStream = new MemoryStream(bytes) });
 
-            files.UploadFile(new RemoteFileInfo { FileName = _tag + ".txt", Length = 5, FileByteStream = new MemoryStream(Encoding.UTF8.GetBytes("hello")) });
-            Assert.Equal("hello", File.ReadAllText(Path.Combine(upload, _tag + ".txt")));
-
-            File.WriteAllText(Path.Combine(download, _tag + ".txt"), "report");
-            var got = files.DownloadFile(new DownloadRequest { FileName = _tag + ".txt" });
-            Assert.Equal(6, got.Length);
-            Assert.Equal("report", new StreamReader(got.FileByteStream).ReadToEnd());
+            var got = files.DownloadFile(new DownloadRequest { FileName = _tag + ".bin" });
+            Assert.Equal(bytes.Length, got.Length);
+            var copy = new MemoryStream();
+            got.FileByteStream.CopyTo(copy);
+            Assert.Equal(bytes, copy.ToArray());
 
             // A name that leaves the folder is refused.
             Assert.ThrowsAny<FaultException>(() => files.UploadFile(new RemoteFileInfo { FileName = "../" + _tag + ".txt", FileByteStream = new MemoryStream(new byte[1]) }));

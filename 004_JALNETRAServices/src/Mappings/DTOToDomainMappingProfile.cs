@@ -73,7 +73,8 @@ namespace JALNETRA.Services.Mappings
             CreateMap<DTOCountry, Country>();
             CreateMap<DTOProjectCriticity, ProjectCriticity>();
             CreateMap<DTOProjectDifficulty, ProjectDifficulty>();
-            CreateMap<DTOProject, Project>();
+            CreateMap<DTOProject, Project>()
+                .ForMember(dest => dest.CreatedAt, opt => opt.MapFrom(src => src.CreationAt));
             CreateMap<DTOHoliday, Holiday>();
             CreateMap<DTOLocation, Location>();
             CreateMap<DTOInstance, Instance>();
@@ -129,7 +130,7 @@ namespace JALNETRA.Services.Mappings
 
             // IgnoreAllNonExisting skips destination members that have no matching source member,
             // so DTOContract can carry fewer fields than the entity.
-            CreateMap<JALNETRA.DataTransfer.Contract.DTOContract, JALNETRA.Domain.Entities.Contract>().IgnoreAllNonExisting();
+            CreateMap<JALNETRA.DataTransfer.Contract.DTOContract, JALNETRA.Domain.Entities.Contract>().IgnoreAllNonExisting().Ignore(x => x.Supplier);
             CreateMap<JALNETRA.DataTransfer.Contract.DTOContractCrossArea, JALNETRA.Domain.Entities.ContractCrossArea>();
             CreateMap<JALNETRA.DataTransfer.Contract.DTOContractCrossInstance, JALNETRA.Domain.Entities.ContractCrossInstance>();
             CreateMap<JALNETRA.DataTransfer.Contract.DTOContractEvent, JALNETRA.Domain.Entities.ContractEvent>();

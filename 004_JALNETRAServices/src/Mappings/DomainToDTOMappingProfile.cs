@@ -66,7 +66,8 @@ namespace JALNETRA.Services.Mappings
             CreateMap<JALNETRA.Domain.Entities.Company, DTOCompany>();
             CreateMap<JALNETRA.Domain.Entities.Country, DTOCountry>();
             CreateMap<JALNETRA.Domain.Entities.ProjectCriticity, DTOProjectCriticity>();
-            CreateMap<JALNETRA.Domain.Entities.Project, DTOProject>();
+            CreateMap<JALNETRA.Domain.Entities.Project, DTOProject>()
+                .ForMember(dest => dest.CreationAt, opt => opt.MapFrom(src => src.CreatedAt));
             CreateMap<JALNETRA.Domain.Entities.ProjectDifficulty, DTOProjectDifficulty>();
             CreateMap<JALNETRA.Domain.Entities.Holiday, DTOHoliday>();
             CreateMap<JALNETRA.Domain.Entities.Location, DTOLocation>();
