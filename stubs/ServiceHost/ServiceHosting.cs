@@ -21,7 +21,8 @@ namespace JALNETRA.ServiceHost
             var types = typeof(AutoMapBootstrap).Assembly.GetExportedTypes()
                 .Where(t => t.IsClass && !t.IsAbstract && Contracts(t).Any())
                 .OrderBy(t => t.Name).ToList();
-            // Each service waits for requests on two pool threads: its endpoint's and its help page's.
+            // Each service waits for requests on two pool threads: its endpoint's and its help
+            // page's.
             GrowThreadPool(2 * types.Count + 32);
             foreach (var type in types)
             {
@@ -42,9 +43,10 @@ namespace JALNETRA.ServiceHost
                     host.Description.Behaviors.Add(serviceBehavior = new ServiceBehaviorAttribute());
                 if (serviceBehavior.InstanceContextMode == InstanceContextMode.PerSession)
                     serviceBehavior.InstanceContextMode = InstanceContextMode.PerCall;
-                // Mono's dispatcher accepts channels up to MaxConcurrentSessions, each receiving on a pool
-                // thread of its own; an HTTP listener hands out one channel at a time and one more each
-                // time a wait times out, so without this limit every service holds ever more pool threads.
+                // Mono's dispatcher accepts channels up to MaxConcurrentSessions, each receiving on a
+                // pool thread of its own; an HTTP listener hands out one channel at a time and one
+                // more each time a wait times out, so without this limit every service holds ever
+                // more pool threads.
                 host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 1 });
                 foreach (var endpoint in host.Description.Endpoints)
                     foreach (var operation in endpoint.Contract.Operations)
