@@ -2546,7 +2546,8 @@ SELECT pi.id AS prioritizationItemId,
 
 -- Reference rows whose ids the code names: the meeting statuses of Domain.Enums.MeetingStatus, the prioritization
 -- score kinds of EnumDemandPrioritizationScore, the resource types 1-4 (1 and 2 people, 3 and 4 suppliers) and the
--- project status 11 that PrioritizationItemService.Delete sets (ProjectStatus.DELETED).
+-- project statuses of Domain.Enums.ProjectStatus at their ids, in workflow order (the step-work panel lists ids up to
+-- Completed's, releases from Completed's on are closed), titled as the services look them up.
 INSERT INTO meetingStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor) VALUES
  (1, 'DRAFT', 'Draft', 1, 1, 'Y', 'seed', '2020-01-01 00:00:00', '#eee', '#eee'), (2, 'UNDER APPROVAL', 'Pending', 1, 2, 'Y', 'seed', '2020-01-01 00:00:00', '#ee0', '#ee0'),
  (3, 'REJECTED', 'Rejected', 1, 3, 'Y', 'seed', '2020-01-01 00:00:00', '#e00', '#e00'), (4, 'OFFICIAL', 'Approved', 1, 4, 'Y', 'seed', '2020-01-01 00:00:00', '#0e0', '#0e0'),
@@ -2557,7 +2558,12 @@ INSERT INTO resourceType (id, title, description, weight, displayOrder, active, 
  (1, 'CTC', 'Employee', 1, 1, 'Y', 'seed', '2020-01-01 00:00:00'), (2, 'RTC', 'Contractor', 1, 2, 'Y', 'seed', '2020-01-01 00:00:00'),
  (3, 'Supplier', 'Supplier', 1, 3, 'Y', 'seed', '2020-01-01 00:00:00'), (4, 'Supplier team', 'Supplier team', 1, 4, 'Y', 'seed', '2020-01-01 00:00:00');
 INSERT INTO projectStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor) VALUES
- (11, 'Deleted', 'Status of deleted items', 1, 11, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999');
+ (1, 'Not Started', 'Not Started', 1, 1, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'), (2, 'In Progress', 'In Progress', 1, 2, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'),
+ (3, 'On hold', 'On hold', 1, 3, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'), (4, 'Waiting', 'Waiting', 1, 4, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'),
+ (5, 'Completed', 'Completed', 1, 5, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'), (6, 'Under Approval', 'Under Approval', 1, 6, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'),
+ (7, 'Approved', 'Approved', 1, 7, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'), (8, 'Rejected', 'Rejected', 1, 8, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'),
+ (9, 'Moved', 'Moved', 1, 9, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'), (10, 'Stopped', 'Stopped', 1, 10, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999'),
+ (11, 'Deleted', 'Deleted', 1, 11, 'Y', 'seed', '2020-01-01 00:00:00', '#999', '#999');
 
 -- Stored procedures and scalar functions. The stand-in looks a routine up by the name the code calls
 -- ('schema.objectName'), replaces each declared parameter of the body (whole word) by the argument of the call,

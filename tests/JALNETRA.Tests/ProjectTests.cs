@@ -26,12 +26,10 @@ namespace JALNETRA.Tests
         public ProjectTests(HostFixture host)
         {
             _host = host;
-            // Lookups no service writes, found by title as the services search them: statuses, the root step's "Hour" and
-            // "Real", a day of 8 hours, cost method 1 that new steps default to, quick predecessors' trigger 3, and what a
-            // support project is made of.
+            // Lookups no service writes, found by title as the services search them (statuses come with the schema): the
+            // root step's "Hour" and "Real", a day of 8 hours, cost method 1 that new steps default to, quick predecessors'
+            // trigger 3, and what a support project is made of.
             _host.Execute("jalnetra.db", @"
-insert or ignore into projectStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor)
- select i, t, t, 1, 1, 'Y', 'seed', '" + Now + @"', '#fff', '#fff' from (select 1 i, 'Not Started' t union all select 2, 'In Progress' union all select 5, 'Completed' union all select 10, 'Stopped');
 insert into timeUnit (title, description, acronym, weight, displayOrder, active, createdBy, createdAt)
  select t, t, substr(t, 1, 1), 1, 1, 'Y', 'seed', '" + Now + @"' from (select 'Hour' t union all select 'Day') where not exists (select 1 from timeUnit u where u.title = t);
 insert or ignore into timeUnitConversion (fromTimeUnitId, toTimeUnitId, calendarTypeId, factor, createdBy, createdAt)
@@ -113,9 +111,9 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
 
         static readonly DateTime Created = new DateTime(2024, 5, 6, 7, 8, 9);
 
-        int Project(Ctx c, int templateId, string title, string manager)
+        int Project(Ctx c, int templateId, string title, string manager, DateTime creationAt = default(DateTime))
         {
-            return Svc<IProjectService>().Add(new DTOProject { InstanceId = c.Instance, AreaId = c.Area, ProjectCriticityId = 1, ProjectDifficultyId = 1, ProjectTypeId = 1, Title = title, Description = "made from a template", OrderBy = "1", ThenBy = "1", ProjectManagerId = manager, CreatedBy = "tester", CreationAt = Created, HoursByDay = 8, ProjectCostCalcMethodId = 1 }, templateId, "tester");
+            return Svc<IProjectService>().Add(new DTOProject { InstanceId = c.Instance, AreaId = c.Area, ProjectCriticityId = 1, ProjectDifficultyId = 1, ProjectTypeId = 1, Title = title, Description = "made from a template", OrderBy = "1", ThenBy = "1", ProjectManagerId = manager, CreatedBy = "tester", CreationAt = creationAt, HoursByDay = 8, ProjectCostCalcMethodId = 1 }, templateId, "tester");
         }
 
         /// <summary>Step id by name in the project's step tree.</summary>
@@ -217,7 +215,7 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             var c = NewCtx();
             int templateId = Template(c);
             int first = Project(c, templateId, c.P + " alpha", c.Pm);
-            int second = Project(c, templateId, c.P + " beta", c.Dev);
+            int second = Project(c, templateId, c.P + " beta", c.Dev, Created);
             var projects = Svc<IProjectService>();
             string instance = c.Instance.ToString();
 
@@ -225,6 +223,8 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             Assert.Equal(new[] { first }, projects.GetTreeViewByFilter("", instance, 0, c.Area, null, c.Pm, 0, 0, 0, null).Select(x => x.Id.Value));
             Assert.Equal(new[] { second }, projects.GetAllTreeViewExcept(first, instance).Select(x => x.Id.Value));
             Assert.Equal(Created, projects.GetByTerm(c.P + " beta", "", true).Single(x => x.Id == second).CreationAt);
+            // A project sent without a creation time is stamped when it is made.
+            Assert.Equal(DateTime.Today, projects.Get(first).CreationAt.Date);
             // A new project may only start as "Not Started".
             Assert.Equal(new[] { "Not Started" }, projects.GetProjectStatusForProject(0).Select(x => x.Title).Distinct());
 
@@ -413,6 +413,7 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
             Assert.False(work.CheckStatusForStepWork(Status("Not Started")));
             Assert.Contains("In Progress", work.GetAllProjectStatusForStepWork().Select(x => x.Title));
             Assert.DoesNotContain("Not Started", work.GetAllProjectStatusForStepWork().Select(x => x.Title));
+            Assert.Equal(new[] { "Not Started", "In Progress", "On hold", "Waiting", "Completed" }, work.GetAllProjectStatusForStepWorkPanel().Select(x => x.Title));
 
             work.Delete(entry.Id, c.Dev);
             Assert.Empty(work.GetByTerm(c.P + " half", "", true));

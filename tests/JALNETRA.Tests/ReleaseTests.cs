@@ -27,11 +27,8 @@ namespace JALNETRA.Tests
         public ReleaseTests(HostFixture host)
         {
             _host = host;
-            // Statuses found by title, with the ids of ProjectStatus, in lifecycle order (a release is closed at or after
-            // "Completed"; "Deleted" comes with the schema), and the root step's units.
+            // The root step's units (the statuses, in lifecycle order, come with the schema).
             _host.Execute("jalnetra.db", @"
-insert or ignore into projectStatus (id, title, description, weight, displayOrder, active, createdBy, createdAt, bgColor, chartBgColor)
- select i, t, t, 1, 1, 'Y', 'seed', '" + Now + @"', '#fff', '#fff' from (select 1 i, 'Not Started' t union all select 2, 'In Progress' union all select 5, 'Completed');
 insert into timeUnit (title, description, acronym, weight, displayOrder, active, createdBy, createdAt)
  select 'Hour', 'Hour', 'H', 1, 1, 'Y', 'seed', '" + Now + @"' where not exists (select 1 from timeUnit where title = 'Hour');
 insert into currency (title, description, acronym, weight, displayOrder, active, createdBy, createdAt)
@@ -160,6 +157,7 @@ insert into currency (title, description, acronym, weight, displayOrder, active,
             Assert.Equal(r1, releases.GetOpenedByTerm(c.P, "", true, instance).Single().Id);
             Assert.False(releases.CheckClosedStatusForRelease(r1, Status("Completed")));
             Assert.True(releases.CheckClosedStatusForRelease(r1, Status("In Progress")));
+            Assert.False(releases.CheckClosedStatusForRelease(r1, Status("Deleted")));
             Assert.Equal("Not Started", releases.GetProjectStatusForOpenedRelease(0).Single().Title);
             Assert.DoesNotContain(releases.GetProjectStatusForOpenedRelease(r1), x => x.Title == "Deleted");
 

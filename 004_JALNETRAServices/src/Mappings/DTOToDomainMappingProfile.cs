@@ -74,7 +74,7 @@ namespace JALNETRA.Services.Mappings
             CreateMap<DTOProjectCriticity, ProjectCriticity>();
             CreateMap<DTOProjectDifficulty, ProjectDifficulty>();
             CreateMap<DTOProject, Project>()
-                .ForMember(dest => dest.CreatedAt, opt => opt.MapFrom(src => src.CreationAt));
+                .ForMember(dest => dest.CreatedAt, opt => { opt.Condition(src => src.CreationAt != default(System.DateTime)); opt.MapFrom(src => src.CreationAt); });
             CreateMap<DTOHoliday, Holiday>();
             CreateMap<DTOLocation, Location>();
             CreateMap<DTOInstance, Instance>();
