@@ -260,10 +260,10 @@ namespace JALNETRA.Data.Configuration
                 .IsOptional()
                 .HasColumnType("datetime");
 
-            //ProjectStep (Optional)
-            HasOptional(a => a.ProjectStep)
+            //ProjectStep
+            HasRequired(a => a.ProjectStep)
                 .WithMany(b => b.ProjectStepBaseline)
-                .HasForeignKey(c => c.ParentId);
+                .HasForeignKey(c => c.ProjectStepId);
 
             //Currency
             HasRequired(a => a.Currency)
