@@ -65,7 +65,7 @@ namespace JALNETRA.Data
             // GetProperty returns null for an unknown name, so MakeMemberAccess then throws.
             PropertyInfo prop = typeof(T).GetProperty(trim);
             return Expression.Lambda<Func<T,object>>(
-                Expression.Equal(Expression.MakeMemberAccess(parameterExpression, prop),Expression.Constant(itemValue)),
+                Expression.Convert(Expression.Equal(Expression.MakeMemberAccess(parameterExpression, prop),Expression.Constant(itemValue)), typeof(object)),
                 parameterExpression);
         }
 
