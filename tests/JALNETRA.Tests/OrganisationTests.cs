@@ -265,6 +265,10 @@ namespace JALNETRA.Tests
             Assert.Null(holidays.Get(carnival.Id));
 
             Assert.Equal("LocationId;Name;Date (mm/dd/yyyy);National Holiday? (Y or N);Fixed Holiday? (Y or N);Status;Message", holidays.CSVDownload().Trim());
+
+            // A list as long as one batch (100) is stored, and the service's own save still works.
+            holidays.AddList(Enumerable.Range(0, 100).Select(d => new DTOHoliday { LocationId = location, Name = "J7Blk day", Date = new DateTime(2032, 1, 1).AddDays(d), FlCountry = "N", FixedHoliday = "N" }).ToArray());
+            Assert.Equal(100, holidays.GetByTerm("J7Blk", "", true).Count());
         }
 
         const string CsvHeader = "LocationId;Name;Date (mm/dd/yyyy);National Holiday? (Y or N);Fixed Holiday? (Y or N)\n";

@@ -46,23 +46,24 @@ namespace JALNETRA.Data.Infrastructure
         /// </summary>
         public virtual void BulkAdd(IEnumerable<T> listEntity, int recordsPerContext)
         {
+            var context = DataContext;
+            bool autoDetectChanges = context.Configuration.AutoDetectChangesEnabled;
             try
             {
                 using (var transaction = new TransactionScope())
                 {
-                    // Dereferences _dataContext directly; the field is filled only once
-                    // DataContext has been read, which the base constructor does.
-                    _dataContext.Configuration.AutoDetectChangesEnabled = false;
+                    // Starts from the shared context returned by DataContext.
+                    context.Configuration.AutoDetectChangesEnabled = false;
                     int count = 0;
                     foreach (var entityToInsert in listEntity)
                     {
                         ++count;
-                        // The returned context must replace the field, because AddToContext may
-                        // have disposed the old one.
-                        _dataContext = AddToContext(_dataContext, entityToInsert, count, recordsPerContext, true);
+                        // The returned context must replace the local one, because AddToContext
+                        // may have created a new one.
+                        context = AddToContext(context, entityToInsert, count, recordsPerContext, true);
                     }
                     // Saves whatever is left after the last full batch.
-                    _dataContext.SaveChanges();
+                    context.SaveChanges();
                     transaction.Complete();
                 }
             }
@@ -75,6 +76,14 @@ namespace JALNETRA.Data.Infrastructure
             {
                 _log.LogError(this.GetType(), ex.DbEntityValidationExceptionToString());
                 throw;
+            }
+            finally
+            {
+                if (context != DataContext)
+                {
+                    context.Dispose();
+                }
+                DataContext.Configuration.AutoDetectChangesEnabled = autoDetectChanges;
             }
         }
 
@@ -94,9 +103,11 @@ namespace JALNETRA.Data.Infrastructure
                     context.SaveChanges();
                     if (recreateContext)
                     {
-                        // The disposed context can be the factory's shared instance that other
-                        // repositories still use.
-                        context.Dispose();
+                        // The factory's shared instance is left open for other repositories.
+                        if (context != DataContext)
+                        {
+                            context.Dispose();
+                        }
                         context = new JALNETRAEntities();
                         context.Configuration.AutoDetectChangesEnabled = false;
                     }
