@@ -54,16 +54,19 @@ namespace JALNETRA.Data.Infrastructure
                     // Change detection is turned off for speed; entities changed after Add are not
                     // picked up.
                     _dataContext.Configuration.AutoDetectChangesEnabled = false;
+                    var context = _dataContext;
                     int count = 0;
                     foreach (var entityToInsert in listEntity)
                     {
                         ++count;
-                        // The context may be swapped for a new one after each batch, so the field
+                        // The context may be swapped for a new one after each batch, so the local
                         // must be reassigned with the returned context.
-                        _dataContext = AddToContext(_dataContext, entityToInsert, count, recordsPerContext, true);
+                        context = AddToContext(context, entityToInsert, count, recordsPerContext, true);
                     }
                     // Saves the last partial batch; with an empty list this saves nothing.
-                    _dataContext.SaveChanges();
+                    context.SaveChanges();
+                    if (context != _dataContext)
+                        context.Dispose();
                     transaction.Complete();
                 }
             }
@@ -95,9 +98,10 @@ namespace JALNETRA.Data.Infrastructure
                     context.SaveChanges();
                     if (recreateContext)
                     {
-                        // The context that is disposed may be the factory's shared instance, which
-                        // other repositories still hold.
-                        context.Dispose();
+                        // The factory's shared instance is kept, since other repositories still
+                        // hold it; only a context created here is disposed.
+                        if (context != _dataContext)
+                            context.Dispose();
                         context = new JALNETRALobEntities();
                         context.Configuration.AutoDetectChangesEnabled = false;
                     }
