@@ -112,12 +112,12 @@ namespace JALNETRA.Data.Infrastructure
         #region GetMsSqlLastIdentity
 
         /// <summary>
-        /// SCOPE_IDENTITY is scoped to the session, so this must run on the same open connection as
+        /// @@IDENTITY is scoped to the session, so this must run on the same open connection as
         /// the insert. If it returns NULL, First fails on the int conversion.
         /// </summary>
         public int LastInsertId()
         {
-            return conn.Connection.Query<int>("SELECT SCOPE_IDENTITY();").First();
+            return conn.Connection.Query<int>("SELECT @@IDENTITY;").First();
         }
 
         #endregion GetMsSqlLastIdentity
