@@ -68,14 +68,20 @@ WHERE PropKey = @PropKey;";
         #endregion Constructors
 
         /// <summary>
-        /// Open, Execute and Close are not wrapped in try/finally, so a failed insert, such as a
-        /// duplicate key, leaves the connection open.
+        /// Close runs in a finally block, so a failed insert, such as a duplicate key, does not
+        /// leave the connection open.
         /// </summary>
         public override void Add(SystemCache entity)
         {
             Conn.Open();
-            Conn.Connection.Execute(INSERT_SYSTEM_CACHE, entity);
-            Conn.Close();
+            try
+            {
+                Conn.Connection.Execute(INSERT_SYSTEM_CACHE, entity);
+            }
+            finally
+            {
+                Conn.Close();
+            }
         }
 
         public override void BulkAdd(IEnumerable<SystemCache> listEntity, int recordsPerContext)
