@@ -12,9 +12,8 @@ namespace JALNETRA.Domain.Entities
         public ContractStatus()
         {
             this.Active = "Y";
-            // CreatedBy receives the literal text "getdate()". It is a string property, so no date
-            // is computed here.
-            this.CreatedBy = "getdate()";
+            // CreatedAt receives the current local date and time when the object is constructed.
+            this.CreatedAt = DateTime.Now;
             // The two colours differ in case ("white" and "White"), which matters only for
             // consumers that compare them case-sensitively.
             this.BgColor = "white";
