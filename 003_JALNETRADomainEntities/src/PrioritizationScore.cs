@@ -27,7 +27,7 @@ namespace JALNETRA.Domain.Entities
         public PrioritizationScore()
         {
             Active = "Y";
-            CreatedBy = "getdate()";
+            CreatedAt = DateTime.Now;
             PrioritizationItemScore = new List<PrioritizationItemScore>();
         }
     }
