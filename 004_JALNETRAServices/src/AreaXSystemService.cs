@@ -129,10 +129,12 @@ namespace JALNETRA.Services
             // "Y" marks both an active system and an owning link.
             string active = 'Y'.ToString();
             // Only active systems are returned. An empty term skips the name and description
-            // filter. When isOwner has any value, true or false alike, a system is kept only if
-            // some area owns it, not necessarily areaId.
+            // filter. When isOwner is true a system is kept only if areaId owns it; when false,
+            // only if areaId does not own it.
             var systems = _SystemEntityRepository.GetMany(x => ((string.IsNullOrEmpty(term)) || (!string.IsNullOrEmpty(term) && (x.Name.Contains(term) || x.Description.Contains(term))))
-                && ((!isOwner.HasValue) || (isOwner.HasValue && x.AreaXSystem.Any(a => a.AreaOwnsSystem == active)))
+                && ((!isOwner.HasValue)
+                    || (isOwner.Value && x.AreaXSystem.Any(a => a.AreaId == areaId && a.AreaOwnsSystem == active))
+                    || (!isOwner.Value && !x.AreaXSystem.Any(a => a.AreaId == areaId && a.AreaOwnsSystem == active)))
                 && x.Active == active)
                 .OrderBy(o => o.Name);
             // Each system reports its own relation to areaId. For a system with no link to that

@@ -125,8 +125,9 @@ namespace JALNETRA.Tests
             Assert.All(forArea, x => Assert.True(x.IsSystemForArea));
             Assert.Equal("Y", forArea[0].AreaOwnsSystem);
             Assert.Equal("N", forArea[1].AreaOwnsSystem);
-            // Only systems some area owns pass the owner filter.
+            // Only systems the area owns pass the owner filter; the others pass when it is false.
             Assert.Equal("J7AXS Billing", links.GetAllAreaXSystemsBy(area, "J7AXS", true).Single().SystemName);
+            Assert.Equal("J7AXS Reporting", links.GetAllAreaXSystemsBy(area, "J7AXS", false).Single().SystemName);
             Assert.Equal(2, links.GetAll().Count(x => x.AreaId == area));
             Assert.Contains("J7AXS Billing", links.GetByTerm("j7 linked", "", true).Single().AreaSystem);
 
