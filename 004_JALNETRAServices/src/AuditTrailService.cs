@@ -29,13 +29,13 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// Injection constructor. It sets no event-type repository, so GetEventType fails when the
-        /// service is built this way.
+        /// Injection constructor. The event-type repository is built from its own database factory.
         /// </summary>
         public AuditTrailService(IUnitOfWork unitOfWork, IAuditTrailRepository AuditTrailRepository)
         {
             this._unitOfWork = unitOfWork;
             this._AuditTrailRepository = AuditTrailRepository;
+            this._EventTypeRepository = new JALNETRA.Data.Repositories.EventTypeRepository(new DatabaseFactory());
         }
 
         public AuditTrailService()
