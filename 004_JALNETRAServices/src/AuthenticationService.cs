@@ -24,6 +24,7 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _SystemUserRepository = SystemUserRepository;
+            _SystemUserService = new SystemUserService();
         }
 
         public AuthenticationService()
