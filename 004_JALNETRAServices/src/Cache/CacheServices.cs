@@ -12,10 +12,12 @@ namespace JALNETRA.Services.Cache
 {
     /// <summary>
     /// One dictionary shared by every CacheMemorySystemService in the process. Dictionary is not
-    /// thread-safe, so concurrent requests reach it without locking.
+    /// thread-safe, so every access takes the SyncRoot lock.
     /// </summary>
     internal static class SystemCacheMemory
     {
+        internal static readonly object SyncRoot = new object();
+
         internal static Dictionary<string, CacheData> SystemCacheData =
             new Dictionary<string, CacheData>();
     }
@@ -47,42 +49,55 @@ namespace JALNETRA.Services.Cache
                 data = JsonConvert.SerializeObject(item),
                 expires = DateTime.Now.AddMinutes(systemCacheExpires)
             };
-            SystemCacheMemory.SystemCacheData[cacheKey] = cacheData;
+            lock (SystemCacheMemory.SyncRoot)
+            {
+                SystemCacheMemory.SystemCacheData[cacheKey] = cacheData;
+            }
         }
 
         protected override void ClearAll()
         {
-            // ToList takes a snapshot of the entries because removing from the dictionary while
-            // iterating it would throw.
-            foreach (var cacheData in SystemCacheMemory.SystemCacheData.ToList())
+            lock (SystemCacheMemory.SyncRoot)
             {
-                SystemCacheMemory.SystemCacheData.Remove(cacheData.Key);
+                // ToList takes a snapshot of the entries because removing from the dictionary while
+                // iterating it would throw.
+                foreach (var cacheData in SystemCacheMemory.SystemCacheData.ToList())
+                {
+                    SystemCacheMemory.SystemCacheData.Remove(cacheData.Key);
+                }
             }
         }
 
         public override void Remove(string cacheKey)
         {
-            if (SystemCacheMemory.SystemCacheData.ContainsKey(cacheKey))
+            lock (SystemCacheMemory.SyncRoot)
             {
-                SystemCacheMemory.SystemCacheData.Remove(cacheKey);
+                if (SystemCacheMemory.SystemCacheData.ContainsKey(cacheKey))
+                {
+                    SystemCacheMemory.SystemCacheData.Remove(cacheKey);
+                }
+                // After removal the key is put back with a null value; Get treats a null entry as a
+                // miss.
+                SystemCacheMemory.SystemCacheData[cacheKey] = null;
             }
-            // After removal the key is put back with a null value; Get treats a null entry as a
-            // miss.
-            SystemCacheMemory.SystemCacheData[cacheKey] = null;
         }
 
         public override T Get<T>(string cacheKey)
         {
-            if (!SystemCacheMemory.SystemCacheData.ContainsKey(cacheKey))
-                return default(T);
-
-            var cacheData = SystemCacheMemory.SystemCacheData[cacheKey];
-
-            // An expired or null entry is removed and reported as a miss.
-            if (cacheData == null || cacheData.expires < DateTime.Now)
+            CacheData cacheData;
+            lock (SystemCacheMemory.SyncRoot)
             {
-                Remove(cacheKey);
-                return default(T);
+                if (!SystemCacheMemory.SystemCacheData.ContainsKey(cacheKey))
+                    return default(T);
+
+                cacheData = SystemCacheMemory.SystemCacheData[cacheKey];
+
+                // An expired or null entry is removed and reported as a miss.
+                if (cacheData == null || cacheData.expires < DateTime.Now)
+                {
+                    Remove(cacheKey);
+                    return default(T);
+                }
             }
             
             return JsonConvert.DeserializeObject<T>(cacheData.data);
