@@ -427,10 +427,6 @@ namespace JALNETRA.Services
                 // are kept or discarded together.
                 using (var tran = new TransactionScope())
                 {
-                    //add cross
-                    AddInstances(dtoContract.itemsInstance, dtoContract);
-                    AddAreas(dtoContract.itemsArea, dtoContract);
-
                     //add contract
                     _ContractRepository.Add(_Contract);
                     // This first Save is what assigns the new contract's Id. The line after it
@@ -440,6 +436,11 @@ namespace JALNETRA.Services
                     // A new contract records itself as its own original contract.
                     _Contract.OriginalContractId = _Contract.Id;
                     _ContractRepository.Update(_Contract);
+
+                    //add cross
+                    dtoContract.Id = _Contract.Id;
+                    AddInstances(dtoContract.itemsInstance, dtoContract);
+                    AddAreas(dtoContract.itemsArea, dtoContract);
                     Save();
 
                     // Without Complete, disposing the scope rolls back both saves and the link

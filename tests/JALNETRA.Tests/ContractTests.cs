@@ -306,15 +306,13 @@ namespace JALNETRA.Tests
             string supplier = Supplier("Hooli");
             int area = Area("Central");
             var dto = NewContract(supplier, U("Clash"), ContractStatus("Active"), ContractType("Lease"));
-            dto.itemsArea = new[] { area.ToString() };
-            // A stray link already holds the id the new contract will get: the contract row is
-            // written, then its link breaks the key.
-            long next = Convert.ToInt64(_host.Scalar("select coalesce((select seq from sqlite_sequence where name = 'contract'), 0) + 1"));
-            _host.Execute("jalnetra.db", "insert into contractCrossArea (contractId, areaId, isOwner, createdBy, createdAt) values (" + next + ", " + area + ", 'Y', 'stray', '2020-01-01 00:00:00')");
+            // The contract row is written first; then a link that is no number breaks the add,
+            // after the link to the area has been queued.
+            dto.itemsArea = new[] { area.ToString(), "abc" };
 
             Assert.ThrowsAny<FaultException>(() => contracts.Add(dto));
             Assert.Empty(contracts.GetBySupplier(supplier));
-            Assert.Equal(1L, _host.Scalar("select count(*) from contractCrossArea where areaId = " + area));
+            Assert.Equal(0L, _host.Scalar("select count(*) from contractCrossArea where areaId = " + area));
         }
 
         [Fact]
