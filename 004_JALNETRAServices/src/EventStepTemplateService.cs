@@ -33,6 +33,7 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _EventStepTemplateRepository = EventStepTemplateRepository;
+            _ContractEventStepStatusRepository = new ContractEventStepStatusRepository(new DatabaseFactory());
         }
 
         public EventStepTemplateService()
@@ -123,6 +124,8 @@ namespace JALNETRA.Services
             var EventStepTemplate = new EventStepTemplate();
             EventStepTemplate = Mapper.Map<EventStepTemplate>(dtoEventStepTemplate);
             EventStepTemplate.StepType = "R";
+            var oldParentId = EventStepTemplate.ParentId;
+            if (old != null) oldParentId = old.ParentId;
 
             // Renumbering runs against the previously stored order of the same step.
             ChangeOrdersInParent(EventStepTemplate, old);
@@ -130,6 +133,12 @@ namespace JALNETRA.Services
             // The stored entity is updated from the mapped copy, not replaced.
             _EventStepTemplateRepository.Update(old,EventStepTemplate);
             Save();
+
+            if (oldParentId != EventStepTemplate.ParentId)
+            {
+                ChangeOrdersDown(EventStepTemplate, _EventStepTemplateRepository.GetMany(x => x.EventTemplateId == EventStepTemplate.EventTemplateId && x.ParentId == oldParentId && x.DisabledAt == null).OrderBy(o => o.StepOrder), 1);
+                Save();
+            }
 
             return EventStepTemplate.Id;
         }
@@ -272,6 +281,7 @@ namespace JALNETRA.Services
         private void ChangeOrdersInParent(EventStepTemplate EventStepTemplate, EventStepTemplate oldEventStepTemplate)
         {
             var EventStepTemplates = _EventStepTemplateRepository.GetMany(x => x.EventTemplateId == EventStepTemplate.EventTemplateId && x.ParentId == EventStepTemplate.ParentId && x.DisabledAt == null).OrderBy(o => o.StepOrder);
+            if ((oldEventStepTemplate != null) && (oldEventStepTemplate.ParentId != EventStepTemplate.ParentId)) oldEventStepTemplate = null;
 
             // Moving a step later means siblings at or before its new order shift up. Moving it
             // earlier, or adding a new step, means siblings at or after that order shift down.
