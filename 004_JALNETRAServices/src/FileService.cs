@@ -48,6 +48,7 @@ namespace JALNETRA.Services
             }
             catch (Exception)
             {
+                throw;
             }
 
 
