@@ -181,11 +181,14 @@ namespace JALNETRA.Services {
 
                 _log.LogObjDebug(dtoPrioritizationItemAction);
 
-                // AddResources runs before the action is added, and its rows use the DTO's Id as
-                // PrioritizationItemActionId.
+                // The action is added and saved first, so its generated Id is copied to the DTO
+                // before AddResources uses it as PrioritizationItemActionId.
                 using (TransactionScope transactionScope = new TransactionScope()) {
-                    AddResources(dtoPrioritizationItemAction.ResourceIds, dtoPrioritizationItemAction);
                     _PrioritizationItemActionRepository.Add(prioritizationItemAction);
+                    Save();
+
+                    dtoPrioritizationItemAction.Id = prioritizationItemAction.Id;
+                    AddResources(dtoPrioritizationItemAction.ResourceIds, dtoPrioritizationItemAction);
 
                     Save();
                     transactionScope.Complete();
@@ -208,9 +211,9 @@ namespace JALNETRA.Services {
         public void AddResources(String ResourceIds, DTOPrioritizationItemAction dtoPrioritizationItemAction) {
             try {
                 if (ResourceIds != null) {
-                    // Split keeps empty entries, so "u1;" gives two entries, one of them empty,
-                    // and each becomes a row.
-                    var Resources = ResourceIds.Split(';');
+                    // Empty entries are dropped, so "u1;" gives one entry, and each entry becomes
+                    // a row.
+                    var Resources = ResourceIds.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     // All existing resource rows for this action id are removed first, so the list
                     // given here replaces the old set instead of adding to it.
                     _PrioritizationItemActionResourceRepository.Delete(p => p.PrioritizationItemActionId == dtoPrioritizationItemAction.Id);
