@@ -32,7 +32,7 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _PrioritizationItemResourceRepository = PrioritizationItemResourceRepository;
-            
+            _TimeUnitRepository = new TimeUnitRepository(new DatabaseFactory());
         }
         /// <summary>
         /// Used when the host creates the service itself. All three repositories share one factory,
@@ -73,7 +73,7 @@ namespace JALNETRA.Services
         /// </summary>
         public static System.Linq.Expressions.Expression<Func<Domain.Entities.PrioritizationItemResource, bool>> GetByCompositeId(Dictionary<string, string> dicCompId)
         {
-            var predicate = LinqKit.PredicateBuilder.False<Domain.Entities.PrioritizationItemResource>();
+            var predicate = LinqKit.PredicateBuilder.True<Domain.Entities.PrioritizationItemResource>();
 
 
             // int.Parse throws FormatException on a non-numeric value, so the two id entries must
