@@ -612,17 +612,18 @@ namespace JALNETRA.Services
                 // everything rolls back when the scope is disposed.
                 using (var scope = new TransactionScope())
                 {
-                    // The link rows use dtoPrioritizationItem.Id, which comes from the caller and
-                    // is not the id the new entity receives on save.
-                    AddInstances(dtoPrioritizationItem.itemsInstance, dtoPrioritizationItem);
-                    AddAreas(dtoPrioritizationItem.itemsArea, dtoPrioritizationItem);
-                    AddProjects(dtoPrioritizationItem.itemsProject, dtoPrioritizationItem);
-
                     // The first Save assigns the generated Id. OriginalPItemId can only be set
                     // from it afterwards, which requires the second Update and Save.
                     _PrioritizationItemRepository.Add(entity);
                     Save();
                     entity.OriginalPItemId = entity.Id;
+
+                    // The link rows use dtoPrioritizationItem.Id, set here to the id the new
+                    // entity received on save.
+                    dtoPrioritizationItem.Id = entity.Id;
+                    AddInstances(dtoPrioritizationItem.itemsInstance, dtoPrioritizationItem);
+                    AddAreas(dtoPrioritizationItem.itemsArea, dtoPrioritizationItem);
+                    AddProjects(dtoPrioritizationItem.itemsProject, dtoPrioritizationItem);
                     _PrioritizationItemRepository.Update(entity);
                     Save();
                     scope.Complete();
@@ -1189,9 +1190,9 @@ namespace JALNETRA.Services
             // Users matching the resource or creator conditions are included whether active or
             // not. Only the project manager condition checks Active.
             var prioritizationItemResourceUsers = _SystemUserRepository.GetMany(x => prioritizationItemResources.Contains(x.Id) || createdBy == x.Id || (project.ProjectManagerId == x.Id && x.Active == "Y"));
-            // First throws when the project manager is not among the users returned, for example
-            // when that user is not active. The method then stops before any mail is sent.
-            var projectManager = prioritizationItemResourceUsers.First(x => x.Id == project.ProjectManagerId);
+            // The project manager is null when not among the users returned, for example when
+            // that user is not active. The manager name is then left empty.
+            var projectManager = prioritizationItemResourceUsers.FirstOrDefault(x => x.Id == project.ProjectManagerId);
             // The environment name is prefixed with a space so the subject reads "JALNETRA Name - ..."
             // when it is set and "JALNETRA - ..." when it is empty.
             var jalnetraProduction = !String.IsNullOrEmpty(ConfigSettings.ReadConfigValue("epmsapp-environment-name", "")) ? " " + ConfigSettings.ReadConfigValue("epmsapp-environment-name", "") : "";
@@ -1254,7 +1255,7 @@ namespace JALNETRA.Services
             path = path.Replace("[INSTANCE_NAME]", string.Format("{0}", project.Instance.Name));
             path = path.Replace("[JALNETRA_ENVIRONMENT_URL]", string.Format("{0}", urlProject));
             path = path.Replace("[MANAGER_NAME]",
-                string.Format("{0} {1}", projectManager.Name, projectManager.LastName));
+                projectManager == null ? "" : string.Format("{0} {1}", projectManager.Name, projectManager.LastName));
 
             #endregion Body Email
 
