@@ -361,7 +361,7 @@ namespace JALNETRA.Services
         {
             try
             {
-                var arrParticipants = ParticipantsIds.Split(';');
+                var arrParticipants = ParticipantsIds.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 _ParticipantRepository.Delete(p => p.PrioritizationId == PrioritizationId);
                 foreach (string strParticipant in arrParticipants)
                 {
