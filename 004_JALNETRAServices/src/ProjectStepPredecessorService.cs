@@ -129,6 +129,8 @@ namespace JALNETRA.Services
                 ProjectId = ProjectStepPredecessor.ProjectId,
                 CreatedAt = ProjectStepPredecessor.CreatedAt,
                 CreatedBy = ProjectStepPredecessor.CreatedBy,
+                DisabledAt = ProjectStepPredecessor.DisabledAt,
+                DisabledBy = ProjectStepPredecessor.DisabledBy,
                 ProjectStepId = ProjectStepPredecessor.ProjectStepId,
                 Id = ProjectStepPredecessor.Id
             };
