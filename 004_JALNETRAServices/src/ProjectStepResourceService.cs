@@ -227,7 +227,7 @@ namespace JALNETRA.Services
         public decimal UpdateEstimatedCostResourcesByProjectStep(int projectStepId, int projectStepCostCalcMethodId)
         {
             var projectStep = _ProjectStepRepository.GetById(projectStepId);
-            var childrenSteps = _ProjectStepRepository.GetMany(x => x.ParentId == projectStep.Id);
+            var childrenSteps = _ProjectStepRepository.GetMany(x => x.ParentId == projectStep.Id && x.DisabledAt == null);
 
             // A step with children takes its cost as the sum of the children's stored costs and
             // never recalculates its own resources.
