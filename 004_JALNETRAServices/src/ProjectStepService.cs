@@ -197,8 +197,10 @@ namespace JALNETRA.Services
             projectStep.StepType = oldProjectStep.StepType;
 
             // Siblings are renumbered against the old position before the edited row itself is
-            // written.
-            ChangeOrdersInParent(projectStep, oldProjectStep);
+            // written. A step moved under another parent is placed there like a new one.
+            var oldParentId = oldProjectStep.ParentId;
+            bool parentChanged = oldParentId != projectStep.ParentId;
+            ChangeOrdersInParent(projectStep, parentChanged ? null : oldProjectStep);
             Save();
             // Copies the mapped values onto the tracked entity, so the rollup below reads the
             // updated estimates.
@@ -206,6 +208,12 @@ namespace JALNETRA.Services
             Save();
             UpdateEstimatedWorkInAllParent(projectStep);
             Save();
+            if (parentChanged && oldParentId.HasValue)
+            {
+                ChangeOrdersDown(projectStep, _ProjectStepRepository.GetMany(x => x.ParentId == oldParentId && x.ProjectId == projectStep.ProjectId && x.DisabledAt == null).OrderBy(o => o.OrderBy), 1);
+                UpdateEstimatedWorkInAllParent(new ProjectStep { ParentId = oldParentId, ProjectId = projectStep.ProjectId });
+                Save();
+            }
             UpdateProjectAttributes(projectStep);
             Save();
             return projectStep.Id;
@@ -284,7 +292,7 @@ namespace JALNETRA.Services
         }
 
         /// <summary>
-        /// Returns the candidate parents for step id. The step itself and its direct children are
+        /// Returns the candidate parents for step id. The step itself and all its descendants are
         /// excluded. A step with no parent (the project header) gets an empty list, so the header
         /// can never be re-parented.
         /// </summary>
@@ -296,7 +304,8 @@ namespace JALNETRA.Services
                 return new List<DTOProjectStepTreeView>();
             }
 
-            var _projectStepTreeView = _ProjectStepRepository.GetProjectStepTreeView(projectId).Where(x => x.Id != id && x.ParentId != id).Select(x => new DTOProjectStepTreeView
+            List<int> descendantIds = GetDescendantIds(id);
+            var _projectStepTreeView = _ProjectStepRepository.GetProjectStepTreeView(projectId).Where(x => x.Id != id && x.ParentId != id && !descendantIds.Contains((int)x.Id)).Select(x => new DTOProjectStepTreeView
             {
                 NrLine = x.NrLine,
                 HierachizedName = x.HierachizedName,
@@ -459,8 +468,8 @@ namespace JALNETRA.Services
 
         public IEnumerable<DTOProjectStepExport2MSProjectResource> GetExport2MSProjectResources(int projectId)
         {
-            // Distinct applies to whole step-resource rows, not to resources. A user assigned to
-            // several steps therefore appears once per assignment.
+            // Distinct is applied to the resource and acronym pairs, so a user assigned to
+            // several steps appears once.
             var q = _ProjectStepRepository.GetMany(x => x.ProjectId == projectId).Join(_ProjectStepResourceRepository.GetAll().Distinct(), ps => ps.Id, psr => psr.ProjectStepId, (ps, psr) => new
             {
                 ps,
@@ -469,7 +478,7 @@ namespace JALNETRA.Services
                 {
                     PsrResourceId = a.psr.ResourceId, 
                     Acronym = sus.Acronym
-                }).Select(x => new DTOProjectStepExport2MSProjectResource
+                }).Distinct().Select(x => new DTOProjectStepExport2MSProjectResource
             {
                 UID = x.PsrResourceId,
                 ID = x.PsrResourceId,
@@ -730,6 +739,17 @@ namespace JALNETRA.Services
             {
                 return false;
             }
+        }
+
+        private List<int> GetDescendantIds(int projectStepId)
+        {
+            List<int> descendantIds = new List<int>();
+            foreach (var childProjectStep in _ProjectStepRepository.GetMany(p => p.ParentId == projectStepId).ToList())
+            {
+                descendantIds.Add(childProjectStep.Id);
+                descendantIds.AddRange(GetDescendantIds(childProjectStep.Id));
+            }
+            return descendantIds;
         }
 
         private void UpdateProjectAttributes(ProjectStep projectStep)
