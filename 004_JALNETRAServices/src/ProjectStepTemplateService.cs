@@ -33,6 +33,9 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ProjectStepTemplateRepository = ProjectStepTemplateRepository;
+            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            _TimeUnitRepository = new TimeUnitRepository(databaseFactory);
+            _ProjectStatusRepository = new ProjectStatusRepository(databaseFactory);
         }
 
         /// <summary>
@@ -131,17 +134,30 @@ namespace JALNETRA.Services
         public int Edit(DTOProjectStepTemplate dtoProjectStepTemplate)
         {
             var oldProjectStepTemplate = _ProjectStepTemplateRepository.GetById(dtoProjectStepTemplate.Id);
+            var oldParentId = oldProjectStepTemplate.ParentId;
             var ProjectStepTemplate = new ProjectStepTemplate();
             ProjectStepTemplate = Mapper.Map<ProjectStepTemplate>(dtoProjectStepTemplate);
             // The DTO carries no step type: the stored one stays.
             ProjectStepTemplate.StepType = oldProjectStepTemplate.StepType;
 
-            ChangeOrdersInParent(ProjectStepTemplate, oldProjectStepTemplate);
+            ChangeOrdersInParent(ProjectStepTemplate, oldParentId != ProjectStepTemplate.ParentId ? null : oldProjectStepTemplate);
 
             _ProjectStepTemplateRepository.Update(oldProjectStepTemplate, ProjectStepTemplate);
 
             UpdateEstimatedWorkInAllParent(ProjectStepTemplate);
             Save();
+
+            if (oldParentId.HasValue && oldParentId != ProjectStepTemplate.ParentId)
+            {
+                var oldSiblings = _ProjectStepTemplateRepository.GetMany(x => x.ParentId == oldParentId &&
+                                                                             x.ProjectTemplateId == ProjectStepTemplate.ProjectTemplateId &&
+                                                                             x.DisabledAt == null)
+                                                                .OrderBy(o => o.OrderBy);
+                ChangeOrdersDown(ProjectStepTemplate, oldSiblings, 1);
+
+                UpdateEstimatedWorkInAllParent(new ProjectStepTemplate { Id = ProjectStepTemplate.Id, ParentId = oldParentId, ProjectTemplateId = ProjectStepTemplate.ProjectTemplateId });
+                Save();
+            }
 
             return ProjectStepTemplate.Id;
         }
