@@ -139,10 +139,18 @@ namespace JALNETRA.Services
         public void Delete(int id, string user)
         {
             ProjectStepWork projectStepWork = _ProjectStepWorkRepository.GetById(id);
+            ProjectStepWork projectStepWorkReceived =
+                new ProjectStepWork()
+                    {
+                        ProjectStepId = projectStepWork.ProjectStepId,
+                        UsedHours = projectStepWork.UsedHours,
+                    };
 
             _ProjectStepWorkRepository.Delete(projectStepWork);
 
             Save();
+
+            UpdateRealizedHourInProjectStep(projectStepWorkReceived, new ProjectStepWork() { ProjectStepId = projectStepWorkReceived.ProjectStepId });
         }
 
         public void Edit(DTOProjectStepWork dtoProjectStepWork)
@@ -493,9 +501,9 @@ namespace JALNETRA.Services
             // Only active users are mailed: the project manager plus the step's resources.
             IEnumerable<SystemUser> systemUsers = _SystemUserRepository.GetMany(x => (project.ProjectManagerId == x.Id || projectStepResources.Contains(x.Id)) && x.Active == "Y");
 
-            // First throws when the project manager is not among the active users found. An
-            // inactive manager therefore stops the estimate email.
-            SystemUser projectManager = systemUsers.First(x => x.Id == project.ProjectManagerId);
+            // The project manager is null when not among the active users found. The manager
+            // name is then left empty.
+            SystemUser projectManager = systemUsers.FirstOrDefault(x => x.Id == project.ProjectManagerId);
 
             /* Email Config Data */
             String envNameEmail = !String.IsNullOrEmpty(ConfigSettings.ReadConfigValue("epmsapp-environment-name", "")) ? " " + ConfigSettings.ReadConfigValue("epmsapp-environment-name", "") : "";
@@ -527,7 +535,7 @@ namespace JALNETRA.Services
             body = body.Replace("[PROJECT_NAME]", WebUtility.HtmlEncode(string.Format("{0}", project.Title)));
             body = body.Replace("[INSTANCE_NAME]", WebUtility.HtmlEncode(string.Format("{0}", project.Instance.Name)));
             body = body.Replace("[JALNETRA_ENVIRONMENT_URL]", string.Format("{0}{1}", urlProjectForecast, urlProjectStep));
-            body = body.Replace("[MANAGER_NAME]", WebUtility.HtmlEncode(string.Format("{0} {1}", projectManager.Name, projectManager.LastName)));
+            body = body.Replace("[MANAGER_NAME]", projectManager == null ? "" : WebUtility.HtmlEncode(string.Format("{0} {1}", projectManager.Name, projectManager.LastName)));
 
             Common.Email.Mail.SendMail(sentTo.ToString(), subject, body);
         } 

@@ -417,6 +417,8 @@ insert into supportTemplateVitalStep (projectStepStatusId, stepType, name, publi
 
             work.Delete(entry.Id, c.Dev);
             Assert.Empty(work.GetByTerm(c.P + " half", "", true));
+            Assert.Equal(0m, steps.Get(unit).RealizedWorkInHour);
+            Assert.Equal(2m, steps.Get(root).RealizedWorkInHour);
         }
 
         [Fact]
