@@ -113,6 +113,7 @@ namespace JALNETRA.Services
             _PropertyEntityRepository.Delete(PropertyEntity);
             Save();
             Clear();
+            CacheFactory.CreateNewSystemCache().Remove(PropertyEntity.PropKey);
         }
 
         public void Edit(DTOPropertyEntity x)
@@ -160,8 +161,8 @@ namespace JALNETRA.Services
 
         public string GetPropertyValue(string propKey)
         {
-            // Each value is cached under its raw property key. Clear removes only the list key,
-            // not these per-key entries.
+            // Each value is cached under its raw property key. Clear removes the list key and
+            // these per-key entries.
             var cacheKey = propKey;
 
             var dto = CacheFactory.CreateNewSystemCache().GetOrSet(cacheKey, () =>
@@ -183,13 +184,15 @@ namespace JALNETRA.Services
        
 
         /// <summary>
-        /// Removes only the cached full list. The next call to GetAllProperties reloads it from the
-        /// repository.
+        /// Removes the cached full list and the cached value of each stored key. The next call to
+        /// GetAllProperties reloads it from the repository.
         /// </summary>
         private void Clear()
         {
             var cacheKey = string.Format("com.dorlatra.jalnetra.{0}", "systemProperties");
             CacheFactory.CreateNewSystemCache().Remove(cacheKey);
+            foreach (var key in _PropertyEntityRepository.GetAll().Select(p => p.PropKey).ToList())
+                CacheFactory.CreateNewSystemCache().Remove(key);
         }
 
 

@@ -419,9 +419,11 @@ namespace JALNETRA.Tests
             Assert.Equal(new[] { "j7.prop.color", "j7.prop.size" }, properties.GetByTerm("j7.prop", "PropKey", true).Select(x => x.PropKey));
 
             // A write drops the cached list, so the next read sees it.
+            Assert.Equal("large", properties.GetPropertyValue("j7.prop.size"));
             size.PropValue = "small";
             properties.Edit(size);
             Assert.Equal("small", properties.GetAllProperties().Single(x => x.PropKey == "j7.prop.size").PropValue);
+            Assert.Equal("small", properties.GetPropertyValue("j7.prop.size"));
             properties.Delete(size.Id);
             Assert.DoesNotContain(properties.GetAllProperties(), x => x.PropKey == "j7.prop.size");
             Assert.ThrowsAny<FaultException>(() => properties.GetPropertyValue("j7.prop.none"));
