@@ -31,11 +31,11 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ReleaseRepository = ReleaseRepository;
+            _ProjectStatusRepository = new ProjectStatusRepository(new DatabaseFactory());
         }
 
         /// <summary>
-        /// This constructor is the only one that sets _ProjectStatusRepository; built through the
-        /// other, Delete and the open/closed methods hit a null reference.
+        /// This constructor creates the unit of work and both repositories itself.
         /// </summary>
         public ReleaseService()
         {
