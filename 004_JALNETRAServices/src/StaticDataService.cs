@@ -23,6 +23,7 @@ namespace JALNETRA.Services
         public StaticDataService(IUnitOfWork unitOfWork, IJalnetraSystemRepository jalnetraSystemRepository)
         {
             _unitOfWork = unitOfWork;
+            _staticDataRepository = new StaticDataRepository(new DatabaseFactory());
         }
 
         public StaticDataService()
