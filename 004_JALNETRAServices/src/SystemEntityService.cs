@@ -137,10 +137,23 @@ namespace JALNETRA.Services
 
         public IEnumerable<DTOSystemEntityTreeView> GetAllExcept(int Id)
         {
-            // This excludes the entity itself and its direct children, leaving candidates for a
-            // new parent. Grandchildren still appear. For Id 5, rows with Id 5 or ParentId 5 are
-            // removed, and rows with no parent are always kept.
-            return this._SystemEntityRepository.GetSystemEntityTreeView().Where(a => a.Id != Id && (a.ParentId != Id || a.ParentId == null)).Select(x => new DTOSystemEntityTreeView
+            // This excludes the entity itself and all of its descendants, leaving candidates for a
+            // new parent. For Id 5, row 5 and every row below it are removed, and other rows with
+            // no parent are always kept.
+            var links = this._SystemEntityRepository.GetSystemEntityTreeView().Select(a => new { a.Id, a.ParentId }).ToList();
+            var excluded = new HashSet<int> { Id };
+            bool added = true;
+            while (added)
+            {
+                added = false;
+                foreach (var link in links)
+                {
+                    if (link.ParentId != null && excluded.Contains((int)link.ParentId) && excluded.Add(link.Id))
+                        added = true;
+                }
+            }
+            var excludedIds = excluded.ToList();
+            return this._SystemEntityRepository.GetSystemEntityTreeView().Where(a => !excludedIds.Contains(a.Id)).Select(x => new DTOSystemEntityTreeView
             {
                 Id = x.Id,
                 ContractId = x.ContractId,

@@ -376,7 +376,7 @@ namespace JALNETRA.Tests
             Assert.Equal("J7Sys type", read.SystemType.Title);
             Assert.Equal(new[] { "J7Sys Child", "J7Sys Leaf", "J7Sys Root" }, systems.GetByTerm("J7Sys", "Name", true).Select(x => x.Name).OrderBy(x => x));
             Assert.DoesNotContain(systems.GetAllExcept(root.Id), x => x.Id == child.Id);
-            Assert.Contains(systems.GetAllExcept(root.Id), x => x.Id == leaf.Id);
+            Assert.DoesNotContain(systems.GetAllExcept(root.Id), x => x.Id == leaf.Id);
 
             systems.Delete(root.Id, "remover");
             var after = systems.GetAll().Where(x => x.Name.StartsWith("J7Sys")).ToList();
