@@ -21,13 +21,14 @@ namespace JALNETRA.Services
         #region Constructors
 
         /// <summary>
-        /// Only the group repository is set here, so feature queries reached through this
-        /// constructor find it null.
+        /// The group repository is injected; the feature repository is built on its own factory,
+        /// since it is only read from.
         /// </summary>
         public SystemGroupPermissionService(IUnitOfWork unitOfWork, ISystemGroupRepository SystemGroupRepository)
         {
             _unitOfWork = unitOfWork;
             _SystemGroupRepository = SystemGroupRepository;
+            _FeatureRepository = new FeatureRepository(new DatabaseFactory());
         }
 
         public SystemGroupPermissionService()
