@@ -27,6 +27,7 @@ namespace JALNETRA.Services
         {
             this._unitOfWork = unitOfWork;
             this._SystemUserPivotFilterRepository = SystemUserPivotFilterRepository;
+            this._PivotDataSourceRepository = new PivotDataSourceRepository(new DatabaseFactory());
         }
 
         public SystemUserPivotFilterService()
