@@ -76,7 +76,7 @@ namespace JALNETRA.Services
         {
             var SystemUserProjectStepTree = _SystemUserProjectStepTreeRepository.GetById(id);
 
-            _SystemUserProjectStepTreeRepository.Update(SystemUserProjectStepTree);
+            _SystemUserProjectStepTreeRepository.Delete(SystemUserProjectStepTree);
             Save();
         }
 
