@@ -30,6 +30,7 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _SystemUserScreenFilterRepository = SystemUserScreenFilterRepository;
+            _JalnetraScreenRepository = new JalnetraScreenRepository(new DatabaseFactory());
         }
         public SystemUserScreenFilterService()
         {
