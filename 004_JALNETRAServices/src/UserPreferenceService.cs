@@ -26,15 +26,14 @@ namespace JALNETRA.Services
 
 
         /// <summary>
-        /// This constructor leaves the instance repository null, so the instance lookups in
-        /// GetPreferenceInstance and ResetPreferenceInstance cannot succeed on an instance built
-        /// here.
+        /// This constructor builds its own instance repository for the instance lookups in
+        /// GetPreferenceInstance and ResetPreferenceInstance.
         /// </summary>
         public UserPreferenceService(IUnitOfWork unitOfWork, ISystemUserPropertyRepository systemUserPropertyRepository)
         {
             this._unitOfWork = unitOfWork;
             this._systemUserPropertyRepository = systemUserPropertyRepository;
-         
+            this._instanceRepository = new InstanceRepository(new DatabaseFactory());
         }
 
         public UserPreferenceService()
