@@ -39,9 +39,8 @@ namespace JALNETRA.Domain.Entities
         public Budget()
         {
             this.Active = "Y";
-            // CreatedBy is given the literal text "getdate()", a SQL function name stored as a
-            // string, not a date; CreatedAt is left at its default.
-            this.CreatedBy = "getdate()";
+            // CreatedAt receives the current local date and time when the object is constructed.
+            this.CreatedAt = DateTime.Now;
             this.Budget2 = new List<Budget>();
             this.BudgetItem = new List<BudgetItem>();
         }

@@ -49,8 +49,8 @@ namespace JALNETRA.Domain.Entities
             this.IsAsset = "Y";
             this.AnnualDepreciationFactor = 0.00m;
             this.Active = "Y";
-            // CreatedBy gets the literal text "getdate()", not a user name or a date.
-            this.CreatedBy = "getdate()";
+            // CreatedAt receives the current local date and time when the object is constructed.
+            this.CreatedAt = DateTime.Now;
             this.BudgetItem2 = new List<BudgetItem>();
             this.PrioritizationItemResource = new List<PrioritizationItemResource>();
             this.ProjectStepResource = new List<ProjectStepResource>();

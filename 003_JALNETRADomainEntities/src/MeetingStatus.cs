@@ -32,7 +32,7 @@ namespace JALNETRA.Domain.Entities
         public MeetingStatus()
         {
             Active = "Y";
-            CreatedBy = "getdate()";
+            CreatedAt = DateTime.Now;
             BgColor = "white";
             ChartBgColor = "White";
             // The meeting list starts empty so it is never null.

@@ -23,12 +23,11 @@ namespace JALNETRA.Domain.Entities
     public virtual TimeUnit TimeUnit_ToTimeUnitId { get; set; }
 
     /// <summary>
-    /// CreatedBy is set to the literal text "getdate()", which is stored as a string and is not
-    /// evaluated as SQL.
+    /// CreatedAt is set to the current local date and time when the object is constructed.
     /// </summary>
     public TimeUnitConversion()
     {
-      CreatedBy = "getdate()";
+      CreatedAt = DateTime.Now;
     }
   }
 }
