@@ -54,13 +54,25 @@ namespace JALNETRA.Services
         }
 
         /// <summary>
-        /// Leaves out the given entry and its direct children, for example when offering parent
-        /// choices; deeper descendants are still returned.
+        /// Leaves out the given entry and all its descendants, for example when offering parent
+        /// choices.
         /// </summary>
         public IEnumerable<DTOCostCenter> GetAllExcept(string id)
         {
+            List<string> descendantIds = GetDescendantIds(id);
             return Mapper.Map<IEnumerable<DTOCostCenter>>
-                (_CostCenterRepository.GetMany(x => x.Id != id && x.ParentId != id).OrderByDescending(a => a.Active).ThenBy(t => t.Name));
+                (_CostCenterRepository.GetMany(x => x.Id != id && x.ParentId != id && !descendantIds.Contains(x.Id)).OrderByDescending(a => a.Active).ThenBy(t => t.Name));
+        }
+
+        private List<string> GetDescendantIds(string parentId)
+        {
+            List<string> descendantIds = new List<string>();
+            foreach (var child in _CostCenterRepository.GetMany(p => p.ParentId == parentId).ToList())
+            {
+                descendantIds.Add(child.Id);
+                descendantIds.AddRange(GetDescendantIds(child.Id));
+            }
+            return descendantIds;
         }
 
         public IEnumerable<DTOCostCenter> GetAllActive()

@@ -199,7 +199,7 @@ namespace JALNETRA.Services
 
         /// <summary>
         /// Candidate tree for choosing a parent. A step that has no parent gets an empty list.
-        /// Otherwise the step itself and its direct children are left out.
+        /// Otherwise the step itself and all its descendants are left out.
         /// </summary>
         public IEnumerable<DTOEventStepTemplateTreeView> GetTreeViewExceptBy(int id, int EventTemplateId)
         {
@@ -208,7 +208,8 @@ namespace JALNETRA.Services
             if ((EventStepTemplate != null) && (EventStepTemplate.ParentId == null))
                 return new List<DTOEventStepTemplateTreeView>();
 
-            var TreeView = _EventStepTemplateRepository.GetEventStepTemplateTreeView(EventTemplateId).Where(x => (x.Id != id) && (x.ParentId != id)).
+            List<int> descendantIds = GetDescendantIds(id);
+            var TreeView = _EventStepTemplateRepository.GetEventStepTemplateTreeView(EventTemplateId).Where(x => (x.Id != id) && (x.ParentId != id) && !descendantIds.Contains((int)x.Id)).
                 Select(x => new DTOEventStepTemplateTreeView()
                 {
                     HierachizedName = x.HierachizedName,
@@ -235,6 +236,17 @@ namespace JALNETRA.Services
                 });
 
             return TreeView;
+        }
+
+        private List<int> GetDescendantIds(int parentId)
+        {
+            List<int> descendantIds = new List<int>();
+            foreach (var child in _EventStepTemplateRepository.GetMany(p => p.ParentId == parentId).ToList())
+            {
+                descendantIds.Add(child.Id);
+                descendantIds.AddRange(GetDescendantIds(child.Id));
+            }
+            return descendantIds;
         }
 
         /// <summary>

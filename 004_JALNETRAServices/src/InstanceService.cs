@@ -151,12 +151,13 @@ namespace JALNETRA.Services
         public  IEnumerable<DTOInstanceTreeView> GetAllTreeViewExcept(int id)
         {
 
-            // Drops the instance and its direct children only. Deeper descendants have a different
-            // ParentId and stay in the result.
+            // Drops the instance and all its descendants.
+            List<int> descendantIds = GetDescendantIds(id);
             return _InstanceRepository.GetInstanceTreeView()
                 .Where(a =>
                 a.Id != id
-                && a.ParentId != id)
+                && a.ParentId != id
+                && !descendantIds.Contains((int)a.Id))
                 .Select(x =>
                 {
                     return new DTOInstanceTreeView()
@@ -179,6 +180,18 @@ namespace JALNETRA.Services
                 });
 
         }
+
+        private List<int> GetDescendantIds(int parentId)
+        {
+            List<int> descendantIds = new List<int>();
+            foreach (var child in _InstanceRepository.GetMany(p => p.ParentId == parentId).ToList())
+            {
+                descendantIds.Add(child.Id);
+                descendantIds.AddRange(GetDescendantIds(child.Id));
+            }
+            return descendantIds;
+        }
+
         public IEnumerable<DTOInstanceTreeView> GetAllTreeViewActive()
         {
             

@@ -234,7 +234,8 @@ namespace JALNETRA.Services
                     return new List<DTOProjectStepTemplateTreeView>();
                 }
             }
-            return _ProjectStepTemplateRepository.GetProjectStepTemplateTreeView(projectTemplateId).Where(x => ((x.Id != id && x.ParentId != id) || (x.Id != id && x.ParentId == null))).Select(x => new DTOProjectStepTemplateTreeView()
+            List<int> descendantIds = GetDescendantIds(id);
+            return _ProjectStepTemplateRepository.GetProjectStepTemplateTreeView(projectTemplateId).Where(x => ((x.Id != id && x.ParentId != id) || (x.Id != id && x.ParentId == null)) && !descendantIds.Contains((int)x.Id)).Select(x => new DTOProjectStepTemplateTreeView()
             {
                 HierachizedName = x.HierachizedName,
                 Active = x.Active,
@@ -274,6 +275,17 @@ namespace JALNETRA.Services
                 TimeUnitAcronym = x.TimeUnitAcronym,
                 Resource = x.Resource
             });
+        }
+
+        private List<int> GetDescendantIds(int parentId)
+        {
+            List<int> descendantIds = new List<int>();
+            foreach (var child in _ProjectStepTemplateRepository.GetMany(p => p.ParentId == parentId).ToList())
+            {
+                descendantIds.Add(child.Id);
+                descendantIds.AddRange(GetDescendantIds(child.Id));
+            }
+            return descendantIds;
         }
 
         /// <summary>

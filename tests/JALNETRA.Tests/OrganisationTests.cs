@@ -210,8 +210,8 @@ namespace JALNETRA.Tests
             centers.Add(new DTOCostCenter { Id = "J7CC3", ParentId = "J7CC2", Name = "J7CC Grandchild", Purpose = "grandchild", Active = "Y", CreatedBy = "tester", CreatedAt = Now });
 
             Assert.Equal("J7CC1", centers.Get("J7CC2").ParentId);
-            // The entry and its direct children are left out as parent choices, deeper ones stay.
-            Assert.Equal(new[] { "J7CC3" }, centers.GetAllExcept("J7CC1").Where(x => x.Id.StartsWith("J7CC")).Select(x => x.Id));
+            // The entry and all its descendants are left out as parent choices.
+            Assert.Empty(centers.GetAllExcept("J7CC1").Where(x => x.Id.StartsWith("J7CC")));
             Assert.Equal(new[] { "J7CC1", "J7CC2", "J7CC3" }, centers.GetByTerm("J7CC", "Id", true).Select(x => x.Id));
 
             centers.Delete("J7CC3", "remover");
@@ -340,8 +340,8 @@ namespace JALNETRA.Tests
             Assert.Equal("        J7Ins Leaf", tree.Single(x => x.Id == leaf).HierachizedName.Substring(tree.Single(x => x.Id == root).HierachizedName.Length - "J7Ins Root".Length));
             Assert.True(tree.Single(x => x.Id == b).IsGroupHeader);
             Assert.False(tree.Single(x => x.Id == a).IsGroupHeader);
-            // The instance and its direct children go; the grandchild stays.
-            Assert.Equal(new[] { leaf }, instances.GetAllTreeViewExcept(root).Where(x => x.Name.StartsWith("J7Ins")).Select(x => x.Id.Value));
+            // The instance and all its descendants go.
+            Assert.Empty(instances.GetAllTreeViewExcept(root).Where(x => x.Name.StartsWith("J7Ins")));
             Assert.Equal(new[] { a }, instances.GetTreeViewByTerm("j7ins a").Select(x => x.Id.Value));
 
             instances.Delete(a, "remover");
