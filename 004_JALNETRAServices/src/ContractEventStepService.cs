@@ -192,6 +192,8 @@ namespace JALNETRA.Services
                 DisabledBy = dtoContractEventStep.DisabledBy,
                 EventStepStatusId = dtoContractEventStep.EventStepStatusId
             };
+            var oldParentId = ContractEventStep.ParentId;
+            if (oldContractEventStep != null) oldParentId = oldContractEventStep.ParentId;
 
             ChangeOrdersInParent(ContractEventStep, oldContractEventStep);
 
@@ -201,6 +203,13 @@ namespace JALNETRA.Services
             _ContractEventStepRepository.Update(oldContractEventStep, ContractEventStep);
 
             Save();
+
+            if (oldParentId != ContractEventStep.ParentId)
+            {
+                ChangeOrdersDown(ContractEventStep, _ContractEventStepRepository.GetMany(x => x.ContractEventId == ContractEventStep.ContractEventId && x.ParentId == oldParentId && x.DisabledAt == null).OrderBy(o => o.StepOrder), 1);
+                Save();
+            }
+
             return ContractEventStep.Id;
         }
 
@@ -303,6 +312,7 @@ namespace JALNETRA.Services
             var collectionTreeView = _ContractEventStepRepository.GetMany(x => x.ContractEventId == ContractEventStep.ContractEventId
                 && x.ParentId == ContractEventStep.ParentId
                 && x.DisabledAt == null).OrderBy(o => o.StepOrder);
+            if ((oldContractEventStep != null) && (oldContractEventStep.ParentId != ContractEventStep.ParentId)) oldContractEventStep = null;
 
 
             // Neither flag can be true for an unchanged order, which returns below before either
