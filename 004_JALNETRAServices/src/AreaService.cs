@@ -22,13 +22,15 @@ namespace JALNETRA.Services
 
 
         /// <summary>
-        /// Only the area repository and the unit of work are supplied here. The contact, device and
-        /// contact type repositories are set only by the parameterless constructor.
+        /// Only the area repository and the unit of work are supplied here; the contact type
+        /// repository, only read from, is built on its own factory. The contact and device
+        /// repositories are set only by the parameterless constructor.
         /// </summary>
         public AreaService(IUnitOfWork unitOfWork, IAreaRepository areaRepository)
         {
             _unitOfWork = unitOfWork;
             _areaRepository = areaRepository;
+            _contactTypeRepository = new ContactTypeRepository(new DatabaseFactory());
         }
 
         /// <summary>

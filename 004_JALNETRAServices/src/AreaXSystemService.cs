@@ -35,12 +35,14 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _AreaXSystemRepository = AreaXSystemRepository;
+            IDatabaseFactory context = new DatabaseFactory();
+            _SystemEntityRepository = new SystemEntityRepository(context);
+            _areaRepository = new AreaRepository(context);
         }
         /// <summary>
         /// Parameterless constructor builds every repository on one shared DatabaseFactory, so a
-        /// single Commit persists changes made through any of them. The injecting constructor sets
-        /// only the link repository and unit of work, so the area and system repositories stay null
-        /// on that path.
+        /// single Commit persists changes made through any of them. The injecting constructor builds
+        /// the area and system repositories, only read from, on their own factory.
         /// </summary>
         public AreaXSystemService()
         {

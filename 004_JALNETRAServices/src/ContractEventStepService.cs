@@ -33,6 +33,7 @@ namespace JALNETRA.Services
         {
             this._unitOfWork = unitOfWork;
             this._ContractEventStepRepository = ContractEventStepRepository;
+            this._ContractEventStepStatusRepository = new ContractEventStepStatusRepository(new DatabaseFactory());
         }
         public ContractEventStepService()
         {

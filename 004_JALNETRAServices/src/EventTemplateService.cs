@@ -31,14 +31,15 @@ namespace JALNETRA.Services
 
         #region Constructor
         /// <summary>
-        /// Sets only the unit of work and the template repository; the step-template and
-        /// step-status repositories are left unassigned.
+        /// Sets the unit of work and the template repository, and builds the step-status
+        /// repository, only read from, on its own factory; the step-template repository is left
+        /// unassigned.
         /// </summary>
         public EventTemplateService(IUnitOfWork unitOfWork, IEventTemplateRepository EventTemplateRepository)
         {
             _unitOfWork = unitOfWork;
             _EventTemplateRepository = EventTemplateRepository;
-
+            _ContractEventStepStatusRepository = new ContractEventStepStatusRepository(new DatabaseFactory());
         }
         /// <summary>
         /// All repositories share one database factory with the unit of work, so a single Commit

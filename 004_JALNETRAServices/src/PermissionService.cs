@@ -74,11 +74,16 @@ namespace JALNETRA.Services
         /// <param name="jalnetraSystemRepository">The jalnetra system repository.</param>
         public PermissionService(IUnitOfWork unitOfWork, IJalnetraSystemRepository jalnetraSystemRepository)
         {
-            // This constructor sets only the unit of work and the system repository. Methods that
-            // use the other repositories or the preference service cannot run on an instance built
-            // this way.
+            // The other repositories and the preference service are only read from, so they are
+            // built on their own factory.
             _unitOfWork = unitOfWork;
             _jalnetraSystemRepository = jalnetraSystemRepository;
+            IDatabaseFactory factory = new DatabaseFactory();
+            this._UserPreferenceService = new UserPreferenceService();
+            this._featureGroupRepository = new FeatureGroupRepository(factory);
+            this._featureRepository = new FeatureRepository(factory);
+            this._featureTypeRepository = new FeatureTypeRepository(factory);
+            this._instanceRepository = new InstanceRepository(factory);
         }
 
         /// <summary>

@@ -58,6 +58,9 @@ namespace JALNETRA.Services
             _PrioritizationItemCrossAreaRepository = PrioritizationItemCrossAreaRepository;
             _PrioritizationItemProjectRepository = PrioritizationItemProjectRepository;
             _PrioritizationItemScoreRepository = PrioritizationItemScoreRepository;
+            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            _ProjectRepository = new ProjectRepository(databaseFactory);
+            _SystemUserRepository = new SystemUserRepository(databaseFactory);
         }
 
         /// <summary>

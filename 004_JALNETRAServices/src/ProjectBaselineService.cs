@@ -35,14 +35,18 @@ namespace JALNETRA.Services
         #region Constructor
 
         /// <summary>
-        /// Only the baseline repository and unit of work are set here, so SetBaseline and
-        /// GetProjectStepBaselineByProjectId need the parameterless constructor to have their other
-        /// repositories.
+        /// Only the baseline repository and unit of work are supplied here; the project and step
+        /// repositories, only read from, are built on their own factory. SetBaseline and
+        /// GetProjectStepBaselineByProjectId need the parameterless constructor for the step
+        /// baseline repository.
         /// </summary>
         public ProjectBaselineService(IUnitOfWork unitOfWork, IProjectBaselineRepository ProjectBaselineRepository)
         {
             _unitOfWork = unitOfWork;
             _ProjectBaselineRepository = ProjectBaselineRepository;
+            IDatabaseFactory factory = new DatabaseFactory();
+            _ProjectRepository = new ProjectRepository(factory);
+            _ProjectStepRepository = new ProjectStepRepository(factory);
         }
         public ProjectBaselineService()
         {

@@ -48,14 +48,21 @@ namespace JALNETRA.Services
 
         #region "Constructor"
         /// <summary>
-        /// This constructor sets only the unit of work and the project repository. Add, Edit and
-        /// the status checks need the other repositories and fail when they are reached through
-        /// this path.
+        /// This constructor sets the unit of work and the project repository, and builds the
+        /// repositories it only reads from on their own factory. Add needs the step repository,
+        /// which only the parameterless constructor sets.
         /// </summary>
         public ProjectService(IUnitOfWork unitOfWork, IProjectRepository ProjectRepository)
         {
             _unitOfWork = unitOfWork;
             _ProjectRepository = ProjectRepository;
+            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            _CurrencyRepository = new CurrencyRepository(databaseFactory);
+            _ProjectCommonRepository = new ProjectCommonRepository(databaseFactory);
+            _ProjectStatusRepository = new ProjectStatusRepository(databaseFactory);
+            _ProjectStepTemplateRepository = new ProjectStepTemplateRepository(databaseFactory);
+            _ProjectTemplateVitalStepRepository = new ProjectTemplateVitalStepRepository(databaseFactory);
+            _TimeUnitRepository = new TimeUnitRepository(databaseFactory);
         }
         /// <summary>
         /// The parameterless constructor is the one WCF uses per call. All repositories share one

@@ -37,13 +37,13 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// This constructor leaves the baseline repository null, so the two baseline check methods
-        /// need the parameterless constructor.
+        /// The baseline repository, only read from, is built on its own factory.
         /// </summary>
         public ProjectStepBaselineService(IUnitOfWork unitOfWork, IProjectStepBaselineRepository ProjectStepBaselineRepository)
         {
             this._unitOfWork = unitOfWork;
             this._ProjectStepBaselineRepository = ProjectStepBaselineRepository;
+            this._ProjectBaselineRepository = new ProjectBaselineRepository(new DatabaseFactory());
         }
 
         public ProjectStepBaselineService()

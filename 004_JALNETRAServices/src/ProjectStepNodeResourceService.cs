@@ -35,13 +35,21 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// This constructor sets only the unit of work and the step repository. The other
-        /// dependencies stay null, so most members throw when the service is built this way.
+        /// This constructor sets the unit of work and the step repository, and builds what it only
+        /// reads from on its own factory. The two resource repositories that it writes stay null,
+        /// so adding or removing resources needs the parameterless constructor.
         /// </summary>
         public ProjectStepNodeResourceService(IUnitOfWork unitOfWork, IProjectStepRepository ProjectStepRepository)
         {
             _unitOfWork = unitOfWork;
             _ProjectStepRepository = ProjectStepRepository;
+            IDatabaseFactory factory = new DatabaseFactory();
+            this._PrioritizationItemRepository = new PrioritizationItemRepository(factory);
+            this._ProjectCommonRepository = new ProjectCommonRepository(factory);
+            this._ProjectStepResourceService = new ProjectStepResourceService();
+            this._ResourceTypeRepository = new ResourceTypeRepository(factory);
+            this._SupplierRepository = new SupplierRepository(factory);
+            this._SystemUserRepository = new SystemUserRepository(factory);
         }
 
         /// <summary>

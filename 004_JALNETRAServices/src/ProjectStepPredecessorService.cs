@@ -29,6 +29,8 @@ namespace JALNETRA.Services
         public ProjectStepPredecessorService(IUnitOfWork unitOfWork, IProjectStepRepository ProjectStepRepository)
         {
             this._unitOfWork = unitOfWork;
+            this._ProjectCommonRepository = new ProjectCommonRepository(new DatabaseFactory());
+            this._ProjectStepService = new ProjectStepService();
         }
 
         public ProjectStepPredecessorService()

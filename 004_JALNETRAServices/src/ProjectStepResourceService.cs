@@ -27,14 +27,19 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// Only the unit of work is set here; every repository field stays null and all other
-        /// members fail when built this way.
+        /// Only the unit of work is supplied here; the repositories only read from are built on
+        /// their own factory. The step, step resource and demand resource repositories, which it
+        /// writes, stay null, so most members fail when built this way.
         /// </summary>
         public ProjectStepResourceService(IUnitOfWork unitOfWork,
                                 IProjectStepRepository ProjectStepRepository
         )
         {
             _unitOfWork = unitOfWork;
+            IDatabaseFactory db = new DatabaseFactory();
+            _PrioritizationItemRepository = new PrioritizationItemRepository(db);
+            _ProjectCostCalcMethodRepository = new ProjectCostCalcMethodRepository(db);
+            _SystemUserRepository = new SystemUserRepository(db);
         }
 
         /// <summary>

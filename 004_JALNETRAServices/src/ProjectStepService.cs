@@ -49,6 +49,14 @@ namespace JALNETRA.Services
         {
             this._unitOfWork = unitOfWork;
             this._ProjectStepRepository = ProjectStepRepository;
+            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            _ProjectCommonRepository = new ProjectCommonRepository(databaseFactory);
+            _ProjectRepository = new ProjectRepository(databaseFactory);
+            _ProjectStatusRepository = new ProjectStatusRepository(databaseFactory);
+            _ProjectStepResourceRepository = new ProjectStepResourceRepository(databaseFactory);
+            _ProjectStepResourceService = new ProjectStepResourceService();
+            _ProjectStepTriggerRepository = new ProjectStepTriggerRepository(databaseFactory);
+            _SystemUserRepository = new SystemUserRepository(databaseFactory);
         }
 
         /// <summary>

@@ -40,13 +40,22 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// This constructor sets only the unit of work and the work repository; the other
-        /// repository fields keep their default value.
+        /// This constructor sets the unit of work and the work repository, and builds the
+        /// repositories it only reads from on their own factory; the step and test repositories,
+        /// which it writes, keep their default value.
         /// </summary>
         public ProjectStepWorkService(IUnitOfWork unitOfWork, IProjectStepWorkRepository ProjectStepWorkRepository)
         {
             _unitOfWork = unitOfWork;
             _ProjectStepWorkRepository = ProjectStepWorkRepository;
+            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            _IssueCriticityRepository = new IssueCriticityRepository(databaseFactory);
+            _ProjectCommonRepository = new ProjectCommonRepository(databaseFactory);
+            _ProjectRepository = new ProjectRepository(databaseFactory);
+            _ProjectStatusRepository = new ProjectStatusRepository(databaseFactory);
+            _ProjectStepResourceRepository = new ProjectStepResourceRepository(databaseFactory);
+            _ReleaseRepository = new ReleaseRepository(databaseFactory);
+            _SystemUserRepository = new SystemUserRepository(databaseFactory);
         }
 
         /// <summary>

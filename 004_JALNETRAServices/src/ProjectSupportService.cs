@@ -36,6 +36,15 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ProjectRepository = ProjectRepository;
+            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            _CurrencyRepository = new CurrencyRepository(databaseFactory);
+            _ProjectCommonRepository = new ProjectCommonRepository(databaseFactory);
+            _ProjectCriticityRepository = new ProjectCriticityRepository(databaseFactory);
+            _ProjectDifficultyRepository = new ProjectDifficultyRepository(databaseFactory);
+            _ProjectStatusRepository = new ProjectStatusRepository(databaseFactory);
+            _ProjectTypeRepository = new ProjectTypeRepository(databaseFactory);
+            _SupportTemplateVitalStepRepository = new SupportTemplateVitalStepRepository(databaseFactory);
+            _TimeUnitRepository = new TimeUnitRepository(databaseFactory);
         }
 
         public ProjectSupportService()

@@ -34,6 +34,9 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ProjectTemplateRepository = ProjectTemplateRepository;
+            IDatabaseFactory df = new DatabaseFactory();
+            _ProjectStatusRepository = new ProjectStatusRepository(df);
+            _ProjectTemplateVitalStepRepository = new ProjectTemplateVitalStepRepository(df);
         }
 
         public ProjectTemplateService()

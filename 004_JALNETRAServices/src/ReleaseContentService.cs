@@ -36,6 +36,9 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ReleaseContentRepository = ReleaseContentRepository;
+            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            _ProjectStepRepository = new ProjectStepRepository(databaseFactory);
+            _ReleaseRepository = new ReleaseRepository(databaseFactory);
         }
         /// <summary>
         /// All four repositories get one shared factory, so a single Save commits their changes

@@ -24,14 +24,15 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// Only the unit of work and supplier repository are set here, so any contact, device,
-        /// contact-type or contract method reached through this constructor finds its repository
-        /// null.
+        /// Only the unit of work and supplier repository are supplied here, and the contact-type
+        /// repository, only read from, is built on its own factory. Any contact, device or
+        /// contract method reached through this constructor finds its repository null.
         /// </summary>
         public SupplierService(IUnitOfWork unitOfWork, ISupplierRepository SupplierRepository)
         {
             _unitOfWork = unitOfWork;
             _SupplierRepository = SupplierRepository;
+            _contactTypeRepository = new ContactTypeRepository(new DatabaseFactory());
         }
 
         /// <summary>

@@ -34,13 +34,14 @@ namespace JALNETRA.Services
         #region Constructor
 
         /// <summary>
-        /// Only the profile repository is supplied; _SystemGroupRepository is left unassigned, so
-        /// group lookups need the parameterless constructor.
+        /// Only the profile repository is supplied; _SystemGroupRepository, only read from, is
+        /// built on its own factory.
         /// </summary>
         public SystemProfileService(IUnitOfWork unitOfWork, ISystemProfileRepository SystemProfileRepository)
         {
             _unitOfWork = unitOfWork;
             _SystemProfileRepository = SystemProfileRepository;
+            _SystemGroupRepository = new SystemGroupRepository(new DatabaseFactory());
         }
 
         /// <summary>

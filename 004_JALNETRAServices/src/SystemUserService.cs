@@ -39,6 +39,11 @@ namespace JALNETRA.Services
         {            
             _unitOfWork = unitOfWork;
             _SystemUserRepository = SystemUserRepository;
+            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            this._CompanyRepository = new CompanyRepository(databaseFactory);
+            this._PrioritizationItemResourceRepository = new PrioritizationItemResourceRepository(databaseFactory);
+            this._SystemProfileRepository = new SystemProfileRepository(databaseFactory);
+            this._UserPreferenceService = new UserPreferenceService();
         }
 
         public SystemUserService()

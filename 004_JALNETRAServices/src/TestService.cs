@@ -38,13 +38,19 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// Only the unit of work and the test repository are set here, so the file, status, user,
-        /// release and resource methods rely on the parameterless constructor.
+        /// Only the unit of work and the test repository are supplied here; the status, user,
+        /// release and resource repositories, only read from, are built on their own factory. The
+        /// file methods rely on the parameterless constructor.
         /// </summary>
         public TestService(IUnitOfWork unitOfWork, ITestRepository TestRepository)
         {
             this._unitOfWork = unitOfWork;
             this._TestRepository = TestRepository;
+            IDatabaseFactory dbFactory = new DatabaseFactory();
+            this._ProjectStatusRepository = new ProjectStatusRepository(dbFactory);
+            this._ProjectStepResourceRepository = new ProjectStepResourceRepository(dbFactory);
+            this._ReleaseRepository = new ReleaseRepository(dbFactory);
+            this._SystemUserRepository = new SystemUserRepository(dbFactory);
         }
 
         /// <summary>
