@@ -642,13 +642,13 @@ namespace JALNETRA.Services
         }
 
         /// <summary>
-        /// Soft delete: the row stays in the table, status is set to id 11, and the user and time
+        /// Soft delete: the row stays in the table, status is set to Deleted, and the user and time
         /// are recorded.
         /// </summary>
         public void Delete(int id, string user)
         {
             var PrioritizationItem = _PrioritizationItemRepository.GetById(id);
-            PrioritizationItem.ProjectStatusId = 11;
+            PrioritizationItem.ProjectStatusId = (int)Domain.Enums.ProjectStatus.DELETED;
             PrioritizationItem.DisabledBy = user;
             PrioritizationItem.DisabledAt = DateTime.Now;
             _PrioritizationItemRepository.Update(PrioritizationItem);
