@@ -69,6 +69,21 @@ namespace JALNETRA.Data
                 parameterExpression);
         }
 
+        /// <summary>
+        /// Ids of every node below parentId, walking down with getChildIds, which gives the ids of
+        /// one node's children. The node itself is not included.
+        /// </summary>
+        public static List<TKey> GetDescendantIds<TKey>(TKey parentId, Func<TKey, IEnumerable<TKey>> getChildIds)
+        {
+            List<TKey> descendantIds = new List<TKey>();
+            foreach (var childId in getChildIds(parentId).ToList())
+            {
+                descendantIds.Add(childId);
+                descendantIds.AddRange(GetDescendantIds(childId, getChildIds));
+            }
+            return descendantIds;
+        }
+
         public static string DbEntityValidationExceptionToString(this DbEntityValidationException e)
         {
             var errorMessages = DbEntityValidationResultToString(e);

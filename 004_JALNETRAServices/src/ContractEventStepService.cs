@@ -245,23 +245,12 @@ namespace JALNETRA.Services
                 return new List<DTOContractEventStepTreeView>();
             }
             // Leaves out the step itself and all its descendants.
-            List<int> descendantIds = GetDescendantIds(id);
+            List<int> descendantIds = DataExtensions.GetDescendantIds(id, parentId => _ContractEventStepRepository.GetMany(p => p.ParentId == parentId).Select(p => p.Id));
             var query = _ContractEventStepRepository.GetEventStepTreeView(EventId).Where(x => x.Id != id
                         && x.ParentId != id && !descendantIds.Contains((int)x.Id));
 
             return query.Select(x => new DTOContractEventStepTreeView{HierachizedName = x.HierachizedName, CreatedAt =x.CreatedAt, CreatedBy=x.CreatedBy, DisabledAt=x.DisabledAt, DisabledBy=x.DisabledBy, Id=x.Id,IsGroupHeader=x.IsGroupHeader,Level=x.Level,Note=x.Note,ParentId=x.ParentId,EventStepStatusId=x.EventStepStatusId,Name=x.Name,Resource=x.Resource,ContractEventId=x.ContractEventId,EventStepStatusBgColor=x.EventStepStatusBgColor,EventStepStatusTitle=x.EventStepStatusTitle,StepOrder=x.StepOrder,StepType=x.StepType,Target=x.Target});
 
-        }
-
-        private List<int> GetDescendantIds(int parentId)
-        {
-            List<int> descendantIds = new List<int>();
-            foreach (var child in _ContractEventStepRepository.GetMany(p => p.ParentId == parentId).ToList())
-            {
-                descendantIds.Add(child.Id);
-                descendantIds.AddRange(GetDescendantIds(child.Id));
-            }
-            return descendantIds;
         }
 
 

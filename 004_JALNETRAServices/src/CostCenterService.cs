@@ -59,20 +59,9 @@ namespace JALNETRA.Services
         /// </summary>
         public IEnumerable<DTOCostCenter> GetAllExcept(string id)
         {
-            List<string> descendantIds = GetDescendantIds(id);
+            List<string> descendantIds = DataExtensions.GetDescendantIds(id, parentId => _CostCenterRepository.GetMany(p => p.ParentId == parentId).Select(p => p.Id));
             return Mapper.Map<IEnumerable<DTOCostCenter>>
                 (_CostCenterRepository.GetMany(x => x.Id != id && x.ParentId != id && !descendantIds.Contains(x.Id)).OrderByDescending(a => a.Active).ThenBy(t => t.Name));
-        }
-
-        private List<string> GetDescendantIds(string parentId)
-        {
-            List<string> descendantIds = new List<string>();
-            foreach (var child in _CostCenterRepository.GetMany(p => p.ParentId == parentId).ToList())
-            {
-                descendantIds.Add(child.Id);
-                descendantIds.AddRange(GetDescendantIds(child.Id));
-            }
-            return descendantIds;
         }
 
         public IEnumerable<DTOCostCenter> GetAllActive()

@@ -208,7 +208,7 @@ namespace JALNETRA.Services
             if ((EventStepTemplate != null) && (EventStepTemplate.ParentId == null))
                 return new List<DTOEventStepTemplateTreeView>();
 
-            List<int> descendantIds = GetDescendantIds(id);
+            List<int> descendantIds = DataExtensions.GetDescendantIds(id, parentId => _EventStepTemplateRepository.GetMany(p => p.ParentId == parentId).Select(p => p.Id));
             var TreeView = _EventStepTemplateRepository.GetEventStepTemplateTreeView(EventTemplateId).Where(x => (x.Id != id) && (x.ParentId != id) && !descendantIds.Contains((int)x.Id)).
                 Select(x => new DTOEventStepTemplateTreeView()
                 {
@@ -236,17 +236,6 @@ namespace JALNETRA.Services
                 });
 
             return TreeView;
-        }
-
-        private List<int> GetDescendantIds(int parentId)
-        {
-            List<int> descendantIds = new List<int>();
-            foreach (var child in _EventStepTemplateRepository.GetMany(p => p.ParentId == parentId).ToList())
-            {
-                descendantIds.Add(child.Id);
-                descendantIds.AddRange(GetDescendantIds(child.Id));
-            }
-            return descendantIds;
         }
 
         /// <summary>

@@ -152,7 +152,7 @@ namespace JALNETRA.Services
         {
 
             // Drops the instance and all its descendants.
-            List<int> descendantIds = GetDescendantIds(id);
+            List<int> descendantIds = DataExtensions.GetDescendantIds(id, parentId => _InstanceRepository.GetMany(p => p.ParentId == parentId).Select(p => p.Id));
             return _InstanceRepository.GetInstanceTreeView()
                 .Where(a =>
                 a.Id != id
@@ -180,18 +180,6 @@ namespace JALNETRA.Services
                 });
 
         }
-
-        private List<int> GetDescendantIds(int parentId)
-        {
-            List<int> descendantIds = new List<int>();
-            foreach (var child in _InstanceRepository.GetMany(p => p.ParentId == parentId).ToList())
-            {
-                descendantIds.Add(child.Id);
-                descendantIds.AddRange(GetDescendantIds(child.Id));
-            }
-            return descendantIds;
-        }
-
         public IEnumerable<DTOInstanceTreeView> GetAllTreeViewActive()
         {
             

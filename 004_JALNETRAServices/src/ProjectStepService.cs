@@ -312,7 +312,7 @@ namespace JALNETRA.Services
                 return new List<DTOProjectStepTreeView>();
             }
 
-            List<int> descendantIds = GetDescendantIds(id);
+            List<int> descendantIds = DataExtensions.GetDescendantIds(id, parentId => _ProjectStepRepository.GetMany(p => p.ParentId == parentId).Select(p => p.Id));
             var _projectStepTreeView = _ProjectStepRepository.GetProjectStepTreeView(projectId).Where(x => x.Id != id && x.ParentId != id && !descendantIds.Contains((int)x.Id)).Select(x => new DTOProjectStepTreeView
             {
                 NrLine = x.NrLine,
@@ -747,17 +747,6 @@ namespace JALNETRA.Services
             {
                 return false;
             }
-        }
-
-        private List<int> GetDescendantIds(int projectStepId)
-        {
-            List<int> descendantIds = new List<int>();
-            foreach (var childProjectStep in _ProjectStepRepository.GetMany(p => p.ParentId == projectStepId).ToList())
-            {
-                descendantIds.Add(childProjectStep.Id);
-                descendantIds.AddRange(GetDescendantIds(childProjectStep.Id));
-            }
-            return descendantIds;
         }
 
         private void UpdateProjectAttributes(ProjectStep projectStep)

@@ -234,7 +234,7 @@ namespace JALNETRA.Services
                     return new List<DTOProjectStepTemplateTreeView>();
                 }
             }
-            List<int> descendantIds = GetDescendantIds(id);
+            List<int> descendantIds = DataExtensions.GetDescendantIds(id, parentId => _ProjectStepTemplateRepository.GetMany(p => p.ParentId == parentId).Select(p => p.Id));
             return _ProjectStepTemplateRepository.GetProjectStepTemplateTreeView(projectTemplateId).Where(x => ((x.Id != id && x.ParentId != id) || (x.Id != id && x.ParentId == null)) && !descendantIds.Contains((int)x.Id)).Select(x => new DTOProjectStepTemplateTreeView()
             {
                 HierachizedName = x.HierachizedName,
@@ -275,17 +275,6 @@ namespace JALNETRA.Services
                 TimeUnitAcronym = x.TimeUnitAcronym,
                 Resource = x.Resource
             });
-        }
-
-        private List<int> GetDescendantIds(int parentId)
-        {
-            List<int> descendantIds = new List<int>();
-            foreach (var child in _ProjectStepTemplateRepository.GetMany(p => p.ParentId == parentId).ToList())
-            {
-                descendantIds.Add(child.Id);
-                descendantIds.AddRange(GetDescendantIds(child.Id));
-            }
-            return descendantIds;
         }
 
         /// <summary>

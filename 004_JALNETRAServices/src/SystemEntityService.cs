@@ -140,20 +140,8 @@ namespace JALNETRA.Services
             // This excludes the entity itself and all of its descendants, leaving candidates for a
             // new parent. For Id 5, row 5 and every row below it are removed, and other rows with
             // no parent are always kept.
-            var links = this._SystemEntityRepository.GetSystemEntityTreeView().Select(a => new { a.Id, a.ParentId }).ToList();
-            var excluded = new HashSet<int> { Id };
-            bool added = true;
-            while (added)
-            {
-                added = false;
-                foreach (var link in links)
-                {
-                    if (link.ParentId != null && excluded.Contains((int)link.ParentId) && excluded.Add(link.Id))
-                        added = true;
-                }
-            }
-            var excludedIds = excluded.ToList();
-            return this._SystemEntityRepository.GetSystemEntityTreeView().Where(a => !excludedIds.Contains(a.Id)).Select(x => new DTOSystemEntityTreeView
+            List<int> descendantIds = DataExtensions.GetDescendantIds(Id, parentId => this._SystemEntityRepository.GetMany(p => p.ParentId == parentId).Select(p => p.Id));
+            return this._SystemEntityRepository.GetSystemEntityTreeView().Where(a => a.Id != Id && !descendantIds.Contains(a.Id)).Select(x => new DTOSystemEntityTreeView
             {
                 Id = x.Id,
                 ContractId = x.ContractId,
