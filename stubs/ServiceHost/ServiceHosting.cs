@@ -84,14 +84,14 @@ namespace JALNETRA.ServiceHost
                         System.Threading.ThreadPool.QueueUserWorkItem(_ => done.Signal());
                     done.Wait();
                 }
-            using (var started = new System.Threading.CountdownEvent(threads))
-            using (var release = new System.Threading.ManualResetEvent(false))
-            {
-                for (int i = 0; i < threads; i++)
-                    System.Threading.ThreadPool.QueueUserWorkItem(_ => { started.Signal(); release.WaitOne(); });
-                started.Wait(TimeSpan.FromMinutes(5));
-                release.Set();
-            }
+            // Neither event is disposed: a worker can still reach WaitOne after Set, and a disposed
+            // handle would throw there on a pool thread and end the program.
+            var started = new System.Threading.CountdownEvent(threads);
+            var release = new System.Threading.ManualResetEvent(false);
+            for (int i = 0; i < threads; i++)
+                System.Threading.ThreadPool.QueueUserWorkItem(_ => { started.Signal(); release.WaitOne(); });
+            started.Wait(TimeSpan.FromMinutes(5));
+            release.Set();
         }
 
         public static IEnumerable<Type> Contracts(Type type)
