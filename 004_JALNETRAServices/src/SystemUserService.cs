@@ -39,7 +39,7 @@ namespace JALNETRA.Services
         {            
             _unitOfWork = unitOfWork;
             _SystemUserRepository = SystemUserRepository;
-            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             this._CompanyRepository = new CompanyRepository(databaseFactory);
             this._PrioritizationItemResourceRepository = new PrioritizationItemResourceRepository(databaseFactory);
             this._SystemProfileRepository = new SystemProfileRepository(databaseFactory);
@@ -178,7 +178,6 @@ namespace JALNETRA.Services
                            JobTitle = systemUser.JobTitle,
                            LastName = systemUser.LastName,
                            Name = systemUser.Name,
-                           Pwd = systemUser.Pwd,
                            PwdExpiresOn = systemUser.PwdExpiresOn,
                            TaxId = systemUser.TaxId,
                            AreaName = systemUser.Area_AreaId.Name,

@@ -102,6 +102,11 @@ namespace JALNETRA.Tests
             return headers + "\n\n" + body;
         }
 
+        string StoredPwd(string id)
+        {
+            return (string)_host.Scalar("select pwd from systemUser where id = '" + id + "'");
+        }
+
         static string PasswordIn(string mail)
         {
             return Regex.Match(mail, "your password is: ([a-z]{4}-[0-9]{4}-[A-Z]{4})").Groups[1].Value;
@@ -118,7 +123,10 @@ namespace JALNETRA.Tests
             Assert.Contains("Company: " + _tag + " Ltd", mail);
             Assert.Contains("Login: " + ann, mail);
             var stored = users.Get(ann);
-            Assert.Equal(Md5(PasswordIn(mail)), stored.Pwd);
+            Assert.Equal(Md5(PasswordIn(mail)), StoredPwd(ann));
+            // The stored hash is never handed out.
+            Assert.Null(stored.Pwd);
+            Assert.Null(users.GetByEmail(ann + "@example.com").Pwd);
             Assert.Equal("R", stored.Active);
             Assert.Equal(_tag + " Area", stored.AreaName);
             Assert.Equal(_tag + " Ltd", stored.CompanyName);
@@ -133,7 +141,7 @@ namespace JALNETRA.Tests
 
             users.UpdatePassword(ann, "secret");
             Assert.Equal("Y", users.Get(ann).Active);
-            Assert.Equal(Md5("secret"), users.Get(ann).Pwd);
+            Assert.Equal(Md5("secret"), StoredPwd(ann));
             Assert.Contains(users.GetAllActiveUsers(), x => x.Id == ann);
             Assert.DoesNotContain(users.GetAllActiveUsers(), x => x.Id == bob);
 

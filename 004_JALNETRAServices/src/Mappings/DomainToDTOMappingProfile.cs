@@ -79,7 +79,8 @@ namespace JALNETRA.Services.Mappings
 
                  .ForMember(dest => dest.AreaName, opt => opt.MapFrom(src => src.Area_AreaId.Name))
                  .ForMember(dest => dest.CompanyName, opt => opt.MapFrom(src => src.Company.Name))
-                 .ForMember(dest => dest.ResourceTypeId, opt => opt.MapFrom(src => (src.ResourceTypeId.HasValue) ? src.ResourceTypeId.Value : 0));
+                 .ForMember(dest => dest.ResourceTypeId, opt => opt.MapFrom(src => (src.ResourceTypeId.HasValue) ? src.ResourceTypeId.Value : 0))
+                 .ForMember(dest => dest.Pwd, opt => opt.Ignore());
 
             CreateMap<JALNETRA.Domain.Entities.SystemGroup, DTOSystemGroup>();
             CreateMap<JALNETRA.Domain.Entities.ProjectType, DTOProjectType>();

@@ -1,5 +1,6 @@
 using System.ServiceModel;
 using System.IdentityModel.Selectors;
+using JALNETRA.Common;
 
 namespace JALNETRA.Services.Security
 {
@@ -13,7 +14,9 @@ namespace JALNETRA.Services.Security
                 throw new System.ArgumentNullException();
             }
 
-            if (!(userName == "TESTE" && password == "1234"))
+            // The account comes from the settings ServiceUserName and ServicePassword; while they
+            // are not set, every client is refused.
+            if (!(userName == ConfigSettings.ReadConfigValue("ServiceUserName", null) && password == ConfigSettings.ReadConfigValue("ServicePassword", null)))
             {
                 throw new FaultException("Unknown Username or Incorrect Password");
             }
