@@ -63,8 +63,7 @@ CREATE TABLE "auditTrail" (
   "eventType" int NOT NULL,
   "systemUser" varchar(100) COLLATE NOCASE,
   "systemUserIp" varchar(50) COLLATE NOCASE,
-  "eventDescription" varchar COLLATE NOCASE NOT NULL,
-  PRIMARY KEY ("eventTime")
+  "eventDescription" varchar COLLATE NOCASE NOT NULL
 );
 
 -- budget.budget

@@ -6,8 +6,8 @@ using System.Linq;
 namespace JALNETRA.Data.Repositories
 {
 	/// <summary>
-	/// Although typed for ClosedPrioritizationItemFile, the methods below query the
-	/// PrioritizationItemFile set of the context.
+	/// The methods below query the ClosedPrioritizationItemFile set of the context, except
+	/// GetManyWithoutBinary, whose filter is typed on PrioritizationItemFile.
 	/// </summary>
 	public class ClosedPrioritizationItemFileRepository : RepositoryBaseLob<ClosedPrioritizationItemFile>, IClosedPrioritizationItemFileRepository
     {
@@ -27,7 +27,7 @@ namespace JALNETRA.Data.Repositories
         {
             // Returns a deferred query: it runs when enumerated and needs the DataContext to still
             // be alive then.
-            return DataContext.PrioritizationItemFile.Select(f => new PrioritizationItemFileWithoutBinary
+            return DataContext.ClosedPrioritizationItemFile.Select(f => new PrioritizationItemFileWithoutBinary
             {
                 Id = f.Id,
                 Name = f.Name,
@@ -49,7 +49,7 @@ namespace JALNETRA.Data.Repositories
         /// </summary>
         public IEnumerable<PrioritizationItemFileWithoutBinary> GetManyByPrioritizationItemWithoutBinary(int PrioritizationItemId)
         {
-            return DataContext.PrioritizationItemFile.Where(f => f.PrioritizationItemId == PrioritizationItemId).Select(f => new PrioritizationItemFileWithoutBinary
+            return DataContext.ClosedPrioritizationItemFile.Where(f => f.PrioritizationItemId == PrioritizationItemId).Select(f => new PrioritizationItemFileWithoutBinary
             {
                 Id = f.Id,
                 Name = f.Name,
@@ -92,7 +92,7 @@ namespace JALNETRA.Data.Repositories
         /// </summary>
         public PrioritizationItemFileWithoutBinary GetWithoutBinary(int PrioritizationItemFileId)
         {
-            return DataContext.PrioritizationItemFile.Where(f => f.Id == PrioritizationItemFileId).Select(f => new PrioritizationItemFileWithoutBinary
+            return DataContext.ClosedPrioritizationItemFile.Where(f => f.Id == PrioritizationItemFileId).Select(f => new PrioritizationItemFileWithoutBinary
             {
                 Id = f.Id,
                 Name = f.Name,

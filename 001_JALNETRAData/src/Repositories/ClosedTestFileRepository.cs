@@ -7,7 +7,8 @@ using System.Linq;
 
 namespace JALNETRA.Data.Repositories {
     /// <summary>
-    /// Repository over closed test files; its queries read DataContext.TestFile and project to
+    /// Repository over closed test files; its queries read DataContext.ClosedTestFile (the filter of
+    /// GetManyWithoutBinary, typed on TestFile, reads DataContext.TestFile) and project to
     /// TestFileWithoutBinary, so the file content column is never loaded.
     /// </summary>
     public class ClosedTestFileRepository : RepositoryBaseLob<ClosedTestFile>, IClosedTestFileRepository {
@@ -22,7 +23,7 @@ namespace JALNETRA.Data.Repositories {
         /// alive at that point.
         /// </summary>
         public IEnumerable<TestFileWithoutBinary> GetAllWithoutBinary() {
-            return DataContext.TestFile
+            return DataContext.ClosedTestFile
                 .Select(f => new TestFileWithoutBinary
                 {
                     Id = f.Id,
@@ -44,7 +45,7 @@ namespace JALNETRA.Data.Repositories {
         /// deferred like the others.
         /// </summary>
         public IEnumerable<TestFileWithoutBinary> GetManyByTestWithoutBinary(Int32 testId) {
-            return DataContext.TestFile
+            return DataContext.ClosedTestFile
                 .Where(f => f.TestId == testId)
                 .Select(f => new TestFileWithoutBinary
                 {
@@ -88,7 +89,7 @@ namespace JALNETRA.Data.Repositories {
         /// Returns null when no file has this id, because of FirstOrDefault.
         /// </summary>
         public TestFileWithoutBinary GetWithoutBinary(Int32 testFileId) {
-            return DataContext.TestFile
+            return DataContext.ClosedTestFile
                 .Where(f => f.Id == testFileId)
                 .Select(f => new TestFileWithoutBinary
                     {
