@@ -68,11 +68,11 @@ namespace JALNETRA.Services
         /// </summary>
         public IEnumerable<DTOContractCrossArea> GetByTerm(string term, string sortBy, bool sortDirection)
         {
-                // Both branches load every record, so the term does not filter the result.
+                // A term keeps the links whose contract or area name, owner flag or creator holds it.
                 var mapped = AutoMapper.Mapper.Map<IEnumerable<DTOContractCrossArea>>(
                     string.IsNullOrEmpty(term)
                     ? _ContractCrossAreaRepository.GetAll()
-                    : _ContractCrossAreaRepository.GetAll());
+                    : _ContractCrossAreaRepository.GetMany(x => x.Contract.Name.Contains(term) || x.Area.Name.Contains(term) || x.IsOwner.Contains(term) || x.CreatedBy.Contains(term)));
 
                 // Sorting happens on the mapped DTOs. Only the empty string skips it; a null
                 // sortBy is passed on to OrderBy.
@@ -108,10 +108,9 @@ namespace JALNETRA.Services
         /// <param name="id"></param>
         public void Delete(int id, string user)
         {
-            // The record is loaded and written back unchanged: the user parameter is not stored
-            // and no disabled fields are set.
+            // The link has no disabled fields, so it is deleted; the user parameter is not stored.
             var contractcrossarea = _ContractCrossAreaRepository.GetById(id);
-            _ContractCrossAreaRepository.Update(contractcrossarea);
+            _ContractCrossAreaRepository.Delete(contractcrossarea);
             Save();
         }
         /// <summary>

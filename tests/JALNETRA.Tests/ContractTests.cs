@@ -340,8 +340,9 @@ namespace JALNETRA.Tests
             links.Add(new DTOContractCrossArea { ContractId = contract, AreaId = east, IsOwner = "Y", CreatedBy = "tester", CreatedAt = DateTime.Now });
             links.Edit(new DTOContractCrossArea { ContractId = contract, AreaId = west, IsOwner = "N", CreatedBy = "tester", CreatedAt = DateTime.Now });
 
-            var mine = links.GetByTerm("ignored", "AreaId", true).Where(x => x.ContractId == contract).ToList();
+            var mine = links.GetByTerm(Tag, "AreaId", true).Where(x => x.ContractId == contract).ToList();
             Assert.Equal(new[] { east, west }, mine.Select(x => x.AreaId));
+            Assert.Equal(new[] { east }, links.GetByTerm(Tag + " East", "", false).Where(x => x.ContractId == contract).Select(x => x.AreaId));
             Assert.Equal("N", mine[1].IsOwner);
             Assert.Equal(2, links.GetAll().Count(x => x.ContractId == contract));
             // The same pair twice breaks the key.
