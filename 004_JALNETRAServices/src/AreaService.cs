@@ -22,15 +22,17 @@ namespace JALNETRA.Services
 
 
         /// <summary>
-        /// Only the area repository and the unit of work are supplied here; the contact type
-        /// repository, only read from, is built on its own factory. The contact and device
-        /// repositories are set only by the parameterless constructor.
+        /// Only the area repository and the unit of work are supplied here; the other repositories
+        /// are built on the unit of work's factory, so Save commits what they change.
         /// </summary>
         public AreaService(IUnitOfWork unitOfWork, IAreaRepository areaRepository)
         {
             _unitOfWork = unitOfWork;
             _areaRepository = areaRepository;
-            _contactTypeRepository = new ContactTypeRepository(new DatabaseFactory());
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _contactTypeRepository = new ContactTypeRepository(factory);
+            _areaContactRepository = new AreaContactRepository(factory);
+            _areaContactDeviceRepository = new AreaContactDeviceRepository(factory);
         }
 
         /// <summary>

@@ -35,14 +35,14 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _AreaXSystemRepository = AreaXSystemRepository;
-            IDatabaseFactory context = new DatabaseFactory();
+            IDatabaseFactory context = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _SystemEntityRepository = new SystemEntityRepository(context);
             _areaRepository = new AreaRepository(context);
         }
         /// <summary>
         /// Parameterless constructor builds every repository on one shared DatabaseFactory, so a
         /// single Commit persists changes made through any of them. The injecting constructor builds
-        /// the area and system repositories, only read from, on their own factory.
+        /// the area and system repositories on the unit of work's factory.
         /// </summary>
         public AreaXSystemService()
         {

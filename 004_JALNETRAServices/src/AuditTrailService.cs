@@ -29,13 +29,14 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// Injection constructor. The event-type repository is built from its own database factory.
+        /// Injection constructor. The event-type repository is built on the unit of work's factory.
         /// </summary>
         public AuditTrailService(IUnitOfWork unitOfWork, IAuditTrailRepository AuditTrailRepository)
         {
             this._unitOfWork = unitOfWork;
             this._AuditTrailRepository = AuditTrailRepository;
-            this._EventTypeRepository = new JALNETRA.Data.Repositories.EventTypeRepository(new DatabaseFactory());
+            IDatabaseFactory df = JALNETRA.Data.Infrastructure.UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._EventTypeRepository = new JALNETRA.Data.Repositories.EventTypeRepository(df);
         }
 
         public AuditTrailService()

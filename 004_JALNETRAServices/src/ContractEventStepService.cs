@@ -33,7 +33,8 @@ namespace JALNETRA.Services
         {
             this._unitOfWork = unitOfWork;
             this._ContractEventStepRepository = ContractEventStepRepository;
-            this._ContractEventStepStatusRepository = new ContractEventStepStatusRepository(new DatabaseFactory());
+            IDatabaseFactory dbFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._ContractEventStepStatusRepository = new ContractEventStepStatusRepository(dbFactory);
         }
         public ContractEventStepService()
         {

@@ -40,6 +40,9 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ContractRepository = ContractRepository;
+            IDatabaseFactory dbFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _ContractCrossInstanceRepository = new ContractCrossInstanceRepository(dbFactory);
+            _ContractCrossAreaRepository = new ContractCrossAreaRepository(dbFactory);
         }
 
         public ContractService()

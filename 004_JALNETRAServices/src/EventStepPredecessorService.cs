@@ -21,11 +21,14 @@ namespace JALNETRA.Services
 
         private readonly IUnitOfWork _unitOfWork;
         /// <summary>
-        /// This constructor sets only the unit of work, and the predecessor repository stays null.
+        /// The predecessor repository is built on the unit of work's factory, so Save commits what it
+        /// changes.
         /// </summary>
         public EventStepPredecessorService(IUnitOfWork unitOfWork, IContractEventStepRepository EventStepRepository)
         {
             this._unitOfWork = unitOfWork;
+            IDatabaseFactory dbFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._EventStepPredecessorRepository = new EventStepPredecessorRepository(dbFactory);
         }
         public EventStepPredecessorService()
         {

@@ -34,6 +34,9 @@ namespace JALNETRA.Services
         public EventStepResourceService(IUnitOfWork unitOfWork, IContractEventStepRepository EventStepRepository)
         {
             this._unitOfWork = unitOfWork;
+            this._EventStepRepository = EventStepRepository;
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._EventStepResourceRepository = new EventStepResourceRepository(databaseFactory);
 
         }
 

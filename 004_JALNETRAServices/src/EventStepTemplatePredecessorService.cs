@@ -24,6 +24,8 @@ namespace JALNETRA.Services
         public EventStepTemplatePredecessorService(IUnitOfWork unitOfWork, IEventStepTemplateRepository EventStepTemplateRepository)
         {
             this._unitOfWork = unitOfWork;
+            IDatabaseFactory _databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._EventStepTemplatePredecessorRepository = new EventStepTemplatePredecessorRepository(_databaseFactory);
         }
 
         public EventStepTemplatePredecessorService()

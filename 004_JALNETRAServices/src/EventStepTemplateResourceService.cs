@@ -30,6 +30,9 @@ namespace JALNETRA.Services
         public EventStepTemplateResourceService(IUnitOfWork unitOfWork, IEventStepTemplateRepository EventStepTemplateRepository)
         {
             this._unitOfWork = unitOfWork;
+            this._EventStepTemplateRepository = EventStepTemplateRepository;
+            IDatabaseFactory _databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._EventStepTemplateResourceRepository = new EventStepTemplateResourceRepository(_databaseFactory);
         }
         /// <summary>
         /// Both repositories share one factory with the unit of work, so Save commits what either

@@ -33,7 +33,8 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _EventStepTemplateRepository = EventStepTemplateRepository;
-            _ContractEventStepStatusRepository = new ContractEventStepStatusRepository(new DatabaseFactory());
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _ContractEventStepStatusRepository = new ContractEventStepStatusRepository(factory);
         }
 
         public EventStepTemplateService()

@@ -28,6 +28,8 @@ namespace JALNETRA.Services {
 
         public EventStepTemplateWarnWhenDelayedService(IUnitOfWork unitOfWork, IContractRepository ContractRepository) {
             this._unitOfWork = unitOfWork;
+            IDatabaseFactory dbFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._EventStepTemplateWarnWhenDelayedRepository = new EventStepTemplateWarnWhenDelayedRepository(dbFactory);
         }
 
         /// <summary>

@@ -34,6 +34,8 @@ namespace JALNETRA.Services
         public EventStepWarnWhenDelayedService(IUnitOfWork unitOfWork, IContractRepository ContractRepository)
         {
             this._unitOfWork = unitOfWork;
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._EventStepWarnWhenDelayedRepository = new EventStepWarnWhenDelayedRepository(databaseFactory);
 
         }
 

@@ -31,15 +31,16 @@ namespace JALNETRA.Services
 
         #region Constructor
         /// <summary>
-        /// Sets the unit of work and the template repository, and builds the step-status
-        /// repository, only read from, on its own factory; the step-template repository is left
-        /// unassigned.
+        /// Sets the unit of work and the template repository, and builds the step-template and
+        /// step-status repositories on the unit of work's factory, so Save commits what they change.
         /// </summary>
         public EventTemplateService(IUnitOfWork unitOfWork, IEventTemplateRepository EventTemplateRepository)
         {
             _unitOfWork = unitOfWork;
             _EventTemplateRepository = EventTemplateRepository;
-            _ContractEventStepStatusRepository = new ContractEventStepStatusRepository(new DatabaseFactory());
+            IDatabaseFactory _databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _ContractEventStepStatusRepository = new ContractEventStepStatusRepository(_databaseFactory);
+            _EventStepTemplateRepository = new EventStepTemplateRepository(_databaseFactory);
         }
         /// <summary>
         /// All repositories share one database factory with the unit of work, so a single Commit

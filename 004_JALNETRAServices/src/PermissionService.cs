@@ -74,11 +74,11 @@ namespace JALNETRA.Services
         /// <param name="jalnetraSystemRepository">The jalnetra system repository.</param>
         public PermissionService(IUnitOfWork unitOfWork, IJalnetraSystemRepository jalnetraSystemRepository)
         {
-            // The other repositories and the preference service are only read from, so they are
-            // built on their own factory.
+            // The other repositories its methods use are built on the unit of work's factory; the
+            // preference service builds its own.
             _unitOfWork = unitOfWork;
             _jalnetraSystemRepository = jalnetraSystemRepository;
-            IDatabaseFactory factory = new DatabaseFactory();
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             this._UserPreferenceService = new UserPreferenceService();
             this._featureGroupRepository = new FeatureGroupRepository(factory);
             this._featureRepository = new FeatureRepository(factory);

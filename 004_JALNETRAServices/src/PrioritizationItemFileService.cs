@@ -13,13 +13,15 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// Injection constructor. It sets no closed-file repository, so DeleteFile throws a
-        /// NullReferenceException when the service is built this way.
+        /// Injection constructor. The closed-file repository is built on the unit of work's factory,
+        /// so Save commits what it changes.
         /// </summary>
         public PrioritizationItemFileService(IUnitOfWork unitOfWork, IPrioritizationItemFileRepository PrioritizationItemFileRepository)
         {
             this._unitOfWork = unitOfWork;
             this._PrioritizationItemFileRepository = PrioritizationItemFileRepository;
+            IDatabaseFactory df = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._ClosedPrioritizationItemFileRepository = new ClosedPrioritizationItemFileRepository(df);
         }
 
         /// <summary>

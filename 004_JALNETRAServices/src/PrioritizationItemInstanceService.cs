@@ -27,13 +27,15 @@ namespace JALNETRA.Services
         readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// This constructor leaves the cross-instance repository unset, which both public methods
-        /// below depend on.
+        /// The cross-instance repository is built on the unit of work's factory, so Save commits
+        /// what it changes.
         /// </summary>
         public PrioritizationItemInstanceService(IUnitOfWork unitOfWork, IPrioritizationItemRepository PrioritizationItemRepository)
         {
             _unitOfWork = unitOfWork;
             _PrioritizationItemRepository = PrioritizationItemRepository;
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _PrioritizationItemCrossInstanceRepository = new PrioritizationItemCrossInstanceRepository(factory);
         }
         public PrioritizationItemInstanceService()
         {

@@ -32,7 +32,8 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _PrioritizationItemResourceRepository = PrioritizationItemResourceRepository;
-            _TimeUnitRepository = new TimeUnitRepository(new DatabaseFactory());
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _TimeUnitRepository = new TimeUnitRepository(factory);
         }
         /// <summary>
         /// Used when the host creates the service itself. All three repositories share one factory,

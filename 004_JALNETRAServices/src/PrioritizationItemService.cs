@@ -58,7 +58,7 @@ namespace JALNETRA.Services
             _PrioritizationItemCrossAreaRepository = PrioritizationItemCrossAreaRepository;
             _PrioritizationItemProjectRepository = PrioritizationItemProjectRepository;
             _PrioritizationItemScoreRepository = PrioritizationItemScoreRepository;
-            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _ProjectRepository = new ProjectRepository(databaseFactory);
             _SystemUserRepository = new SystemUserRepository(databaseFactory);
         }

@@ -35,18 +35,17 @@ namespace JALNETRA.Services
         #region Constructor
 
         /// <summary>
-        /// Only the baseline repository and unit of work are supplied here; the project and step
-        /// repositories, only read from, are built on their own factory. SetBaseline and
-        /// GetProjectStepBaselineByProjectId need the parameterless constructor for the step
-        /// baseline repository.
+        /// Only the baseline repository and unit of work are supplied here; the other repositories
+        /// are built on the unit of work's factory, so Save commits what they change.
         /// </summary>
         public ProjectBaselineService(IUnitOfWork unitOfWork, IProjectBaselineRepository ProjectBaselineRepository)
         {
             _unitOfWork = unitOfWork;
             _ProjectBaselineRepository = ProjectBaselineRepository;
-            IDatabaseFactory factory = new DatabaseFactory();
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _ProjectRepository = new ProjectRepository(factory);
             _ProjectStepRepository = new ProjectStepRepository(factory);
+            _ProjectStepBaselineRepository = new ProjectStepBaselineRepository(factory);
         }
         public ProjectBaselineService()
         {

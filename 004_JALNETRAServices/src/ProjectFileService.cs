@@ -35,14 +35,16 @@ namespace JALNETRA.Services
         private LogManager _log = new LogManager();
 
         /// <summary>
-        /// This constructor sets only the unit of work and project repository; the file and
-        /// closed-file repositories stay null, so every file method here needs the parameterless
-        /// constructor.
+        /// Only the unit of work and project repository are supplied here; the file and closed-file
+        /// repositories are built on the unit of work's factory, so Save commits what they change.
         /// </summary>
         public ProjectFileService(IUnitOfWork unitOfWork, IProjectRepository ProjectRepository)
         {
             this._unitOfWork = unitOfWork;
             this._ProjectRepository = ProjectRepository;
+            IDatabaseFactory dbFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._ProjectFileRepository = new ProjectFileRepository(dbFactory);
+            this._ClosedProjectFileRepository = new ClosedProjectFileRepository(dbFactory);
         }
         /// <summary>
         /// All repositories and the unit of work share one DatabaseFactory, so a single Commit in

@@ -48,21 +48,22 @@ namespace JALNETRA.Services
 
         #region "Constructor"
         /// <summary>
-        /// This constructor sets the unit of work and the project repository, and builds the
-        /// repositories it only reads from on their own factory. Add needs the step repository,
-        /// which only the parameterless constructor sets.
+        /// This constructor sets the unit of work and the project repository, and builds the other
+        /// repositories its methods use on the unit of work's factory, so Save commits what they
+        /// change.
         /// </summary>
         public ProjectService(IUnitOfWork unitOfWork, IProjectRepository ProjectRepository)
         {
             _unitOfWork = unitOfWork;
             _ProjectRepository = ProjectRepository;
-            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _CurrencyRepository = new CurrencyRepository(databaseFactory);
             _ProjectCommonRepository = new ProjectCommonRepository(databaseFactory);
             _ProjectStatusRepository = new ProjectStatusRepository(databaseFactory);
             _ProjectStepTemplateRepository = new ProjectStepTemplateRepository(databaseFactory);
             _ProjectTemplateVitalStepRepository = new ProjectTemplateVitalStepRepository(databaseFactory);
             _TimeUnitRepository = new TimeUnitRepository(databaseFactory);
+            _ProjectStepRepository = new ProjectStepRepository(databaseFactory);
         }
         /// <summary>
         /// The parameterless constructor is the one WCF uses per call. All repositories share one

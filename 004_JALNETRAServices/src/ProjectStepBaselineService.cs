@@ -37,13 +37,14 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// The baseline repository, only read from, is built on its own factory.
+        /// The baseline repository, only read from, is built on the unit of work's factory.
         /// </summary>
         public ProjectStepBaselineService(IUnitOfWork unitOfWork, IProjectStepBaselineRepository ProjectStepBaselineRepository)
         {
             this._unitOfWork = unitOfWork;
             this._ProjectStepBaselineRepository = ProjectStepBaselineRepository;
-            this._ProjectBaselineRepository = new ProjectBaselineRepository(new DatabaseFactory());
+            IDatabaseFactory dbFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._ProjectBaselineRepository = new ProjectBaselineRepository(dbFactory);
         }
 
         public ProjectStepBaselineService()

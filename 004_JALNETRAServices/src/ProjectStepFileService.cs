@@ -27,6 +27,9 @@ namespace JALNETRA.Services
         public ProjectStepFileService(IUnitOfWork unitOfWork, IProjectStepRepository ProjectStepRepository)
         {
             this._unitOfWork = unitOfWork;
+            IDatabaseFactory _databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._ProjectStepFileRepository = new ProjectStepFileRepository(_databaseFactory);
+            this._ClosedProjectStepFileRepository = new ClosedProjectStepFileRepository(_databaseFactory);
         }
         /// <summary>
         /// Both repositories share one database factory with the unit of work, so a single Commit

@@ -35,21 +35,22 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// This constructor sets the unit of work and the step repository, and builds what it only
-        /// reads from on its own factory. The two resource repositories that it writes stay null,
-        /// so adding or removing resources needs the parameterless constructor.
+        /// This constructor sets the unit of work and the step repository, and builds the other
+        /// repositories on the unit of work's factory, so Save commits what they change.
         /// </summary>
         public ProjectStepNodeResourceService(IUnitOfWork unitOfWork, IProjectStepRepository ProjectStepRepository)
         {
             _unitOfWork = unitOfWork;
             _ProjectStepRepository = ProjectStepRepository;
-            IDatabaseFactory factory = new DatabaseFactory();
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             this._PrioritizationItemRepository = new PrioritizationItemRepository(factory);
             this._ProjectCommonRepository = new ProjectCommonRepository(factory);
             this._ProjectStepResourceService = new ProjectStepResourceService();
             this._ResourceTypeRepository = new ResourceTypeRepository(factory);
             this._SupplierRepository = new SupplierRepository(factory);
             this._SystemUserRepository = new SystemUserRepository(factory);
+            this._ProjectStepResourceRepository = new ProjectStepResourceRepository(factory);
+            this._PrioritizationItemResourceRepository = new PrioritizationItemResourceRepository(factory);
         }
 
         /// <summary>

@@ -29,8 +29,10 @@ namespace JALNETRA.Services
         public ProjectStepPredecessorService(IUnitOfWork unitOfWork, IProjectStepRepository ProjectStepRepository)
         {
             this._unitOfWork = unitOfWork;
-            this._ProjectCommonRepository = new ProjectCommonRepository(new DatabaseFactory());
+            IDatabaseFactory _databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._ProjectCommonRepository = new ProjectCommonRepository(_databaseFactory);
             this._ProjectStepService = new ProjectStepService();
+            this._ProjectStepPredecessorRepository = new ProjectStepPredecessorRepository(_databaseFactory);
         }
 
         public ProjectStepPredecessorService()

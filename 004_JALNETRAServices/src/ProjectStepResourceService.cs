@@ -27,19 +27,21 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// Only the unit of work is supplied here; the repositories only read from are built on
-        /// their own factory. The step, step resource and demand resource repositories, which it
-        /// writes, stay null, so most members fail when built this way.
+        /// The unit of work and the step repository are supplied here; the other repositories its
+        /// methods use are built on the unit of work's factory, so Save commits what they change.
         /// </summary>
         public ProjectStepResourceService(IUnitOfWork unitOfWork,
                                 IProjectStepRepository ProjectStepRepository
         )
         {
             _unitOfWork = unitOfWork;
-            IDatabaseFactory db = new DatabaseFactory();
+            IDatabaseFactory db = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _PrioritizationItemRepository = new PrioritizationItemRepository(db);
             _ProjectCostCalcMethodRepository = new ProjectCostCalcMethodRepository(db);
             _SystemUserRepository = new SystemUserRepository(db);
+            _ProjectStepRepository = ProjectStepRepository;
+            _ProjectStepResourceRepository = new ProjectStepResourceRepository(db);
+            _PrioritizationItemResourceRepository = new PrioritizationItemResourceRepository(db);
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace JALNETRA.Services
         {
             this._unitOfWork = unitOfWork;
             this._ProjectStepRepository = ProjectStepRepository;
-            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _ProjectCommonRepository = new ProjectCommonRepository(databaseFactory);
             _ProjectRepository = new ProjectRepository(databaseFactory);
             _ProjectStatusRepository = new ProjectStatusRepository(databaseFactory);

@@ -33,7 +33,7 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ProjectStepTemplateRepository = ProjectStepTemplateRepository;
-            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _TimeUnitRepository = new TimeUnitRepository(databaseFactory);
             _ProjectStatusRepository = new ProjectStatusRepository(databaseFactory);
         }

@@ -40,15 +40,15 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// This constructor sets the unit of work and the work repository, and builds the
-        /// repositories it only reads from on their own factory; the step and test repositories,
-        /// which it writes, keep their default value.
+        /// This constructor sets the unit of work and the work repository, and builds the other
+        /// repositories its methods use on the unit of work's factory, so Save commits what they
+        /// change.
         /// </summary>
         public ProjectStepWorkService(IUnitOfWork unitOfWork, IProjectStepWorkRepository ProjectStepWorkRepository)
         {
             _unitOfWork = unitOfWork;
             _ProjectStepWorkRepository = ProjectStepWorkRepository;
-            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _IssueCriticityRepository = new IssueCriticityRepository(databaseFactory);
             _ProjectCommonRepository = new ProjectCommonRepository(databaseFactory);
             _ProjectRepository = new ProjectRepository(databaseFactory);
@@ -56,6 +56,8 @@ namespace JALNETRA.Services
             _ProjectStepResourceRepository = new ProjectStepResourceRepository(databaseFactory);
             _ReleaseRepository = new ReleaseRepository(databaseFactory);
             _SystemUserRepository = new SystemUserRepository(databaseFactory);
+            _ProjectStepRepository = new ProjectStepRepository(databaseFactory);
+            _TestRepository = new TestRepository(databaseFactory);
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ProjectRepository = ProjectRepository;
-            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _CurrencyRepository = new CurrencyRepository(databaseFactory);
             _ProjectCommonRepository = new ProjectCommonRepository(databaseFactory);
             _ProjectCriticityRepository = new ProjectCriticityRepository(databaseFactory);
@@ -45,6 +45,8 @@ namespace JALNETRA.Services
             _ProjectTypeRepository = new ProjectTypeRepository(databaseFactory);
             _SupportTemplateVitalStepRepository = new SupportTemplateVitalStepRepository(databaseFactory);
             _TimeUnitRepository = new TimeUnitRepository(databaseFactory);
+            _ProjectStepRepository = new ProjectStepRepository(databaseFactory);
+            _ProjectStepWorkRepository = new ProjectStepWorkRepository(databaseFactory);
         }
 
         public ProjectSupportService()

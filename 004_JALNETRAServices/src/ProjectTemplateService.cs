@@ -34,9 +34,10 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ProjectTemplateRepository = ProjectTemplateRepository;
-            IDatabaseFactory df = new DatabaseFactory();
+            IDatabaseFactory df = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _ProjectStatusRepository = new ProjectStatusRepository(df);
             _ProjectTemplateVitalStepRepository = new ProjectTemplateVitalStepRepository(df);
+            _ProjectStepTemplateRepository = new ProjectStepTemplateRepository(df);
         }
 
         public ProjectTemplateService()

@@ -24,14 +24,15 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
         private readonly LogManager _log = new LogManager();
         /// <summary>
-        /// This constructor sets only the unit of work and questionnaire repository, so the item
-        /// and answer repositories stay null and SaveAnswersItemsById cannot run on an instance
-        /// built here.
+        /// Only the unit of work and questionnaire repository are supplied here; the answer
+        /// repository is built on the unit of work's factory, so Save commits what it changes.
         /// </summary>
         public QuestionaireService(IUnitOfWork unitOfWork, IQuestionaireRepository QuestionaireRepository)
         {
             this._unitOfWork = unitOfWork;
             this._QuestionaireRepository = QuestionaireRepository;
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._QuestionaireItemAnswerRepository = new QuestionaireItemAnswerRepository(databaseFactory);
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ReleaseContentRepository = ReleaseContentRepository;
-            IDatabaseFactory databaseFactory = new DatabaseFactory();
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             _ProjectStepRepository = new ProjectStepRepository(databaseFactory);
             _ReleaseRepository = new ReleaseRepository(databaseFactory);
         }

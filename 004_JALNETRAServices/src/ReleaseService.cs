@@ -31,7 +31,8 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _ReleaseRepository = ReleaseRepository;
-            _ProjectStatusRepository = new ProjectStatusRepository(new DatabaseFactory());
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _ProjectStatusRepository = new ProjectStatusRepository(factory);
         }
 
         /// <summary>

@@ -23,7 +23,8 @@ namespace JALNETRA.Services
         public StaticDataService(IUnitOfWork unitOfWork, IJalnetraSystemRepository jalnetraSystemRepository)
         {
             _unitOfWork = unitOfWork;
-            _staticDataRepository = new StaticDataRepository(new DatabaseFactory());
+            IDatabaseFactory _databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _staticDataRepository = new StaticDataRepository(_databaseFactory);
         }
 
         public StaticDataService()

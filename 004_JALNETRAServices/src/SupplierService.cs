@@ -24,15 +24,18 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// Only the unit of work and supplier repository are supplied here, and the contact-type
-        /// repository, only read from, is built on its own factory. Any contact, device or
-        /// contract method reached through this constructor finds its repository null.
+        /// Only the unit of work and supplier repository are supplied here; the other repositories
+        /// are built on the unit of work's factory, so Save commits what they change.
         /// </summary>
         public SupplierService(IUnitOfWork unitOfWork, ISupplierRepository SupplierRepository)
         {
             _unitOfWork = unitOfWork;
             _SupplierRepository = SupplierRepository;
-            _contactTypeRepository = new ContactTypeRepository(new DatabaseFactory());
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _contactTypeRepository = new ContactTypeRepository(factory);
+            _SupplierContactRepository = new SupplierContactRepository(factory);
+            _contractRepository = new ContractRepository(factory);
+            _SupplierContactDeviceRepository = new SupplierContactDeviceRepository(factory);
         }
 
         /// <summary>

@@ -21,14 +21,15 @@ namespace JALNETRA.Services
         #region Constructors
 
         /// <summary>
-        /// The group repository is injected; the feature repository is built on its own factory,
-        /// since it is only read from.
+        /// The group repository is injected; the feature repository is built on the unit of work's
+        /// factory.
         /// </summary>
         public SystemGroupPermissionService(IUnitOfWork unitOfWork, ISystemGroupRepository SystemGroupRepository)
         {
             _unitOfWork = unitOfWork;
             _SystemGroupRepository = SystemGroupRepository;
-            _FeatureRepository = new FeatureRepository(new DatabaseFactory());
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _FeatureRepository = new FeatureRepository(factory);
         }
 
         public SystemGroupPermissionService()

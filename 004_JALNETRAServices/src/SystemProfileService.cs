@@ -35,13 +35,14 @@ namespace JALNETRA.Services
 
         /// <summary>
         /// Only the profile repository is supplied; _SystemGroupRepository, only read from, is
-        /// built on its own factory.
+        /// built on the unit of work's factory.
         /// </summary>
         public SystemProfileService(IUnitOfWork unitOfWork, ISystemProfileRepository SystemProfileRepository)
         {
             _unitOfWork = unitOfWork;
             _SystemProfileRepository = SystemProfileRepository;
-            _SystemGroupRepository = new SystemGroupRepository(new DatabaseFactory());
+            IDatabaseFactory _databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _SystemGroupRepository = new SystemGroupRepository(_databaseFactory);
         }
 
         /// <summary>

@@ -27,7 +27,8 @@ namespace JALNETRA.Services
         {
             this._unitOfWork = unitOfWork;
             this._SystemUserPivotFilterRepository = SystemUserPivotFilterRepository;
-            this._PivotDataSourceRepository = new PivotDataSourceRepository(new DatabaseFactory());
+            IDatabaseFactory factory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._PivotDataSourceRepository = new PivotDataSourceRepository(factory);
         }
 
         public SystemUserPivotFilterService()

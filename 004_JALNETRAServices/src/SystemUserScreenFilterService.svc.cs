@@ -30,7 +30,8 @@ namespace JALNETRA.Services
         {
             _unitOfWork = unitOfWork;
             _SystemUserScreenFilterRepository = SystemUserScreenFilterRepository;
-            _JalnetraScreenRepository = new JalnetraScreenRepository(new DatabaseFactory());
+            IDatabaseFactory dbfactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            _JalnetraScreenRepository = new JalnetraScreenRepository(dbfactory);
         }
         public SystemUserScreenFilterService()
         {

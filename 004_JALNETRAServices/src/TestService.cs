@@ -38,19 +38,20 @@ namespace JALNETRA.Services
         private readonly IUnitOfWork _unitOfWork;
 
         /// <summary>
-        /// Only the unit of work and the test repository are supplied here; the status, user,
-        /// release and resource repositories, only read from, are built on their own factory. The
-        /// file methods rely on the parameterless constructor.
+        /// Only the unit of work and the test repository are supplied here; the other repositories
+        /// are built on the unit of work's factory, so Save commits what they change.
         /// </summary>
         public TestService(IUnitOfWork unitOfWork, ITestRepository TestRepository)
         {
             this._unitOfWork = unitOfWork;
             this._TestRepository = TestRepository;
-            IDatabaseFactory dbFactory = new DatabaseFactory();
+            IDatabaseFactory dbFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
             this._ProjectStatusRepository = new ProjectStatusRepository(dbFactory);
             this._ProjectStepResourceRepository = new ProjectStepResourceRepository(dbFactory);
             this._ReleaseRepository = new ReleaseRepository(dbFactory);
             this._SystemUserRepository = new SystemUserRepository(dbFactory);
+            this._TestFileRepository = new TestFileRepository(dbFactory);
+            this._ClosedTestFileRepository = new ClosedTestFileRepository(dbFactory);
         }
 
         /// <summary>

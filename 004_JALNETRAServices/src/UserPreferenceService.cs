@@ -33,7 +33,8 @@ namespace JALNETRA.Services
         {
             this._unitOfWork = unitOfWork;
             this._systemUserPropertyRepository = systemUserPropertyRepository;
-            this._instanceRepository = new InstanceRepository(new DatabaseFactory());
+            IDatabaseFactory databaseFactory = UnitOfWork.DatabaseFactoryOf(unitOfWork);
+            this._instanceRepository = new InstanceRepository(databaseFactory);
         }
 
         public UserPreferenceService()

@@ -15,6 +15,15 @@ namespace JALNETRA.Data.Infrastructure
             _databaseFactory = databaseFactory;
         }
 
+        /// <summary>
+        /// The factory whose contexts the given unit of work commits, so that a repository built on
+        /// it is committed with it; a new factory for a unit of work of another kind.
+        /// </summary>
+        public static IDatabaseFactory DatabaseFactoryOf(IUnitOfWork unitOfWork)
+        {
+            return (unitOfWork as UnitOfWork)?._databaseFactory ?? new DatabaseFactory();
+        }
+
         protected JALNETRAEntities DataContext
         {
             get { return _dataContext ?? (_dataContext = _databaseFactory.Get()); }
