@@ -80,12 +80,12 @@ namespace JALNETRA.Services
             var keyInstance = GetBuildPropUserPreference("instance");
             var cacheUserInstance = CacheFactory.CreateNewUserCache(systemUserId, company);
             // When no instance is cached, the first instance reachable through the user's groups
-            // and profiles is stored. A user with no such instance makes FirstOrDefault return
-            // null, and reading Id then throws.
+            // and profiles is stored. A user with no such instance gets a null Instance, and
+            // nothing is stored.
             var instance = cacheUserInstance.GetOrSet(keyInstance,
                     () =>
                     {
-                        return GetUserInstances(company, systemUserId).FirstOrDefault().Id.ToString();
+                        return GetUserInstances(company, systemUserId).FirstOrDefault()?.Id.ToString();
                     }
              );
             return new DTOUserInstance { Instance = instance };
@@ -98,14 +98,18 @@ namespace JALNETRA.Services
         }
 
         /// <summary>
-        /// Overwrites any chosen instance with the user's first reachable instance, and it throws
-        /// the same way when there is none.
+        /// Overwrites any chosen instance with the user's first reachable instance, or removes the
+        /// choice when there is none.
         /// </summary>
         public void ResetPreferenceInstance(string company, string systemUserId)
         {
             var keyInstance = GetBuildPropUserPreference("instance");
             var cacheUserInstance = CacheFactory.CreateNewUserCache(systemUserId, company);
-            cacheUserInstance.Add(keyInstance, GetUserInstances(company, systemUserId).FirstOrDefault().Id.ToString());
+            var instance = GetUserInstances(company, systemUserId).FirstOrDefault();
+            if (instance == null)
+                cacheUserInstance.Remove(keyInstance);
+            else
+                cacheUserInstance.Add(keyInstance, instance.Id.ToString());
         }
 
         private string GetBuildPropUserPreference(string userPreferenceKey)

@@ -397,8 +397,14 @@ namespace JALNETRA.Tests
             preferences.ResetPreferenceInstance(_taxId, ann);
             Assert.Equal(_instanceId.ToString(), preferences.GetPreferenceInstance(_taxId, ann).Instance);
 
-            // A user in no group has no instance to fall back on.
-            Assert.ThrowsAny<FaultException>(() => preferences.GetPreferenceInstance(_taxId, _tag + "nobody"));
+            // A user in no group has no instance to fall back on: none is stored, and a reset
+            // removes the chosen one.
+            string nobody = _tag + "nobody";
+            Assert.Null(preferences.GetPreferenceInstance(_taxId, nobody).Instance);
+            Assert.Null(preferences.GetPreferenceInstance(_taxId, nobody).Instance);
+            preferences.SetPreferenceInstance(_taxId, nobody, second.ToString());
+            preferences.ResetPreferenceInstance(_taxId, nobody);
+            Assert.Null(preferences.GetPreferenceInstance(_taxId, nobody).Instance);
         }
 
         static Pivot.DTOCustomPivotFilter PivotValue(params string[] rows)

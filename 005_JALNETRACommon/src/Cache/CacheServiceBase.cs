@@ -14,7 +14,8 @@ namespace JALNETRA.Common.Cache
             if (item == null)
             {
                 item = getItem();
-                Add(cacheKey, item);
+                if (item != null)
+                    Add(cacheKey, item);
             }
             return item;
         }
