@@ -105,11 +105,7 @@ namespace JALNETRA.Services
         {
             var keyInstance = GetBuildPropUserPreference("instance");
             var cacheUserInstance = CacheFactory.CreateNewUserCache(systemUserId, company);
-            var instance = GetUserInstances(company, systemUserId).FirstOrDefault();
-            if (instance == null)
-                cacheUserInstance.Remove(keyInstance);
-            else
-                cacheUserInstance.Add(keyInstance, instance.Id.ToString());
+            cacheUserInstance.Add(keyInstance, GetUserInstances(company, systemUserId).FirstOrDefault()?.Id.ToString());
         }
 
         private string GetBuildPropUserPreference(string userPreferenceKey)

@@ -249,6 +249,13 @@ namespace JALNETRA.Services.Cache
         /// <param name="cacheKey">The Value of the store(area,contract,etc)</param>
         public override void Add<T>(string cacheKey, T item)
         {
+            // A null item leaves no entry, so Get reports a miss, as the other caches do.
+            if (item == null)
+            {
+                Remove(cacheKey);
+                return;
+            }
+
             var systemUserProperty = _systemUserPropertyRepository.GetMany(x => 
                 x.TaxId == _taxId &&
                x.PropKey == cacheKey &&

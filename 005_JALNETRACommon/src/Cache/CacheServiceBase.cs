@@ -14,8 +14,7 @@ namespace JALNETRA.Common.Cache
             if (item == null)
             {
                 item = getItem();
-                if (item != null)
-                    Add(cacheKey, item);
+                Add(cacheKey, item);
             }
             return item;
         }

@@ -8,8 +8,7 @@ namespace JALNETRA.Common.Cache
     public interface ICacheService
     {
         /// <summary>
-        /// The cached item, or on a miss the result of getItem, which is then cached unless
-        /// it is null.
+        /// The cached item, or on a miss the result of getItem, which is then cached.
         /// </summary>
         T GetOrSet<T>(string cacheKey, Func<T> getItem) where T : class;
 
